@@ -1,0 +1,379 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+
+
+[DisallowMultipleComponent]
+public class CharacterAI_Set : MonoBehaviour
+{
+    // AI進行チェック用予定表
+    [System.Serializable]
+    public class CharacterAI_TimeExt
+    {
+
+        /// <summary> このイベントをスキップするか判定 </summary>
+        public bool Skip;
+
+        /// <summary> bagin時間加算分 </summary>
+        public CharacterAI_Time.Times BeginTimeE;
+
+        /// <summary> End時間加算分 </summary>
+        public CharacterAI_Time.Times EndTimeE;
+
+        /// <summary> 個別の予定表 </summary>
+        public CharacterAI_Time AItime;
+    }
+    [Multiline]
+    public string Setumei;
+    public string title;
+    /// <summary> AI進行スピードを変更可能なくるくるEvent情報をまとめる </summary>
+    [ListDrawerSettings(ShowIndexLabels = true, ShowItemCount = true)]
+    public CharacterAI_TimeExt[] AItime;
+
+    //=========================================================
+    // NPC個別でカスタマイズしたい時に予定表全体の情報を個別の予定表に反映専用Method
+    //=========================================================
+    public CharacterAI_Time.NextMove[] GetNextMove()
+    {
+        int cnt = 0;
+        int max;
+        for (max = 0; max < AItime.GetLength(0); max++)
+        {
+            if (AItime[max].AItime == null)
+            {
+                break;
+            }
+            cnt = cnt + AItime[max].AItime.GetNextMoveCnt();
+        }
+
+        bool isSensei = false;
+        if (this.name.IndexOf("Sensei") >= 0)
+        {
+            isSensei = true;
+        }
+        int classRoom = 0; //ClassRoom Numbercheck
+
+        CharacterAI_Time.NextMove[] nextMoves;
+        nextMoves = new CharacterAI_Time.NextMove[cnt];
+
+        int cnt2 = 0;
+        for (int j = 0; j < AItime.GetLength(0); j++)
+        {
+            if (AItime[j].AItime == null)
+            {
+                break;
+            }
+            CharacterAI_Time.NextMove[] work;
+            work = AItime[j].AItime.GetNextMove();
+            for (int i = 0; i < (work.GetLength(0)); i++)
+            {
+                if (AItime[j].Skip)
+                {
+                    work[i].Skip = true;
+                }
+
+                nextMoves[cnt2] = new CharacterAI_Time.NextMove();
+                nextMoves[cnt2].DeepCopy(work[i]);
+
+                if (AItime[j].BeginTimeE != AItime[j].EndTimeE)
+                {
+                    nextMoves[cnt2].BeginTimes = AItime[j].BeginTimeE;
+                    nextMoves[cnt2].EndTimes = AItime[j].EndTimeE;
+                }
+                // 教壇に移動系の時にClassRoom確認して教壇の場所再調整
+                if (isSensei)
+                {
+                    if (nextMoves[cnt2].title.IndexOf("Begin_Teach") >= 0)
+                    {
+                        bool isKyodan = false;
+                        bool kyodanAgent_Target = false; //access to KyodanC  use agent
+                        bool kyodanNextTarget = false;
+                        bool kyodanPatrolPoint = false;
+                        bool kyodanStartPoint = false;
+                        if ((nextMoves[cnt2].StartPoint) != null && nextMoves[cnt2].StartPoint.name.IndexOf("Kyodan") >= 0)
+                        {
+                            {
+                                isKyodan = true;
+                                kyodanStartPoint = true;
+                            }
+                        }
+                        if ((nextMoves[cnt2].Agent_Target) != null && nextMoves[cnt2].Agent_Target.name.IndexOf("Kyodan") >= 0)
+                        {
+                            {
+                                isKyodan = true;
+                                kyodanAgent_Target = true;
+                            }
+                        }
+                        if ((nextMoves[cnt2].nextTarget) != null && nextMoves[cnt2].nextTarget.name.IndexOf("Kyodan") >= 0)
+                        {
+                            {
+                                isKyodan = true;
+                                kyodanNextTarget = true;
+                            }
+                        }
+                        if (nextMoves[cnt2].PatrolPoint != null && nextMoves[cnt2].PatrolPoint.GetLength(0) > 0)
+                        {
+                            for (int z = 0; z < nextMoves[cnt2].PatrolPoint.GetLength(0); z++)
+                            {
+                                if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") > 0)
+                                {
+                                    isKyodan = true;
+                                    kyodanPatrolPoint = true;
+                                    break;
+                                }
+                            }
+                        }
+
+                        if (nextMoves[cnt2 - 1].PatrolPoint == null)
+                        {
+                            Debug.Log(nextMoves[cnt2].title + " nextMoves[cnt - 1]" + nextMoves[cnt2 - 1].title + " PatrolPoint NULL");
+                        }
+                        else if (nextMoves[cnt2 - 1].PatrolPoint.GetLength(0) <= 0)
+                        {
+                            Debug.Log(nextMoves[cnt2].title + " nextMoves[cnt - 1]" + nextMoves[cnt2 - 1].title + " PatrolPoint NULL");
+                        }
+                        if (isKyodan)
+                        {
+                            // Check Current Position
+                            if (cnt2 - 1 >= 0 && nextMoves[cnt2 - 1].PatrolPoint != null && nextMoves[cnt2 - 1].PatrolPoint.GetLength(0) > 1)
+                            {
+                                if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("1_1") > 0)
+                                {
+                                    classRoom = 11;
+                                }
+                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("1_2") > 0)
+                                {
+                                    classRoom = 12;
+                                }
+                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("2_1") > 0)
+                                {
+                                    classRoom = 21;
+                                }
+                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("2_2") > 0)
+                                {
+                                    classRoom = 22;
+                                }
+                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("3_1") > 0)
+                                {
+                                    classRoom = 31;
+                                }
+                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("3_2") > 0)
+                                {
+                                    classRoom = 32;
+                                }
+                            }
+                            else if (AItime[j - 1].AItime.name.IndexOf("1_1") > 0)
+                            {
+                                classRoom = 11;
+                            }
+                            else if (AItime[j - 1].AItime.name.IndexOf("1_2") > 0)
+                            {
+                                classRoom = 12;
+                            }
+                            else if (AItime[j - 1].AItime.name.IndexOf("2_1") > 0)
+                            {
+                                classRoom = 21;
+                            }
+                            else if (AItime[j - 1].AItime.name.IndexOf("2_2") > 0)
+                            {
+                                classRoom = 22;
+                            }
+                            else if (AItime[j - 1].AItime.name.IndexOf("3_1") > 0)
+                            {
+                                classRoom = 31;
+                            }
+                            else if (AItime[j - 1].AItime.name.IndexOf("3_2") > 0)
+                            {
+                                classRoom = 32;
+                            }
+
+                            Debug.Log("Kyodan_ " + nextMoves[cnt2].title + " ClassRoomCheck " + nextMoves[cnt2 - 1].title + "  i=" + j + " z=" + i + " classroom=" + classRoom);
+
+                            if (classRoom != 0)
+                            {
+                                if (kyodanStartPoint)
+                                {
+                                    nextMoves[cnt2].StartPoint = KyodanReplace(nextMoves[cnt2].StartPoint, classRoom);
+                                }
+                                if (kyodanAgent_Target)
+                                {
+                                    nextMoves[cnt2].Agent_Target = KyodanReplace(nextMoves[cnt2].Agent_Target, classRoom);
+                                }
+                                if (kyodanNextTarget)
+                                {
+                                    nextMoves[cnt2].Agent_Target = KyodanReplace(nextMoves[cnt2].Agent_Target, classRoom);
+                                }
+                                if (kyodanPatrolPoint)
+                                {
+                                    for (int z = 0; z < nextMoves[cnt2].PatrolPoint.GetLength(0); z++)
+                                    {
+                                        if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") > 0)
+                                        {
+                                            nextMoves[cnt2].PatrolPoint[z] = KyodanReplace(nextMoves[cnt2].PatrolPoint[z], classRoom);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                    }
+                }
+
+                cnt2++;
+            }
+        }
+        return nextMoves;
+
+    }
+
+    private Transform KyodanReplace(Transform trm, int num)
+    {
+        Debug.Log("KyodanReplace() trm=" + trm.name + " num=" + num);
+        // KyodanC
+        if (trm.name.IndexOf("KyodanC") >= 0)
+        {
+            if (num == 11)
+            {
+                return AI_MovePointManager.Instance.KyodanPosC[1].trm[1];
+            }
+            if (num == 12)
+            {
+                return AI_MovePointManager.Instance.KyodanPosC[1].trm[2];
+            }
+            if (num == 21)
+            {
+                return AI_MovePointManager.Instance.KyodanPosC[2].trm[1];
+            }
+            if (num == 22)
+            {
+                return AI_MovePointManager.Instance.KyodanPosC[2].trm[2];
+            }
+            if (num == 31)
+            {
+                return AI_MovePointManager.Instance.KyodanPosC[3].trm[1];
+            }
+            if (num == 32)
+            {
+                return AI_MovePointManager.Instance.KyodanPosC[3].trm[2];
+            }
+        }
+        // KyodanL
+        if (trm.name.IndexOf("KyodanL") >= 0)
+        {
+            if (num == 11)
+            {
+                return AI_MovePointManager.Instance.KyodanPosL[1].trm[1];
+            }
+            if (num == 12)
+            {
+                return AI_MovePointManager.Instance.KyodanPosL[1].trm[2];
+            }
+            if (num == 21)
+            {
+                return AI_MovePointManager.Instance.KyodanPosL[2].trm[1];
+            }
+            if (num == 22)
+            {
+                return AI_MovePointManager.Instance.KyodanPosL[2].trm[2];
+            }
+            if (num == 31)
+            {
+                return AI_MovePointManager.Instance.KyodanPosL[3].trm[1];
+            }
+            if (num == 32)
+            {
+                return AI_MovePointManager.Instance.KyodanPosL[3].trm[2];
+            }
+        }
+        // KyodanR
+        if (trm.name.IndexOf("KyodanR") >= 0)
+        {
+            if (num == 11)
+            {
+                return AI_MovePointManager.Instance.KyodanPosR[1].trm[1];
+            }
+            if (num == 12)
+            {
+                return AI_MovePointManager.Instance.KyodanPosR[1].trm[2];
+            }
+            if (num == 21)
+            {
+                return AI_MovePointManager.Instance.KyodanPosR[2].trm[1];
+            }
+            if (num == 22)
+            {
+                return AI_MovePointManager.Instance.KyodanPosR[2].trm[2];
+            }
+            if (num == 31)
+            {
+                return AI_MovePointManager.Instance.KyodanPosR[3].trm[1];
+            }
+            if (num == 32)
+            {
+                return AI_MovePointManager.Instance.KyodanPosR[3].trm[2];
+            }
+        }
+        // KyodanRotate
+        if (trm.name.IndexOf("Rotate") >= 0 && trm.name.IndexOf("Kyodan") >= 0)
+        {
+            if (num == 11)
+            {
+                return AI_MovePointManager.Instance.KyodanPosRotate[1].trm[1];
+            }
+            if (num == 12)
+            {
+                return AI_MovePointManager.Instance.KyodanPosRotate[1].trm[2];
+            }
+            if (num == 21)
+            {
+                return AI_MovePointManager.Instance.KyodanPosRotate[2].trm[1];
+            }
+            if (num == 22)
+            {
+                return AI_MovePointManager.Instance.KyodanPosRotate[2].trm[2];
+            }
+            if (num == 31)
+            {
+                return AI_MovePointManager.Instance.KyodanPosRotate[3].trm[1];
+            }
+            if (num == 32)
+            {
+                return AI_MovePointManager.Instance.KyodanPosRotate[3].trm[2];
+            }
+        }
+        Debug.Log("KyodanReplaced NotMatch trm=" + trm.name + " num=" + num);
+        return trm;
+    }
+
+    // AIの開始時間  State(0,1,2)の前予定時間取得
+    public CharacterAI_Time.Times GetBeginTime(int State)
+    {
+        return AItime[State].BeginTimeE;
+    }
+    // AIの終了時間  State(0,1,2)の前予定時間取得（完全な終了なのかを指定するのを忘れないうこと）
+    public CharacterAI_Time.Times GetEndTime(int State)
+    {
+        return AItime[State].EndTimeE;
+    }
+
+
+
+    /// <summary>
+    /// AIの開始時間  State(0,1,2)の前Mae時間取得  こちらが使われていることが多数ある。
+    /// </summary>
+    /// <param name="State">What number event? </param>
+    /// <returns></returns>
+    public CharacterAI_Time.Times GetBeginTimeM(int State)
+    {
+        CharacterAI_Time.Times time = AItime[State].BeginTimeE;
+        if (time.Second > 0)
+        {
+            time.Second--;
+        }
+        else
+        {
+            time.Minute--;
+            time.Second = 59;
+        }
+        return time;
+    }
+}

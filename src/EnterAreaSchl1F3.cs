@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class EnterAreaSchl1F3 : MonoBehaviour
+{
+    //検知した相手がドアRayCheckタグなら中に侵入した時、そのまたは触った時もONになるためプレイヤーかどうかをチェック
+    private void OnTriggerEnter(Collider collider)
+    {
+        if (collider.tag == "Player")
+        {
+            //player の周りのオブジェの明示区域の制限チェック
+            SystemManager.Visible_Syokuin1F = true;
+
+            Debug.Log("1F職員室付近");
+        }
+    }
+    private void OnTriggerExit(Collider collider)
+    {
+        if (collider.tag == "Player")
+        {
+            //player の周りのオブジェの明示区域の制限チェック
+            SystemManager.Visible_Syokuin1F = false;
+        }
+    }
+
+}

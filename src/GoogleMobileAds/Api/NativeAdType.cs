@@ -1,0 +1,13 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Native Ad types
+    /// </summary>
+    public enum NativeAdType
+    {
+        /// <summary>
+        /// This type of ad comes in from AdMob.
+        /// </summary>
+        CustomTemplate
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[DisallowMultipleComponent]
+public class GotoSchoolAIset : MonoBehaviour
+{
+    public CharacterAI_Set GotoSchoolAI;
+}

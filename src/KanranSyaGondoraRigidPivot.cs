@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class KanranSyaGondoraRigidPivot : MonoBehaviour
+{
+    void start()
+    {
+
+    }
+    void Update()
+    {
+
+    }
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class LaunchSTART : MonoBehaviour
+{
+    public void OnTap()
+    {
+        SceneManager.UnloadScene("wsimulator");
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SaveCharaMakeManager : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
