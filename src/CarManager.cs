@@ -1,4 +1,3 @@
-using EventCamera;
 using EVP;
 using Opsive.ThirdPersonController;
 using Opsive.ThirdPersonController.Abilities;

@@ -1,4 +1,3 @@
-using EventCamera;
 using Opsive.ThirdPersonController;
 using Opsive.ThirdPersonController.Abilities;
 using System.Collections;

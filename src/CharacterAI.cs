@@ -4,7 +4,6 @@ using Opsive.ThirdPersonController;
 using Opsive.ThirdPersonController.Abilities;
 using Opsive.ThirdPersonController.Input;
 using RootMotion.FinalIK;
-using Opsive.ThirdPersonController.Utility;
 using SWS;
 
 //エネミー用のAIプログラム
@@ -83,7 +82,7 @@ public class CharacterAI : MonoBehaviour
     public bool DefendReturned = false;
     public bool Patrol = false;
     public bool PatrolLoop = true;
-    public enum PatrolMode { Point,NavMesh,Path,PointRandom,NavMeshRandom}
+    public enum PatrolMode { Point,NavMesh,Path,PointRandom,NavMeshRandom,Loop}
     public PatrolMode isPatrolMode = PatrolMode.NavMesh;
     public Transform[] PatrolPoint;
     [SerializeField] public int isPatroled = -1;
@@ -182,7 +181,7 @@ public class CharacterAI : MonoBehaviour
     [SerializeField] public bool isClothChanged = false;
     [HideInInspector] public float StopTalkWait = 0f;
     int ComeNearTalk_Original = -1;
-    private GameObject Mesh, Root;
+    public GameObject Mesh, Root;
     public bool WakeupON;
     public Vector3 WakeupPos;
     public float WakeupTime;

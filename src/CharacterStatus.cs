@@ -57,7 +57,7 @@ public partial class CharacterStatus : MonoBehaviour
     //学生専用
     public enum Personality
     {
-        Kurai, Otonasii, Futu, Akarui, Kappatu, Kougeki
+        Kurai, Otonasii, Futu, Akarui, Kappatu, Kougeki, Null
     }
     public Personality isPersonality = Personality.Futu;
     public int ClassRoom = 0; //教室開始位置 0＝ 1＝ 5人目以降の通学はランダムでその他の教室

@@ -50,7 +50,7 @@ public partial class DeskObjManager : MonoBehaviour
         }
         return false;
     }
-    public GameObject GetObj(Transform trm, Type m_type, bool ParentSet, int sex = 0)
+    public GameObject GetObj(Transform trm, Type m_type, bool ParentSet = true, int sex = 0)
     {
         GameObject m_obj = null;
         if (m_type == Type.Enpitu) m_obj = Enpitu;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Opsive.ThirdPersonController.Inventory;
 using Opsive.ThirdPersonController;
 using Sirenix.OdinInspector;
 using DG.Tweening;

@@ -5,7 +5,7 @@ using Opsive.ThirdPersonController.Abilities;
 /// 色変更マネージャー用の荷物更新管理用（InfoA）.
 /// <para>または色変更後にそれを戻す機能（InfoB）も付けられます.</para>
 /// </summary>
-public class MaterialChangeColorInfo : MonoBehaviour
+public partial class MaterialChangeColorInfo : MonoBehaviour
 {
     /// <summary>
     /// MaterialChangeに保存する値X

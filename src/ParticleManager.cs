@@ -1,6 +1,6 @@
 using UnityEngine;
 using Opsive.ThirdPersonController;
-public class ParticleManager : MonoBehaviour
+public partial class ParticleManager : MonoBehaviour
 {
     public static ParticleManager Instance;
     void Awake()

@@ -11,6 +11,7 @@ public partial class SusiEatTrigger : MonoBehaviour {
 		WasabiYamamori     ,
 		WasabiGunkan     ,
 		SakanaHone     ,
+		Toro = Tokujou,
 	}
 	public Type type;
 	void OnTriggerEnter(Collider other){

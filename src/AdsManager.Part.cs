@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class AdsManager
+{
+    //動画リワードのオブジェクト（シーンから探す）
+    GameObject rewardObject;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public partial class CanvasInfoManager
+{
+    [SerializeField] GameObject ImageDead;
+
+    //処理中の表示
+    [SerializeField] GameObject MessageProcessing;
+}

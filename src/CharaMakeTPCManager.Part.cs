@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class CharaMakeTPCManager
+{
+    //キャラクター番号ごとの作成済みキャラクター
+    public GameObject[] Characters;
+}

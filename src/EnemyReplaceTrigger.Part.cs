@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class EnemyReplaceTrigger
+{
+    //入れ替わる敵
+    [SerializeField] GameObject ReplaceEnemy;
+}

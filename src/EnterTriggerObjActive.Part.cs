@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class EnterTriggerObjActive
+{
+    [SerializeField] GameObject obj;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class GaAI_Conveni
+{
+    [SerializeField] GameObject WingObj;
+    [SerializeField] GameObject LegObj;
+}

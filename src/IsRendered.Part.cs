@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class IsRendered
+{
+    //キャラクター（Animatorのあるオブジェクト）
+    public GameObject m_Character;
+}

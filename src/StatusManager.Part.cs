@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class StatusManager
+{
+    [SerializeField] GameObject textClasRoomTitle;
+    [SerializeField] GameObject textRelationshipTitle;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class SusiyaManager
+{
+    [SerializeField] GameObject IppeiObj;
+}

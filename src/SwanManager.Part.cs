@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class SwanManager
+{
+    //スワンボート
+    [SerializeField] GameObject[] SwanS;
+}

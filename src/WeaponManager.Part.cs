@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class WeaponManager
+{
+    [SerializeField] GameObject WeaponTest;
+}

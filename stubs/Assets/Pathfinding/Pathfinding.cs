@@ -1,0 +1,4 @@
+// Stand-in for the A* Pathfinding Project: the scripts only import its namespace.
+namespace Pathfinding
+{
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Random: random numbers backed by System.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random s_Random = new System.Random();
+
+        // The upper bound is excluded; an empty range gives min.
+        public static int Range(int min, int max)
+        {
+            if (max <= min)
+            {
+                return min;
+            }
+            return s_Random.Next(min, max);
+        }
+    }
+}
