@@ -8,7 +8,7 @@ namespace Player
 {
     // The one helper for the scenes' repeated shapes. While a scene is built every object is held inactive, so that,
     // as in Unity, Awake runs only when the whole scene is in place (Activate, at the end of a builder).
-    public static class Kit
+    public static partial class Kit
     {
         static readonly List<KeyValuePair<GameObject, bool>> building = new List<KeyValuePair<GameObject, bool>>();
 

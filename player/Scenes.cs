@@ -26,10 +26,32 @@ namespace Player
             switch (name)
             {
                 case "Title": Title(); break;
+                case "CharaMake": CharaMake(); break;
+                case "LoadGameLaunch": LoadGameLaunch(); break;
+                case "Launch": Launch(); break;
+                case "wsimulator":
+                    Town();
+                    TownMenus();
+                    TownSaves();
+                    TownShops();
+                    TownLife();
+                    TownEvents();
+                    break;
                 default: throw new ArgumentException("no scene " + name);
             }
             Kit.Activate();
         }
+
+        // Each scene and each part of the town is written in its own file (Scenes.<Name>.cs).
+        static partial void CharaMake();
+        static partial void LoadGameLaunch();
+        static partial void Launch();
+        static partial void Town();
+        static partial void TownMenus();
+        static partial void TownSaves();
+        static partial void TownShops();
+        static partial void TownLife();
+        static partial void TownEvents();
 
         // The title: start, load, character making, system settings (volumes, language), links.
         static void Title()

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -19,7 +20,13 @@ namespace Game.Tests
             SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(SaveFolder);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", SaveFolder);
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", Path.Combine(RepoRoot(), "Resources"));
             Engine.Reset();
+        }
+
+        static string RepoRoot([CallerFilePath] string here = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", ".."));
         }
 
         protected void Start(string scene, float seconds = 0.1f)
