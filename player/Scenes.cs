@@ -92,6 +92,8 @@ namespace Player
             Kit.Set(title, "VerText", ver);
             Kit.Set(title, "LoadButton", load);
             Kit.Set(title, "ReviewButton", review);
+            TitleMenus();
+            TitleAds();
         }
 
         static Localize.Word Row(string key, string english, string japanese)

@@ -100,5 +100,6 @@ public partial class BeachBBQManager : MonoBehaviour
             Human[i].SetActive(false);
         }
         Showed = false;
+        EventBegined = false;
     }
 }

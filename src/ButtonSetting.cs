@@ -377,6 +377,9 @@ public class ButtonSetting : MonoBehaviour
         if(vl == 3)   Camera.main.farClipPlane = 140f;
         if(vl == 4)   Camera.main.farClipPlane = 210f;
 
+        if (SystemSettingManager.Instance != null)
+            SystemSettingManager.Instance.SetFarClip(Camera.main.farClipPlane);
+
     }
     public void OnClickNextTime()
     {

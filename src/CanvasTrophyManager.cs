@@ -30,7 +30,7 @@ public class CanvasTrophyManager : MonoBehaviour
 		{
 			if(i==0) Debug.Log("TrophyView Clear="+TrophyManager.Instance.trophys[i].Clear+" name="+TrophyManager.Instance.trophys[i].tID.ToString()+" length"+(TrophyManager.Instance.trophys.GetLength(0)>i));
 			MissionClearGetScripts[i].gameObject.SetActive(TrophyManager.Instance.trophys.GetLength(0)>i && TrophyManager.Instance.trophys[i].Clear);
-			if(TrophyManager.Instance.trophys.GetLength(0)-1 <=i || TrophyManager.Instance.trophys[i].Skip)
+			if(TrophyManager.Instance.trophys.GetLength(0) <=i || TrophyManager.Instance.trophys[i].Skip)
 			{
 				MissionClearGetScripts[i].gameObject.transform.parent.gameObject.SetActive(false);
 			}

@@ -633,7 +633,7 @@ public partial class CharaMakeManager : MonoBehaviour
                 ChangeHair(hairNumData[cnum]);
             }
             EditingMaterialSetHair(false);
-            ChangeColor(HairColor[cnum], Type.None);
+            ChangeColor(HairColor[cnum], Type.Hair);
 
             if (glassesNumData != null)
             {
@@ -641,7 +641,7 @@ public partial class CharaMakeManager : MonoBehaviour
                 ChangeGlasses(glassesNumData[cnum]);
                 if (EditingMate != null)
                 {
-                    ChangeColor(glassesNumData[cnum], Type.None);
+                    ChangeColor(GlassMateColor[glassesNumData[cnum], 0], Type.Glasses);
 
                 }
             }
@@ -655,7 +655,7 @@ public partial class CharaMakeManager : MonoBehaviour
                 ChangeHairAcce(hairAcceNumData[cnum]);
                 if (EditingMate != null)
                 {
-                    ChangeColor(hairAcceNumData[cnum], Type.None);
+                    ChangeColor(AcceMateColor[hairAcceNumData[cnum], 0], Type.HairAcce);
                 }
             }
             else
@@ -2371,7 +2371,7 @@ public partial class CharaMakeManager : MonoBehaviour
             }
             if (type == Type.HairAcce)
             {
-                AcceMateColor[AcceNum[CharaNum], 0] = i;
+                AcceMateColor[HairAcceNum[CharaNum], 0] = i;
             }
             if (type == Type.Hair)
             {
@@ -2533,6 +2533,7 @@ public partial class CharaMakeManager : MonoBehaviour
         CameraLookAtTargetFreeze CLATFree = Camera.main.GetComponent<CameraLookAtTargetFreeze>();
         CLATFree.target = tfm;
         CLATFree.speed = speed;
+        CLATFree.Zoom_offset = zoomOffset.Value;
         CLATFree.enabled = true;
     }
     public void CameraTargetToFace()

@@ -385,6 +385,7 @@ public partial class CharacterStatus : MonoBehaviour
         }
         JoinedClub = cst.JoinedClub;
         Event_SusiyaZutuki = cst.Event_SusiyaZutuki;
+        items = cst.items;
     }
 
     void Awake()

@@ -151,7 +151,7 @@ public partial class DoorOpen : MonoBehaviour
         {
             if (Open)
             {
-                if (Rotate[(int)moveXYZ] < RotateLimit)
+                if (Rotate[(int)moveXYZ] <= RotateLimit)
                 {
                     Rotate[(int)moveXYZ] += Time.deltaTime * Speed * 200;
                     if (Rotate[(int)moveXYZ] > RotateLimit)

@@ -45,7 +45,8 @@ public class FadeManager : MonoBehaviour
 
     public void LoadScene(string scene, float interval)
     {
-        // A request made while a fade is running is dropped, so a double tap loads only once.
+        // A request made while the screen darkens is dropped, so a double tap loads only once; the next scene may
+        // ask for its own load while it clears.
         if (isFading)
         {
             return;
@@ -65,6 +66,7 @@ public class FadeManager : MonoBehaviour
         SetAlpha(1f);
 
         SceneManager.LoadScene(scene);
+        isFading = false;
 
         start = Time.realtimeSinceStartup;
         while (Time.realtimeSinceStartup - start < interval)

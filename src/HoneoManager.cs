@@ -133,15 +133,15 @@ public partial class HoneoManager : MonoBehaviour {
 		SystemManager.Instance.BattleCntAdd (HoneoObj, false);
 		SystemManager.Instance.BattleCntAdd (TyoukokuObj, false);
 		SystemManager.Instance.BattleCntAdd (BronzeObj, false);
-		for(int i=0;i<m_EnemyHealth.Count;i++) {
+		for(int i=0;i<m_ZouHealth.Count+1;i++) {
 			if (i == 0) {
 				m_EnemyHealth[i].GetComponent<CharacterRespawner> ().SpawnLocal (HoneoPoint.position, HoneoPoint.rotation);
 			}
 			if (i == 1) {
-				m_EnemyHealth[i].GetComponent<CharacterRespawner> ().SpawnLocal (TyoukokuPoint.position, TyoukokuPoint.rotation);
+				m_ZouHealth[0].GetComponent<CharacterRespawner> ().SpawnLocal (TyoukokuPoint.position, TyoukokuPoint.rotation);
 			}
 			if (i == 2){
-				m_EnemyHealth[i].GetComponent<CharacterRespawner> ().SpawnLocal (BronzePoint.position, BronzePoint.rotation);
+				m_ZouHealth[1].GetComponent<CharacterRespawner> ().SpawnLocal (BronzePoint.position, BronzePoint.rotation);
 			}
 		}
 

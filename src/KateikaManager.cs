@@ -77,7 +77,7 @@ public partial class KateikaManager : MonoBehaviour
     {
         for (int i = 0; i < Ankous.GetLength(0); i++)
         {
-            if (Ankous[i].activeSelf == false)
+            if (Ankous[i].activeSelf == true)
             {
                 Ankous[i].SetActive(false);
             }

@@ -43,6 +43,7 @@ public partial class OodamaManager : MonoBehaviour
     public void RestartAfterGoal()
     {
         CharacterSet(2, 2);
+        Goaled = false;
     }
     public void CharacterSet(int c, int r)
     {
@@ -60,6 +61,7 @@ public partial class OodamaManager : MonoBehaviour
     public void GameStart()
     {
         StartTrigger.SetActive(false);
+        Checked = 1;
         CharacterSet(2, 2);
         SystemManager.Instance.m_CanvasScore.SetActive(true);
     }

@@ -93,6 +93,7 @@ public class SaveGameManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		LoadFlag = LoadGameManager.Instance.LoadFlag;
+		if (LoadGameManager.Instance.LoadSlot >= 0) Slot = LoadGameManager.Instance.LoadSlot;
 		if(LoadFlag) Load();
 		LoadSystem();
 		Invoke("MesWeaponHimawariInvoke",1);

@@ -108,7 +108,7 @@ public partial class SentaiManager : MonoBehaviour
 
     public void EnemyChangeAttackMode()
     {
-        CharacterAI whiteAI = RangerYellow.GetComponent<CharacterAI>();
+        CharacterAI whiteAI = RangerWhite.GetComponent<CharacterAI>();
         for (int i = 0; i < Enemy.GetLength(0); i++)
         {
             if (Enemy[i].activeSelf)
@@ -119,8 +119,10 @@ public partial class SentaiManager : MonoBehaviour
                 ai.AttackerAdd(RangerWhite);
                 ai.AttackerAdd(SystemManager.Instance.m_Character);
                 whiteAI.AttackerAdd(Enemy[i]);
+                RangerYellow.GetComponent<CharacterAI>().AttackerAdd(Enemy[i]);
             }
         }
         RangerYellow.GetComponent<CharacterAI>().ChangeMoveMode(CharacterAI.MoveMode.Attack);
+        whiteAI.ChangeMoveMode(CharacterAI.MoveMode.Attack);
     }
 }

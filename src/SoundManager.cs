@@ -142,6 +142,10 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
         {
             source.mute = volume.mute;
         }
+        foreach (var source in voiceSources)
+        {
+            source.mute = volume.mute;
+        }
 
         bgmSource.volume = volume.bgm;
         foreach (var source in seSources)

@@ -117,7 +117,7 @@ public partial class StatusManager : MonoBehaviour
         }
         else if (likebestIndex == 48)
         {
-            CharacterStatus Yui = SystemManager.Instance.ChangeCharacter[0].GetComponent<CharacterStatus>();
+            CharacterStatus Yui = SystemManager.Instance.ChangeCharacter[1].GetComponent<CharacterStatus>();
             if (Yui.NameChange) textLike.text = Yui.Name;
             else textLike.text = TSVReader.tsvDatas[likebestIndex - 1][CSVindex];
         }
@@ -133,7 +133,7 @@ public partial class StatusManager : MonoBehaviour
         }
         else if (hatebestIndex == 48)
         {
-            CharacterStatus Yui = SystemManager.Instance.ChangeCharacter[0].GetComponent<CharacterStatus>();
+            CharacterStatus Yui = SystemManager.Instance.ChangeCharacter[1].GetComponent<CharacterStatus>();
             if (Yui.NameChange) textHate.text = Yui.Name;
             else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][CSVindex];
         }

@@ -284,6 +284,7 @@ public partial class TalkManager : MonoBehaviour {
                 like = 10;
             }
             Status.AddLike(m_CharacterStatus.ID,like);
+            like = Status.Likability[m_CharacterStatus.ID];
         }
 
         if(like >= 10)

@@ -174,7 +174,7 @@ public class TrophyManager : MonoBehaviour
         }
 
 
-        if (SystemManager.Instance.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.Sit>().m_SitObject.name.IndexOf("coaster") >= 0)
+        if (SystemManager.Instance.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.Sit>().m_SitObject != null && SystemManager.Instance.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.Sit>().m_SitObject.name.IndexOf("coaster") >= 0)
         {
 
             MissionClear(Trophy.ID.Yuenchi_JetCoaster);

@@ -350,7 +350,7 @@ public partial class YakuzaEventManager : MonoBehaviour
             if (YakuzaCAI.isMoveMode == CharacterAI.MoveMode.Chase ||
                 DestroyObj[i].gameObject.GetComponent<CharacterHealth>().CurrentHealth <= 0)
             {
-                break;
+                continue;
             }
             YakuzaCAI.Agent_Target = SystemManager.Instance.m_Character.transform;
             YakuzaCAI.ChangeMoveMode(CharacterAI.MoveMode.Attack);

@@ -1,0 +1,187 @@
+using UnityEngine;
+using Opsive.ThirdPersonController;
+using Opsive.ThirdPersonController.Integrations.EVP;
+using Yuremono;
+
+namespace Player
+{
+    // The town's life: seats and a bed, the cars and their repair, the segway course, doors and the school gate,
+    // the physics props and the swaying hair.
+    public static partial class Scenes
+    {
+        static partial void TownLife()
+        {
+            LifeSeats();
+            LifeCars();
+            LifeSegwayCourse();
+            LifeDoors();
+            LifeProps();
+            LifeSway();
+            LifeJetPacks();
+        }
+
+        // The jet pack on each made character's back opens by its blend shape.
+        static void LifeJetPacks()
+        {
+            foreach (CharacterStatus c in new[] { TownBoy, TownGirl })
+            {
+                GameObject pack = c.transform.Find("root/Hips/Spine/JetPack/JetPack").gameObject;
+                if (pack.GetComponent<SkinnedMeshRenderer>() == null) pack.AddComponent<SkinnedMeshRenderer>();
+            }
+        }
+
+        // A chair (with its sit trigger) and a bed (its own sleep trigger).
+        static void LifeSeats()
+        {
+            SitObject chair = Kit.Seat("Chair", null, new Vector3(5, 0, 5));
+            Kit.Set(Kit.Trigger<SitTrigger>("ChairTrigger", null, new Vector3(5, 0, 4)), "Sitobj", chair);
+
+            GameObject bed = Kit.Obj("Bed");
+            bed.transform.position = new Vector3(8, 0, 5);
+            bed.AddComponent<BoxCollider>().isTrigger = true;
+            SleepObject sleep = bed.AddComponent<SleepObject>();
+            sleep.SleepPosition = Kit.Obj("SleepPosition", bed).transform;
+            bed.AddComponent<SleepTrigger>();
+        }
+
+        // The player's sports car, parked, and a sedan on the road with its driver; the car manager repairs them.
+        static void LifeCars()
+        {
+            GameObject mine = Car("Car_SportsCar1", new Vector3(40, 0, -60));
+            mine.AddComponent<IsMyCar>();
+            mine.AddComponent<VehicleDisabler>();
+            GameObject sedan = Car("SedanCar1", new Vector3(60, 0, -60));
+            sedan.GetComponent<EVP.VehicleController>().throttleInput = 1f;
+            Kit.Set(TownManagers.transform.Find("CarManager").GetComponent<CarManager>(), "MyCars", new[] { mine, sedan });
+        }
+
+        static GameObject Car(string name, Vector3 position)
+        {
+            GameObject car = Kit.Obj(name);
+            car.tag = "Car";
+            car.transform.position = position;
+            car.AddComponent<Rigidbody>();
+            car.AddComponent<BoxCollider>();
+            car.AddComponent<EVP.VehicleController>();
+            car.AddComponent<EVP.VehicleAudio>();
+            car.AddComponent<EVP.VehicleStandardInput>();
+            car.AddComponent<EVP.VehicleTireEffects>();
+            car.AddComponent<EVP.VehicleDamage>();
+            CarHealth health = car.AddComponent<CarHealth>();
+            health.DamagedEffectON = true;
+            Kit.Set(health, "DamagedSmoke", Kit.Obj<ParticleSystem>("DamagedSmoke", car));
+            Kit.Set(health, "DamagedFire", Kit.Obj<ParticleSystem>("DamagedFire", car));
+            Kit.Set(health, "BrokenFire", Kit.Obj<ParticleSystem>("BrokenFire", car, false));
+            CarAttack attack = car.AddComponent<CarAttack>();
+            Kit.Set(attack, "m_AttackLayer", (LayerMask)(1 | LayerMask.GetMask("Player", "Enemy")));
+            // Seen by the camera: a car out of sight neither hurts nor is hurt.
+            Kit.Obj<IsRenderedCar>("Body", car).m_IsRender = true;
+            return car;
+        }
+
+        // The obstacle course on the harbour lot: its start trigger, start point, barriers, mines, two check points.
+        static void LifeSegwayCourse()
+        {
+            SyogaibutuManager course = Kit.Obj<SyogaibutuManager>("SyogaibutuManager");
+            Vector3 at = new Vector3(100, 0, 250);
+            GameObject start = Kit.Trigger<SegwayStartTrigger>("SegwayStartTrigger", null, at).gameObject;
+            GameObject startPoint = Kit.Obj("SegwayStartPoint", course.gameObject);
+            startPoint.transform.position = at + new Vector3(0, 0, 2);
+            GameObject segway = Kit.Obj<SegwayController>("Segway", course.gameObject).gameObject;
+            segway.tag = "Segway";
+            segway.transform.position = at + new Vector3(0, 0, 3);
+            course.Segways.Add(segway);
+            GameObject[] points = new GameObject[2];
+            for (int i = 0; i < points.Length; i++)
+            {
+                points[i] = Kit.Trigger<SyogaibutuCheckPoint>("CheckPoint" + i, course.gameObject, at + new Vector3(0, 0, 20 * (i + 1))).gameObject;
+            }
+            Kit.Set(course, "StartTrigger", start);
+            Kit.Set(course, "StartPoint", new[] { startPoint });
+            Kit.Set(course, "Baria", new[] { Kit.Obj("Baria0", course.gameObject) });
+            Kit.Set(course, "Jirai", new[] { Kit.Obj("Jirai0", course.gameObject) });
+            Kit.Set(course, "CheckPoint", points);
+            Kit.Set(course, "BombPoint", new Transform[0]);
+            // The course clerk asks whether to play (a talk choice: 1 play, 0 no).
+            GameObject clerk = Kit.Obj("SegwayClerk");
+            clerk.transform.position = at + new Vector3(2, 0, 0);
+            clerk.AddComponent<SegwaySentakuStart>();
+        }
+
+        // A sliding door, a swinging door (each opens for who enters its trigger) and the school gate (by the clock).
+        static void LifeDoors()
+        {
+            Door("SchoolDoor", new Vector3(0, 0, 30), DoorOpen.OpenType.Slide);
+            Door("GymDoor", new Vector3(10, 0, 30), DoorOpen.OpenType.Rotate);
+
+            KoumonGateManager gate = Kit.Obj<KoumonGateManager>("KoumonGate");
+            gate.transform.position = new Vector3(0, 0, 40);
+            Kit.Set(gate, "DoorL", Kit.Obj("GateL", gate.gameObject));
+            Kit.Set(gate, "DoorR", Kit.Obj("GateR", gate.gameObject));
+            gate.SlideLimit = 3f;
+        }
+
+        static void Door(string name, Vector3 position, DoorOpen.OpenType type)
+        {
+            DoorOpen door = Kit.Trigger<DoorOpen>(name, null, position);
+            door.openType = type;
+            door.moveXYZ = type == DoorOpen.OpenType.Slide ? DoorOpen.XYZ.X : DoorOpen.XYZ.Y;
+            Kit.Set(door, "DoorL", Kit.Obj("DoorL", door.gameObject));
+            Kit.Set(door, "DoorR", Kit.Obj("DoorR", door.gameObject));
+        }
+
+        // The cup ride's stage, the pool floor, a bomb, the breakable house and its angry neighbours, the layer and
+        // friction helpers.
+        static void LifeProps()
+        {
+            GameObject cup = Kit.Obj("CupRide");
+            cup.transform.position = new Vector3(-50, 0, -50);
+            GameObject stage = Kit.Obj("CupStage", cup);
+            stage.AddComponent<BoxCollider>();
+            stage.AddComponent<CupDodaiColls>().Stage = 0;
+            GameObject exitFloor = Kit.Obj("CupExitFloor", cup);
+            exitFloor.AddComponent<BoxCollider>();
+            exitFloor.AddComponent<CupDodaiColReset>();
+
+            Kit.Trigger<PoolTransformUp>("PoolFloor", null, new Vector3(-30, 1, -30));
+
+            BombEnterTrigger bomb = Kit.Obj<BombEnterTrigger>("Bomb");
+            bomb.transform.position = new Vector3(-20, 0, -20);
+            bomb.gameObject.AddComponent<SphereCollider>();
+            Kit.Set(bomb, "m_AttackLayer", (LayerMask)(1 | LayerMask.GetMask("Player", "Enemy")));
+            Kit.Set(bomb, "m_DamageAmount", 30f);
+
+            GameObject house = Kit.Obj("House");
+            house.transform.position = new Vector3(-60, 0, 20);
+            house.AddComponent<BoxCollider>();
+            HouseBreak breaker = house.AddComponent<HouseBreak>();
+            Kit.Set(breaker, "DissObj", Kit.Obj("HouseRoof"));
+            Kit.Set(breaker, "ObjRigidbody", Kit.Obj("HouseDebris", null, false));
+            BuildingBreakManager mob = Kit.Obj<BuildingBreakManager>("BuildingBreakManager");
+            GameObject spawn = Kit.Obj("MobSpawnPoint", mob.gameObject);
+            spawn.transform.position = new Vector3(-60, 0, 30);
+            Kit.Set(mob, "SpawnPoint", spawn.transform);
+            Kit.Set(mob, "CharaObj", Kit.Character("AngryMan", mob.gameObject, -1, 0, spawn.transform.position, false, false).gameObject);
+
+            LayerCollisionIgnores ignores = Kit.Obj<LayerCollisionIgnores>("LayerCollisionIgnores");
+            ignores.layer = LayerMask.GetMask("Player");
+            ignores.ignores = LayerMask.GetMask("Sit", "Sleep");
+            GameObject slide = Kit.Obj("IceSlide");
+            slide.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Ice" };
+            slide.AddComponent<ColliderToFrictionLess>();
+        }
+
+        // A ponytail: two bones under a sway manager, the tip held off by a collider sphere at the head.
+        static void LifeSway()
+        {
+            GameObject hair = Kit.Obj<YureManager>("Ponytail").gameObject;
+            hair.transform.position = new Vector3(0, 1.6f, 60);
+            GameObject bone = Kit.Obj("HairBone", hair);
+            GameObject tip = Kit.Obj("HairTip", bone);
+            tip.transform.localPosition = new Vector3(0.3f, 0, 0);
+            YureBone spring = bone.AddComponent<YureBone>();
+            spring.child = tip.transform;
+            Kit.Obj<YureCollider>("Head", hair).radius = 0.1f;
+        }
+    }
+}
