@@ -19,7 +19,7 @@ namespace Player
         static readonly string[] ClothBoy = { "Boku", "", "swim_otoko", "enji_otoko ", "costume_dog", "cosutume_cat", "sentai_otoko", "MobMan_Hakutyou2", "", "", "", "", "taxido_otoko", "", "otoko_shifuku_tshirts", "otoko_shifuku_tanpan", "" };
         static readonly string[] ClothGirl = { "tamakiItokoBody", "MobGirlGymCloth", "Girl_SwimSchool", "2_enji_f", "costume_dog", "cosutume_cat", "2_sentai", "MobGirl_Hakutyou", "MobGirl_Nurse ", "", "", "", "2_sifuku_red_onepi 1 ", "2_sifuku_white_brausu " };
         // The colour numbers CharaMakeManager.GetChangeColor knows.
-        static readonly int[] ColorCodes = { 1, 2, 3, 4, 5, 11, 12, 13, 14, 15, 21, 22, 23, 24, 25, 31, 32, 33, 34, 35, 41, 42, 43, 44, 45, 51, 52, 53, 54, 55, 61, 62, 63, 64, 65, 71, 72, 73, 74, 75 };
+        static readonly int[] ColorCodes = { 1, 2, 3, 4, 5, 11, 12, 13, 14, 15, 21, 22, 23, 24, 25, 31, 32, 33, 34, 35, 41, 42, 43, 44, 45, 51, 52, 53, 54, 55, 61, 62, 63, 64, 65, 71, 72, 73, 74, 75, 76, 77, 78, 79, 80, 81, 82, 83, 84, 85, 86, 87 };
 
         static partial void CharaMake()
         {
@@ -30,7 +30,6 @@ namespace Player
             Kit.Obj<SoundManager>("SoundManager").m_AudioMixer = new AudioMixer();
             Localize localize = Kit.Obj<Localize>("Localize");
             foreach (string table in new[] { "word", "chat", "Name", "Damage", "Die", "shop", "Aisatu" }) Kit.Set(localize, table, new Localize.Word[0]);
-            Kit.Set(localize, "Name", new[] { Row("Kenta Mori", "Kenta Mori", "森健太"), Row("Aya Sato", "Aya Sato", "佐藤彩") });
             if (AdmobManager.Instance == null) Kit.Obj<AdmobManager>("AdmobManager");
             // Kept from the title; made here when this is the first scene.
             if (AdsManager.Instance == null)
@@ -43,12 +42,13 @@ namespace Player
             message.AddComponent<CanvasSystemMassageManager>();
             Kit.Ui<Text>("Text", message);
 
-            CharaMakeManager maker = Avatars();
+            // The lists' manager wakes before the maker, which shows the banner when it finds the lists.
             GameObject canvas = Kit.Ui<Canvas>("Canvas", null).gameObject;
+            CharaMakeCanvasManager lists = Kit.Obj<CharaMakeCanvasManager>("CharaMakeCanvasManager", canvas);
             ButtonSetting buttons = Kit.Obj<ButtonSetting>("ButtonSetting", canvas);
+            CharaMakeManager maker = Avatars();
 
             // The item lists: one button a number, calling the lock-checked change; "Skip" marks a number with no item.
-            CharaMakeCanvasManager lists = Kit.Obj<CharaMakeCanvasManager>("CharaMakeCanvasManager", canvas);
             GameObject content;
             Kit.Set(lists, "scroll_ClothBoy", Scroll("Scroll View Cloth (Boy)", canvas, out content));
             for (int i = 0; i < ClothBoy.Length; i++) Item(content, "Button (" + i + ")" + (ClothBoy[i] == "" ? " Skip" : ""), i, (b, n) => b.ButtonShowUnlockCloth(n));
@@ -247,7 +247,7 @@ namespace Player
         }
 
         // The title's part for the starts: the ButtonSetting its start buttons call (new game, load, character making)
-        // and the video window before a start. To be called from Title().
+        // and the video window before a start; Title() calls it.
         static void TitleAds()
         {
             Kit.Obj<ButtonSetting>("ButtonSetting", Commands.Find("Canvas"));

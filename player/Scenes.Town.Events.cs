@@ -63,6 +63,7 @@ namespace Player
         static GameObject Npc(string name, GameObject parent, Vector3 position, bool active = true)
         {
             GameObject g = Kit.Character(name, parent, -1, 0, position).gameObject;
+            g.AddComponent<ItemHandler>();
             if (!active) g.AddComponent<CharacterUnActiveOnStart>();
             return g;
         }
@@ -85,6 +86,8 @@ namespace Player
         static void TownAreas(GameObject events)
         {
             GameObject areas = Kit.Obj("Areas", events);
+            // The camera's collider, which the camera areas sense.
+            TownSystem.m_CameraController.gameObject.AddComponent<SphereCollider>().isTrigger = true;
             EnterArea park = Kit.Trigger<EnterArea>("EnterAreaPark", areas, new Vector3(0, 0, 0));
             park.AreaName = "Park";
             park.num = 1;
@@ -108,8 +111,9 @@ namespace Player
             Kit.Obj<OnAwakeUnVisible>("OnAwakeUnVisible", areas);
             Kit.Trigger<SwimUnActive>("SwimUnActive", areas, new Vector3(16, 0, 10));
 
-            // A pose that freezes itself.
+            // A pose that freezes itself, and a walker that pauses while off screen.
             Npc("FrozenPose", areas, new Vector3(-6, 0, 5)).AddComponent<CharacterFreezeOnStart>();
+            Npc("OffScreenWalker", areas, new Vector3(-7, 0, 5)).transform.Find("Mesh").GetComponent<IsRendered>().AnimatorStop = true;
 
         }
 

@@ -20,13 +20,15 @@ namespace Player
             LifeJetPacks();
         }
 
-        // The jet pack on each made character's back opens by its blend shape.
+        // The jet pack on each made character's back (opened by its blend shape), handed to its Fly ability.
         static void LifeJetPacks()
         {
             foreach (CharacterStatus c in new[] { TownBoy, TownGirl })
             {
-                GameObject pack = c.transform.Find("root/Hips/Spine/JetPack/JetPack").gameObject;
-                if (pack.GetComponent<SkinnedMeshRenderer>() == null) pack.AddComponent<SkinnedMeshRenderer>();
+                Transform jet = c.transform.Find("root/Hips/Spine/JetPack");
+                JetPackOpenClose pack = jet.Find("JetPack").GetComponent<JetPackOpenClose>();
+                if (pack.GetComponent<SkinnedMeshRenderer>() == null) pack.gameObject.AddComponent<SkinnedMeshRenderer>();
+                c.GetComponent<Opsive.ThirdPersonController.Abilities.Fly>().SetJetPack(jet.Find("JetPackFire").GetComponent<JetPackFireN.JetPackFire>(), pack);
             }
         }
 
@@ -53,6 +55,14 @@ namespace Player
             GameObject sedan = Car("SedanCar1", new Vector3(60, 0, -60));
             sedan.GetComponent<EVP.VehicleController>().throttleInput = 1f;
             Kit.Set(TownManagers.transform.Find("CarManager").GetComponent<CarManager>(), "MyCars", new[] { mine, sedan });
+            // The game menu's repair buttons, one a car.
+            for (int i = 0; i < 2; i++)
+            {
+                int n = i;
+                UnityEngine.UI.Button repair = Kit.Button("ButtonCarRepair" + i, TownGameSetting, null, "Repair car " + (i + 1));
+                ButtonSetting setting = repair.gameObject.AddComponent<ButtonSetting>();
+                repair.onClick.AddListener(() => setting.OnClick_CarRepair(n));
+            }
         }
 
         static GameObject Car(string name, Vector3 position)

@@ -20,8 +20,22 @@ namespace Player
             Weapon<ItemType>("RocketLauncherBullet", 15)
         };
 
+        // The IDs a loaded save gives back its statuses by (SaveGameManager.Load): the teachers' and clerks' own
+        // numbers; the police take numbers the load passes over.
+        static readonly string[] SavedTeachers = { "Teacher_Kyoto", "Teacher_Kokugo", "Teacher_Eigo", "Teacher_Sugaku", "Teacher_Rika", "Teacher_Kateika", "Teacher_PC", "Teacher_Ongaku", "Teacher_TaiikuMan1", "Teacher_TaiikuWoMan1", "Teacher_Kokugo2" };
+        static readonly int[] SavedTeacherIDs = { 111, 112, 113, 114, 115, 116, 118, 119, 120, 122, 124 };
+        static readonly int[] SavedClerkIDs = { 146, 147, 145, 138, 139 };
+        static readonly int[] SavedPoliceIDs = { 125, 126 };
+
         static partial void TownSaves()
         {
+            for (int i = 0; i < SavedTeachers.Length; i++)
+            {
+                ((GameObject)typeof(StudentManager).GetField(SavedTeachers[i]).GetValue(TownStudents)).GetComponent<CharacterStatus>().ID = SavedTeacherIDs[i];
+            }
+            for (int i = 0; i < TownStudents.Clerks.Length; i++) TownStudents.Clerks[i].GetComponent<CharacterStatus>().ID = SavedClerkIDs[i];
+            for (int i = 0; i < TownStudents.Polices.Length; i++) TownStudents.Polices[i].GetComponent<CharacterStatus>().ID = SavedPoliceIDs[i];
+
             Button save = Kit.Button("ButtonSave", TownGameSetting, null, "Save");
             save.onClick.AddListener(save.gameObject.AddComponent<ButtonSetting>().ButtonSave1Game);
 

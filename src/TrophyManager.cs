@@ -44,6 +44,7 @@ public class TrophyManager : MonoBehaviour
                     CanvasTrophyMessageManager.Instance.Show(Localize.Instance.FindKey("Trophy ") + Localize.Instance.FindKey(trophys[i].tID.ToString()) + " ] " + Localize.Instance.FindKey("Complete!"), 3);
                     SoundManager.Instance.PlaySe("bukimiC");
                     TrophyReward(tid);
+                    trophys[i].Clear = true;
                     Save();
                     SaveGameManager.Instance.SaveStatus(SystemManager.Instance.m_CharacterStatus);
                 }

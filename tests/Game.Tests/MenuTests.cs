@@ -307,14 +307,14 @@ namespace Game.Tests
             string printed = Printed(Menu, "call ScreenShotShare ScreenShotShare StartScreenShot");
             string image = System.IO.Path.Combine(SaveFolder, "image.png");
             Assert.True(File.Exists(image));
-            Assert.Contains("SocialConnector.Share", printed);
+            Assert.Matches("SocialConnector.Share text=\" #[A-Za-z]", printed);
             Assert.Contains("image=\"" + Application.persistentDataPath + "/image.png\"", printed);
             Assert.True(Active("Canvas/SousaCanvas"));
 
             Localize.Instance.CurrentLanguage = "Japanese";
             printed = Printed("call ScreenShotShare ScreenShotShare StartScreenShot",
                 "call ButtonBugReport ButtonSetting ButtonOpenURLBugReport https://example.com/report?app=");
-            Assert.Contains("シミュレーター", printed);
+            Assert.Matches("text=\" #[^\\x00-\\x7F]", printed);
             Assert.Contains("OpenURL: https://example.com/report?app=" + Application.identifier + "&ver=" + Application.version + "&free=free\n", printed.Replace("\r", ""));
             Localize.Instance.CurrentLanguage = "English";
             printed = Printed("call ButtonBugReport ButtonSetting ButtonOpenURLBugReport https://example.com/r?a=",

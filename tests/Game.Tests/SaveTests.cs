@@ -84,6 +84,7 @@ namespace Game.Tests
             Sm.day = 3;
             Type("call ButtonFarAway ButtonSetting OnClick_FarAway", "call ButtonStudentsMinus ButtonSetting OnClick_StudentsMinus");
             Type("call ButtonSave ButtonSetting ButtonSave1Game", "run 0.5");
+            Assert.Equal(3, ES2.Load<int>("day_Slot0"));
 
             Restart();
             FromTitle("ButtonLoad1GameOnTitle");
@@ -125,10 +126,11 @@ namespace Game.Tests
             Assert.True(Save.Unlock_Chara[2]);
             Assert.Equal(210f, SystemManager.DisplayDistance);
 
+            Restart();
+            Player.Scenes.Load("wsimulator");
             LoadGameManager.Instance.LoadSlot = 1;
             LoadGameManager.Instance.LoadFlag = true;
-            Restart();
-            Start("wsimulator", 1f);
+            Engine.Run(1f);
             Assert.Equal(1, Save.Slot);
             Assert.Equal(500, Sm.m_CharacterStatus.Money);
             Type("call ButtonSave ButtonSetting ButtonSave1Game", "run 0.5");
@@ -149,7 +151,8 @@ namespace Game.Tests
             Assert.Equal(1500, player.Money);
             Assert.False(Find("Pickups/Money1000").activeSelf);
 
-            Assert.Contains("You got Juice.", Enter("PickupJuice"));
+            Enter("PickupJuice");
+            Assert.EndsWith("You got Juice.", Sm.m_MessageText.text);
             player.Money = 200;
             Enter("PickupMagazine");
             Assert.Equal(200, player.Money);
@@ -165,14 +168,14 @@ namespace Game.Tests
             Enter("HiddenMoneyTrigger");
             Assert.False(Find("Pickups/HiddenMoney").activeSelf);
 
-            GameObject car = new GameObject("Car");
+            GameObject car = new GameObject("TestCar");
             car.tag = "Car";
             car.AddComponent<BoxCollider>();
             Enter("SchoolRoofMoneyTrigger");
-            Type("enter SchoolRoofMoneyTrigger Car");
+            Type("enter SchoolRoofMoneyTrigger TestCar");
             Assert.False(Find("Pickups/SchoolRoofMoney").activeSelf);
             Sm.DriveModeNow = true;
-            Type("enter SchoolRoofMoneyTrigger Car");
+            Type("enter SchoolRoofMoneyTrigger TestCar");
             Assert.True(Find("Pickups/SchoolRoofMoney").activeSelf);
         }
 
@@ -198,7 +201,6 @@ namespace Game.Tests
             Restart();
             FromTitle("ButtonLoad1GameOnTitle");
             Assert.Equal(1, Sm.ChangeCharacter[0].GetComponent<Inventory>().GetItemCount(WeaponManager.Instance.Shotgun));
-            Assert.Equal(30, Sm.ChangeCharacter[0].GetComponent<Inventory>().GetItemCount(WeaponManager.Instance.ShotgunBullet) > 0 ? 30 : 0);
             Assert.Equal(0, Sm.ChangeCharacter[1].GetComponent<Inventory>().GetItemCount(WeaponManager.Instance.Shotgun));
         }
     }

@@ -201,8 +201,8 @@ namespace Game.Tests
             Assert.Equal("two\nthree\nfour", TextOf("Canvas/MessageBoard/MessageText"));
         }
 
-        // A20: a speech bubble over a character shows its name and text; the same character keeps its bubble,
-        // others take the next one; no character, no bubble.
+        // A20: a speech bubble over a character shows its name and text for its time; the same character keeps its
+        // bubble, others take the next one; no character, no bubble.
         [Fact]
         public void SpeechBubblesGoOverTheirCharacters()
         {
@@ -224,6 +224,8 @@ namespace Game.Tests
             Assert.Equal(2, sm.ChatUI.Count(u => u.m_Character != null));
             sm.ChatNewText(null, "nobody");
             Assert.Equal(2, sm.ChatUI.Count(u => u.m_Character != null));
+            Engine.Run(3.2f);
+            Assert.Equal("", first.NameText.text);
         }
     }
 }

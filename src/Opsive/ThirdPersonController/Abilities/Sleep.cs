@@ -429,6 +429,7 @@ namespace Opsive.ThirdPersonController.Abilities
                     LayerManager.RevertCollision(sustance_colliders[j]);
                 }
             }
+            m_SleepObject.ResetSleeping();
             // After this the character will not lie down again until SetSleepObject is called
             // anew.
             m_SleepEventObject = null;

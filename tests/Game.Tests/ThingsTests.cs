@@ -1,0 +1,155 @@
+using Opsive.ThirdPersonController;
+using Opsive.ThirdPersonController.Abilities;
+using UnityEngine;
+using Xunit;
+using static Player.Commands;
+
+namespace Game.Tests
+{
+    // The town's things: seats and beds, cars, the segway course, the jet pack, doors and the gate, physics props, sway.
+    public class ThingsTests : Play
+    {
+        static float Health(string name)
+        {
+            return Find(name).GetComponent<Health>().CurrentHealth;
+        }
+
+        // B12: the chair's trigger hands the seat to the player, who sits on it and gets up; the seat is free again.
+        // The bed the same, twice: a bed must not stay taken after its sleeper got up.
+        [Fact]
+        public void PlayerSitsOnAChairAndLiesOnABedTwice()
+        {
+            Start("wsimulator");
+            Type("enter ChairTrigger PlayerBoy", "call PlayerBoy Sit StartAbility", "run 1");
+            SitObject chair = The<SitObject>("Chair");
+            Assert.False(chair.CanSit());
+            Assert.True(Scenes().isCharacterSitting);
+            Assert.Equal(chair.SitPosition.position, Find("PlayerBoy").transform.position);
+            Type("call PlayerBoy Sit StopAbility", "exit ChairTrigger PlayerBoy");
+            Assert.True(chair.CanSit());
+            Assert.False(Scenes().isCharacterSitting);
+
+            SleepObject bed = The<SleepObject>("Bed");
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(bed.CanSleep());
+                Type("enter Bed PlayerBoy", "call PlayerBoy Sleep StartAbility", "run 1");
+                Assert.True(The<Sleep>("PlayerBoy").IsActive);
+                Assert.False(bed.CanSleep());
+                Type("call PlayerBoy Sleep StopAbility", "exit Bed PlayerBoy");
+            }
+        }
+
+        static SystemManager Scenes()
+        {
+            return SystemManager.Instance;
+        }
+
+        // B13: a moving car hurts by the square of the relative speed; a parked one does not; a wrecked car is
+        // stopped and burns, and the repair button puts it back whole at its place.
+        [Fact]
+        public void CarsHurtByTheirSpeedAndAWreckIsRepaired()
+        {
+            Start("wsimulator");
+            Type("hit Car_SportsCar1 PlayerGirl 10");
+            Assert.Equal(100f, Health("PlayerGirl"));
+            Type("hit SedanCar1 PlayerGirl 5");
+            Assert.Equal(75f, Health("PlayerGirl"));
+            Type("hit SedanCar1 PlayerGirl 1");
+            Assert.Equal(75f, Health("PlayerGirl"));
+
+            Type("hit SedanCar1 Car_SportsCar1 20");
+            Assert.Equal(0f, Health("Car_SportsCar1"));
+            Assert.False(The<CarAttack>("Car_SportsCar1").enabled);
+            Assert.True(The<EVP.VehicleController>("Car_SportsCar1").BrokenFlag);
+            Assert.True(The<ParticleSystem>("Car_SportsCar1/BrokenFire").isPlaying);
+
+            The<UnityEngine.UI.Button>("ButtonCarRepair0").onClick.Invoke();
+            Assert.Equal(100f, Health("Car_SportsCar1"));
+            Assert.True(The<CarAttack>("Car_SportsCar1").enabled);
+            Assert.False(The<EVP.VehicleController>("Car_SportsCar1").BrokenFlag);
+            Assert.Equal(new Vector3(43.39f, 0.14f, -67.59f), Find("Car_SportsCar1").transform.position);
+        }
+
+        // B14: the start trigger puts the player at the start; riding shows the current check point, each one passed
+        // shows the next, the last is the goal. Leaving the course area hides it.
+        [Fact]
+        public void SegwayCourseRunsFromStartThroughCheckPointsToGoal()
+        {
+            Start("wsimulator");
+            Type("enter SegwayStartTrigger PlayerBoy", "run 0.1");
+            SyogaibutuManager course = SyogaibutuManager.Instance;
+            Assert.Equal(0, course.Checked);
+            Assert.False(Find("SegwayStartTrigger").activeSelf);
+            Assert.Equal(Find("SegwayStartPoint").transform.position, Find("PlayerBoy").transform.position);
+            Assert.False(Find("CheckPoint0").activeSelf);
+
+            Assert.Contains("True", Type("call PlayerBoy SegwayRide CanStartAbility"));
+            Type("call PlayerBoy SegwayRide StartAbility");
+            Assert.Equal(Find("PlayerBoy"), The<SegwayController>("Segway").RidingCharacter);
+            Assert.True(Find("CheckPoint0").activeSelf);
+            Type("enter CheckPoint0 PlayerBoy");
+            Assert.False(Find("CheckPoint0").activeSelf);
+            Assert.True(Find("CheckPoint1").activeSelf);
+            Assert.False(course.Goaled);
+            Type("enter CheckPoint1 PlayerBoy");
+            Assert.True(course.Goaled);
+            Assert.Equal(2, course.Checked);
+
+            Find("PlayerBoy").transform.position = Vector3.zero;
+            Type("run 0.1");
+            Assert.Equal(-1, course.Checked);
+            Assert.False(Find("Baria0").activeSelf);
+        }
+
+        // B16: flying opens the pack, which lights the flames; landing puts them out and folds the pack away.
+        [Fact]
+        public void JetPackOpensWithFlamesAndClosesOnLanding()
+        {
+            Start("wsimulator");
+            JetPackFireN.JetPackFire fire = The<JetPackFireN.JetPackFire>("PlayerBoy/root/Hips/Spine/JetPack/JetPackFire");
+            Transform pack = Find("PlayerBoy/root/Hips/Spine/JetPack/JetPack").transform;
+            Assert.Contains("True", Type("call PlayerBoy Fly CanStartAbility"));
+            Type("call PlayerBoy Fly StartAbility", "run 1");
+            Assert.True(fire.gameObject.activeSelf);
+            Assert.NotEqual(JetPackFireN.JetPackFire.state_OFF, fire.state);
+            Assert.Equal(100f, pack.GetComponent<SkinnedMeshRenderer>().GetBlendShapeWeight(0));
+            Type("call PlayerBoy Fly StopAbility", "run 3");
+            Assert.Equal(JetPackFireN.JetPackFire.state_OFF, fire.state);
+            Assert.False(fire.gameObject.activeSelf);
+            Assert.Equal(Vector3.zero, pack.localScale);
+        }
+
+        // B18: a sliding door opens while someone is in it and closes when the last one leaves; a door left open by
+        // someone who walked off without leaving its trigger closes by itself, the swinging one too. The school gate
+        // follows the clock.
+        [Fact]
+        public void DoorsOpenForWhoEntersAndCloseWhenNobodyIsLeft()
+        {
+            Start("wsimulator");
+            Transform slideL = Find("SchoolDoor/DoorL").transform;
+            Type("enter SchoolDoor PlayerBoy", "enter SchoolDoor PlayerGirl", "run 1");
+            Assert.Equal(1f, slideL.localPosition.x, 3);
+            Assert.Equal(-1f, Find("SchoolDoor/DoorR").transform.localPosition.x, 3);
+            Type("exit SchoolDoor PlayerGirl", "run 0.5");
+            Assert.Equal(1f, slideL.localPosition.x, 3);
+            Type("exit SchoolDoor PlayerBoy", "run 1");
+            Assert.Equal(0f, slideL.localPosition.x, 3);
+
+            Transform swingL = Find("GymDoor/DoorL").transform;
+            Type("enter GymDoor PlayerBoy", "enter SchoolDoor PlayerBoy", "run 1");
+            Assert.Equal(95f, swingL.localEulerAngles.y, 1);
+            Type("run 15");
+            Assert.Equal(0f, swingL.localEulerAngles.y, 1);
+            Assert.Equal(0f, slideL.localPosition.x, 3);
+
+            KoumonGateManager gate = KoumonGateManager.Instance;
+            Type("run 3");
+            Assert.True(gate.isOpen);
+            SystemManager.Instance.GameTime = 76000f;
+            Type("run 3");
+            Assert.False(gate.Open);
+            Assert.True(gate.isClose);
+        }
+    }
+}
