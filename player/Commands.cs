@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Player
@@ -22,7 +23,8 @@ namespace Player
         // Runs one command line; false when the player should stop.
         public bool Execute(string line)
         {
-            string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            // Words are split on blanks; a name with blanks is written in double quotes.
+            string[] w = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
             if (w.Length == 0 || w[0].StartsWith("#")) return true;
             try
             {

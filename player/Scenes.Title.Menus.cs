@@ -36,8 +36,8 @@ namespace Player
             CanvasUIRedrawManager redraw = Kit.Obj<CanvasUIRedrawManager>("CanvasUIRedrawManager");
             redraw.LocalizeUI = new[]
             {
-                Label(open.transform.Find("Text").gameObject),
-                Label(Commands.Find("Canvas/LoadButton/Text"))
+                TitleLabel(open.transform.Find("Text").gameObject),
+                TitleLabel(Commands.Find("Canvas/LoadButton/Text"))
             };
         }
 
@@ -46,7 +46,7 @@ namespace Player
             return Kit.Button(name, parent, null, label).gameObject.AddComponent<ButtonSetting>();
         }
 
-        static LocalizeUI Label(GameObject text)
+        static LocalizeUI TitleLabel(GameObject text)
         {
             return text.AddComponent<LocalizeUI>();
         }

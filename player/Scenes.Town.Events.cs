@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using Opsive.ThirdPersonController;
 using Opsive.ThirdPersonController.Abilities;
 using SWS;
@@ -59,7 +58,8 @@ namespace Player
 
         // An event character: a mob without an ID (-1), as the scripts treat those who are nobody's friend.
         // One that waits hidden for its event starts in the scene and hides itself after its first frame
-        // (CharacterUnActiveOnStart), so its AI has found its body when the event shows it.
+        // (CharacterUnActiveOnStart), so its AI has found its body when the event shows it. Event characters fight,
+        // and CharacterAI.Attack turns on their ItemHandler.
         static GameObject Npc(string name, GameObject parent, Vector3 position, bool active = true)
         {
             GameObject g = Kit.Character(name, parent, -1, 0, position).gameObject;
@@ -82,7 +82,7 @@ namespace Player
             return points;
         }
 
-        // B17: the camera areas, the school room flags, the shown and hidden groups, the off-screen dummies.
+        // B17: the camera areas, the school room flags, the shown and hidden groups, the poses and the off-screen pause.
         static void TownAreas(GameObject events)
         {
             GameObject areas = Kit.Obj("Areas", events);
@@ -113,8 +113,9 @@ namespace Player
 
             // A pose that freezes itself, and a walker that pauses while off screen.
             Npc("FrozenPose", areas, new Vector3(-6, 0, 5)).AddComponent<CharacterFreezeOnStart>();
-            Npc("OffScreenWalker", areas, new Vector3(-7, 0, 5)).transform.Find("Mesh").GetComponent<IsRendered>().AnimatorStop = true;
-
+            GameObject walker = Npc("OffScreenWalker", areas, new Vector3(-7, 0, 5));
+            walker.transform.Find("Mesh").GetComponent<IsRendered>().AnimatorStop = true;
+            Kit.Obj<SkinnedMeshRenderer>("Face", walker).gameObject.AddComponent<IsRenderedFace>();
         }
 
         // C1: the night school, 19:00-24:00 with the player in the school: a skeleton that sits at desks and two statues.
@@ -280,7 +281,12 @@ namespace Player
             GameObject root = Kit.Obj("SwanBoats", events);
             SwanManager swan = Kit.Obj<SwanManager>("SwanManager", root);
             var boats = new GameObject[3];
-            for (int i = 0; i < boats.Length; i++) boats[i] = Kit.Seat("SwanBoat" + i, root, new Vector3(-200 + 5 * i, 0, -120), false).gameObject;
+            for (int i = 0; i < boats.Length; i++)
+            {
+                SitObject boat = Kit.Seat("SwanBoat" + i, root, new Vector3(-200 + 5 * i, 0, -120), false);
+                boat.TrophySitCheck = true;
+                boats[i] = boat.gameObject;
+            }
             Kit.Set(swan, "SwanS", boats);
         }
 

@@ -11,6 +11,9 @@ namespace Player
     {
         static partial void TownLife()
         {
+            LifeLayers();
+            LifeSchedules();
+            LifeMovePoints();
             LifeSeats();
             LifeCars();
             LifeSegwayCourse();
@@ -30,6 +33,112 @@ namespace Player
                 if (pack.GetComponent<SkinnedMeshRenderer>() == null) pack.gameObject.AddComponent<SkinnedMeshRenderer>();
                 c.GetComponent<Opsive.ThirdPersonController.Abilities.Fly>().SetJetPack(jet.Find("JetPackFire").GetComponent<JetPackFireN.JetPackFire>(), pack);
             }
+        }
+
+        // People are on the "Player" layer, which the alert and the door's stuck check look for.
+        static void LifeLayers()
+        {
+            int layer = LayerMask.NameToLayer("Player");
+            TownBoy.gameObject.layer = layer;
+            TownGirl.gameObject.layer = layer;
+            foreach (Transform person in TownCast.transform)
+            {
+                if (person.gameObject.layer == 0) person.gameObject.layer = layer;
+            }
+        }
+
+        // Class 1-1's day, every day of the week: walk to the school gate, sit at one's own classroom seat, go home.
+        // Each block's times are those of its CharacterAI_Set entry.
+        static void LifeSchedules()
+        {
+            GameObject root = Kit.Obj("Schedules", TownManagers);
+            Transform gate = Kit.Obj("SchoolGatePoint", root).transform;
+            gate.position = new Vector3(0, 0, 45);
+            CharacterAI_Set.CharacterAI_TimeExt[] day =
+            {
+                Block(root, "GotoSchool1_1", 7, 0, 8, 30, Move("GotoSchool", CharacterAI.MoveMode.Goto, gate)),
+                Block(root, "Class1_1", 8, 30, 12, 0, Move("Class1_1_Classroom", CharacterAI.MoveMode.GotoSeatAuto, null, CharacterAI.ActionMode.Sit)),
+                Block(root, "AfterSchool1_1", 15, 30, 23, 0, Move("GotoHome", CharacterAI.MoveMode.GotoHome, null)),
+            };
+            var week = (CharacterAI_Set[])typeof(StudentManager).GetField("AISet1_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
+            foreach (CharacterAI_Set set in week) set.AItime = day;
+            foreach (GameObject student in TownStudents.Students1_1)
+            {
+                Transform home = Kit.Obj(student.name + "Home", root).transform;
+                home.position = student.transform.position + new Vector3(0, 0, -30);
+                student.GetComponent<CharacterStatus>().HomePoint = home;
+                student.GetComponent<CharacterAI>().WakeupON = true;
+            }
+        }
+
+        // Where NPCs run to when attacked (both by the police box: whoever gets there reports the attacker), one walk
+        // route, and the teachers' lecterns by floor and room ([floor].trm[room], rooms 1 and 2).
+        static void LifeMovePoints()
+        {
+            AI_MovePointManager points = Kit.Obj<AI_MovePointManager>("AI_MovePointManager", TownManagers);
+            Vector3 koban = new Vector3(120, 0, -40);
+            points.RunawayPoint = new[] { Kit.Obj("RunawayPointKouban1", points.gameObject).transform, Kit.Obj("RunawayPointKouban2", points.gameObject).transform };
+            points.RunawayPoint[0].position = koban;
+            points.RunawayPoint[1].position = koban + new Vector3(3, 0, 0);
+            Kit.Trigger<PoliceRunawayKobanTrigger>("KobanTrigger", null, koban + new Vector3(1, 0, -3));
+
+            MovePoints route = Kit.Obj<MovePoints>("MovePointsSchoolRoad", points.gameObject);
+            route.MovePoint = new[] { Kit.Obj("Road0", route.gameObject).transform, Kit.Obj("Road1", route.gameObject).transform };
+            route.MovePoint[1].position = new Vector3(0, 0, 40);
+            route.MovePointCnct0 = new Transform[0];
+            route.MovePointCnct1 = new Transform[0];
+            Kit.Set(points, "m_movePoints", new[] { route });
+
+            string[] sides = { "C", "L", "R", "Rotate" };
+            AI_MovePointManager.Kyodan[][] lecterns = new AI_MovePointManager.Kyodan[4][];
+            for (int k = 0; k < 4; k++)
+            {
+                lecterns[k] = new AI_MovePointManager.Kyodan[4];
+                for (int floor = 0; floor < 4; floor++)
+                {
+                    lecterns[k][floor] = new AI_MovePointManager.Kyodan { trm = new Transform[3] };
+                    for (int room = 1; room < 3; room++)
+                    {
+                        Transform t = Kit.Obj("Kyodan" + sides[k] + floor + "_" + room, points.gameObject).transform;
+                        t.position = new Vector3(-25 - room * 5, floor * 4, -5 - k);
+                        lecterns[k][floor].trm[room] = t;
+                    }
+                }
+            }
+            points.KyodanPosC = lecterns[0];
+            points.KyodanPosL = lecterns[1];
+            points.KyodanPosR = lecterns[2];
+            points.KyodanPosRotate = lecterns[3];
+        }
+
+        static CharacterAI_Time.NextMove Move(string title, CharacterAI.MoveMode mode, Transform point, CharacterAI.ActionMode then = CharacterAI.ActionMode.None)
+        {
+            var move = new CharacterAI_Time.NextMove
+            {
+                title = title,
+                Purpose = CharacterAI.PurposeMode.Student,
+                MoveMode = mode,
+                CompliteNext = false,
+                Patrol = point != null,
+                patrolMode = CharacterAI.PatrolMode.Point,
+                PatrolPoint = new[] { point },
+                nextActionMode = then,
+                Chatstrs = new string[0],
+                week = new CharacterAI_Time.Week(),
+            };
+            return move;
+        }
+
+        static CharacterAI_Set.CharacterAI_TimeExt Block(GameObject root, string name, int h1, int m1, int h2, int m2, params CharacterAI_Time.NextMove[] moves)
+        {
+            CharacterAI_Time time = Kit.Obj<CharacterAI_Time>(name, root);
+            time.SetNextMove(moves);
+            return new CharacterAI_Set.CharacterAI_TimeExt
+            {
+                BeginTimeE = new CharacterAI_Time.Times(h1, m1, 0),
+                EndTimeE = new CharacterAI_Time.Times(h2, m2, 0),
+                AItime = time,
+            };
         }
 
         // A chair (with its sit trigger) and a bed (its own sleep trigger).

@@ -5,8 +5,8 @@ namespace Player
 {
     // The town's shops: each has its shop area (ShoppingTrigger: the buy button and the goods with their prices), its
     // door (ShopEnterTrigger, the clerk greets again on the way in), its clerk (one of StudentManager's Clerks) and its
-    // building (ShopDestroyTrigger: hitting it turns the clerk against the attacker). A nurse heals for money
-    // (the talk menu's "other" choice).
+    // building (ShopDestroyTrigger: hitting it turns the clerk against the attacker). Also the talk menu's choice
+    // buttons, and a nurse who heals for money (the talk menu's "other" choice).
     public static partial class Scenes
     {
         static partial void TownShops()

@@ -230,7 +230,7 @@ public class CharacterAI : MonoBehaviour
         }
         m_FinalIKControllerBridge = GetComponent<Opsive.ThirdPersonController.Integration.FinalIK.FinalIKControllerBridge>();
         m_BoneScriptAnimation = GetComponent<BoneScriptAnimation>();
-        BoneScriptAnimeAttached = true;
+        BoneScriptAnimeAttached = m_BoneScriptAnimation != null;
         m_chatEvent = GetComponent<ChatEvent>();
         m_Health = GetComponent<Health>();
         m_RigidbodyCC = GetComponent<RigidbodyCharacterController>();
@@ -2831,7 +2831,7 @@ public class CharacterAI : MonoBehaviour
             {
                 if (Agent_Target.name.IndexOf("Kouban")>=0)
                 {
-                    if (m_Attacker != null)
+                    if (m_Attacker[0] != null)
                     {
                         if (m_Attacker[0].tag == "Player")
                         {

@@ -64,7 +64,7 @@ public partial class CharacterPointManager : MonoBehaviour
             m_IsRenderedDummy[UpdateCnt].PositionUpdate();
         }
         UpdateCnt++;
-        if (UpdateCnt > DummyCnt)
+        if (UpdateCnt >= DummyObj.GetLength(0))
         {
             UpdateCnt = 0;
         }

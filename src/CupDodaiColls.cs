@@ -16,7 +16,7 @@ public partial class CupDodaiColls : MonoBehaviour
 
     void OnCollisionEnter(Collision col)
     {
-        if (col.gameObject.tag == "Player"|| col.gameObject.tag == "Character1"|| col.gameObject.tag == "Enemy")
+        if (col.gameObject.tag == "Player"|| col.gameObject.tag == "Character 1"|| col.gameObject.tag == "Enemy")
         {
             //キャラを返す
             int i = CheckChara(col,true);
@@ -41,7 +41,7 @@ public partial class CupDodaiColls : MonoBehaviour
 
     void OnCollisionExit(Collision col)
     {
-        if (col.gameObject.tag == "Player" || col.gameObject.tag == "Character1" || col.gameObject.tag == "Enemy")
+        if (col.gameObject.tag == "Player" || col.gameObject.tag == "Character 1" || col.gameObject.tag == "Enemy")
         {
             int i = CheckChara(col,false);
 

@@ -44,6 +44,7 @@ public class ItemListManager : MonoBehaviour
     public void GetItemHandPosition(ItemSub itemsub, CharacterStatus cstatus=null)
     {
         Transform item = itemsub.transform;
+        CharacterStatus holder = cstatus != null ? cstatus : m_CharacterStatus;
         bool isMixamo = false;
         if (cstatus == null)
         {
@@ -65,12 +66,12 @@ public class ItemListManager : MonoBehaviour
                 item.localPosition = new Vector3(0.021f, -0.126f, -0.063f);
                 item.localRotation = Quaternion.Euler(0.0f, 0.0f, -12.1f);
             }
-            else if (SystemManager.Instance.isCatButler(m_CharacterStatus.gameObject))
+            else if (SystemManager.Instance.isCatButler(holder.gameObject))
             {
                 item.localPosition = new Vector3(0.0821f, -0.10539f, -0.2213f);
                 item.localRotation = Quaternion.Euler(11.28f, 6.061f, -61.502f);
             }
-            else if (SystemManager.Instance.isChild(m_CharacterStatus.gameObject))
+            else if (SystemManager.Instance.isChild(holder.gameObject))
             {
                 item.localPosition = new Vector3(0.0082f, -0.0761f, -0.09f);
                 item.localRotation = Quaternion.Euler(7, 11.365f, -64.96f);
@@ -87,7 +88,7 @@ public class ItemListManager : MonoBehaviour
                     item.localPosition = new Vector3(0.1361f, -0.063f, 0.054f);
                     item.localRotation = Quaternion.Euler(23.8f, -69.04f, 25);
                 }
-                else if (SystemManager.Instance.isCatButler(m_CharacterStatus.gameObject))
+                else if (SystemManager.Instance.isCatButler(holder.gameObject))
                 {
                     item.localPosition = new Vector3(0.14f, 0.049f, -0.483f);
                     item.localRotation = Quaternion.Euler(23.8f, -69.04f, -96.122f);
@@ -105,7 +106,7 @@ public class ItemListManager : MonoBehaviour
                     item.localPosition = new Vector3(0.1361f, -0.0414f, -0.0951f);
                     item.transform.localRotation = Quaternion.Euler(26.0f, -69.04f, 27.5f);
                 }
-                else if (SystemManager.Instance.isCatButler(m_CharacterStatus.gameObject))
+                else if (SystemManager.Instance.isCatButler(holder.gameObject))
                 {
                     item.transform.localPosition = new Vector3(0.1388f, -0.042f, -0.088f);
                     item.transform.localRotation = Quaternion.Euler(31.046f, -25.876f, -157.022f);
@@ -124,12 +125,12 @@ public class ItemListManager : MonoBehaviour
                 item.localPosition = new Vector3(-0.026f, -0.043f, 0.109f);
                 item.localRotation = Quaternion.Euler(-33.331f, 1.574f, 49.007f);
             }
-            else if (SystemManager.Instance.isCatButler(m_CharacterStatus.gameObject))
+            else if (SystemManager.Instance.isCatButler(holder.gameObject))
             {
                 item.localPosition = new Vector3(0.04f, -0.039f, -0.246f);
                 item.localRotation = Quaternion.Euler(70.79f, -37.971f, -60.615f);
             }
-            else if (SystemManager.Instance.isChild(m_CharacterStatus.gameObject))
+            else if (SystemManager.Instance.isChild(holder.gameObject))
             {
                 item.localPosition = new Vector3(0.0172f, 0.0219f, -0.0824f);
                 item.localRotation = Quaternion.Euler(61.165f, -69.723f, -88.69601f);
@@ -200,7 +201,7 @@ public class ItemListManager : MonoBehaviour
                         give.GetComponent<RigidbodyCharacterController>().TryStartGenericAnime("", "talk_deney", false, false);
                         give.GetComponent<CharacterAI>().DanceRotateRestartInvoke();
                     }
-                    else if (((!pi) && give.items.Count >= 2 && give.items[0].type == ItemSub.Type.Eat) || !give.AddItem(itemsub[choice]) || give.ID == -1)
+                    else if (((!pi) && give.items.Count >= 2 && give.items[0].type == ItemSub.Type.Eat) || give.ID == -1 || !give.AddItem(itemsub[choice]))
                     {
                         give.GetComponent<ChatEvent>().Chat(SingletonMonoBehaviour<Localize>.Instance.FindKey("Items are full."), 4.0f);
                     }

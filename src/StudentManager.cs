@@ -183,7 +183,7 @@ public partial class StudentManager:MonoBehaviour
 
 		Outc2_2[4,0]  = 6;
 		Outc2_2[4,1]  = 8;
-		Outc2_2[4,1]  = 10;
+		Outc2_2[4,2]  = 10;
 
 		
 		//５段階、５人減らす

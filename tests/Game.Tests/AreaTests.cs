@@ -92,6 +92,17 @@ namespace Game.Tests
             Assert.True(walker.GetComponent<RigidbodyCharacterController>().enabled);
             Assert.True(mesh.GetComponent<IsRendered>()._isRendered);
 
+            // The face seen with the hips drifted from the root brings the controller back; with the body hidden
+            // it takes the bones down.
+            walker.GetComponent<RigidbodyCharacterController>().enabled = false;
+            walker.transform.Find("root/Hips").localPosition = new Vector3(0.7f, 0, 0);
+            walker.transform.Find("Face").gameObject.SendMessage("OnBecameVisible");
+            Assert.True(walker.GetComponent<RigidbodyCharacterController>().enabled);
+            mesh.SetActive(false);
+            walker.transform.Find("Face").gameObject.SendMessage("OnBecameVisible");
+            Assert.False(walker.transform.Find("root").gameObject.activeSelf);
+            mesh.SetActive(true);
+
             mesh.SendMessage("OnBecameInvisible");
             walker.GetComponent<Health>().InstantDeath();
             mesh.SendMessage("OnBecameVisible");
@@ -132,6 +143,20 @@ namespace Game.Tests
             Assert.True(swim.IsActive);
             Type("enter SwimUnActive Student1");
             Assert.False(swim.IsActive);
+        }
+        // Every off-screen dummy is walked on in turn for its character, not only those up to the one added last.
+        [Fact]
+        public void EveryOffScreenDummyIsWalkedOn()
+        {
+            Start("wsimulator");
+            GameObject first = CharacterPointManager.Instance.Add(Find("Student1"), 5);
+            GameObject second = CharacterPointManager.Instance.Add(Find("Student2"), 2);
+            Engine.Run(4f);
+            foreach (GameObject dummy in new[] { first, second })
+            {
+                var last = typeof(IsRenderedDummy).GetField("LastTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                Assert.True((float)last.GetValue(dummy.GetComponent<IsRenderedDummy>()) > 1f, dummy.name);
+            }
         }
     }
 }

@@ -197,18 +197,17 @@ namespace Game.Tests
             Assert.Equal(RigidbodyConstraints.None, bell.GetComponent<Rigidbody>().constraints);
         }
 
-        // C7: the swan boats are out 9:00-18:00; after hours they go, except one somebody sits in.
+        // C7: the swan boats are out 9:00-18:00 and riding one clears its trophy; after hours they go, except one
+        // somebody sits in.
         [Fact]
         public void SwanBoatsOutByDayKeptWhileTaken()
         {
             Start("wsimulator");
-            At(10f, new Vector3(0, 0, 0));
+            At(10f, new Vector3(-195, 0, -120));
             Assert.True(Enumerable.Range(0, 3).All(i => Find("SwanBoat" + i).activeSelf));
-            var sit = Sm.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.Sit>();
-            sit.SetSitObject(The<SitObject>("SwanBoat1"));
-            sit.StartAbility();
-            Engine.Run(1f);
+            SitOn("SwanBoat1");
             Assert.True(The<SitObject>("SwanBoat1").isSitting());
+            Assert.True(Cleared(Trophy.ID.Yuenchi_SwanBoat));
             At(18.5f, new Vector3(0, 0, 0));
             Assert.False(Find("SwanBoat0").activeSelf);
             Assert.True(Find("SwanBoat1").activeSelf);

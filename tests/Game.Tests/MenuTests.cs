@@ -43,7 +43,8 @@ namespace Game.Tests
             return captured.ToString();
         }
 
-        // A9: the menu opens over the game; system, help and trophy panels open from it and close back to the game.
+        // A9: the menu opens over the game; system (its language change redrawn and kept), help and trophy panels
+        // open from it and close back to the game.
         [Fact]
         public void MenuPanelsOpenAndCloseBackToTheGame()
         {
@@ -54,9 +55,12 @@ namespace Game.Tests
             Type("call Canvas/CanvasGameSetting/ButtonSystem ButtonSetting OnClickSystem");
             Assert.True(Active("Canvas/CanvasSystemSetting"));
             Assert.False(Active("Canvas/CanvasGameSetting"));
+            Type("call Canvas/CanvasSystemSetting/Button_Language ButtonSetting ButtonChangeLanguage");
+            Assert.Equal("メニュー", TextOf("Canvas/SousaCanvas/ButtonMenu/Text"));
             Type("call Canvas/CanvasSystemSetting/ButtonBack ButtonSetting OnClickBack");
             Assert.False(Active("Canvas/CanvasSystemSetting"));
             Assert.True(Active("Canvas/SousaCanvas"));
+            Assert.Equal("Japanese", ES2.Load<string>("CurrentLanguage"));
 
             Type(Menu, "call ButtonHelp ButtonSetting ButtonHelp");
             Assert.Equal(0f, Time.timeScale);

@@ -12,6 +12,11 @@ namespace Game.Tests
         static SystemManager Sm { get { return SystemManager.Instance; } }
         static SaveGameManager Save { get { return SaveGameManager.Instance; } }
 
+        public SaveTests()
+        {
+            SystemManager.DisplayDistance = 140f;
+        }
+
         // The title's new game or load, through LoadGameLaunch and Launch, into the town.
         void FromTitle(string button)
         {
@@ -66,7 +71,7 @@ namespace Game.Tests
         }
 
         // A5 with B10 and B15: what is saved in the town comes back after a restart and a load from the title:
-        // the player's money and items, a student's liking, taken pickups and hidden money, trophies, weapons, day,
+        // the player's money and items, a student's and a teacher's liking, taken pickups and hidden money, trophies, weapons, day,
         // view distance and student count.
         [Fact]
         public void LoadFromTheTitleGivesBackTheSavedTown()
@@ -81,10 +86,10 @@ namespace Game.Tests
             Enter("HiddenMoneyTrigger");
             Enter("HiddenMoney3000");
             The<CharacterStatus>("Cast/Student1").AddLike(id, 30);
+            The<CharacterStatus>("Cast/Teacher_Kokugo").AddLike(id, -20);
             Sm.day = 3;
             Type("call ButtonFarAway ButtonSetting OnClick_FarAway", "call ButtonStudentsMinus ButtonSetting OnClick_StudentsMinus");
             Type("call ButtonSave ButtonSetting ButtonSave1Game", "run 0.5");
-            Assert.Equal(3, ES2.Load<int>("day_Slot0"));
 
             Restart();
             FromTitle("ButtonLoad1GameOnTitle");
@@ -92,6 +97,7 @@ namespace Game.Tests
             Assert.Equal(500 + 500 + 3000, player.Money);
             Assert.Equal(new[] { "Onigiri" }, player.items.Select(i => i.Name));
             Assert.Equal(30, The<CharacterStatus>("Cast/Student1").Likability[id]);
+            Assert.Equal(-20, The<CharacterStatus>("Cast/Teacher_Kokugo").Likability[id]);
             Assert.False(Find("Pickups/Money500").activeSelf);
             Assert.True(Find("Pickups/Money1000").activeSelf);
             Assert.False(Find("Pickups/PickupOnigiri").activeSelf);

@@ -11,6 +11,7 @@ namespace Game.Tests
     public class ShopTests : Play
     {
         CharacterStatus Player { get { return SystemManager.Instance.m_CharacterStatus; } }
+        static string Message { get { return SystemManager.Instance.m_MessageText.text; } }
 
         static string Said(GameObject who)
         {
@@ -54,13 +55,15 @@ namespace Game.Tests
         public void TooLittleMoneyOrAFullItemBoxBuysNothing()
         {
             Start("wsimulator");
-            Assert.Contains("You dont have enough money", Buy("Conveni", 3));
+            Buy("Conveni", 3);
+            Assert.Contains("You dont have enough money", Message);
             Assert.Equal(500, Player.Money);
             Assert.Empty(Player.items);
             Assert.False(SystemManager.Instance.isWaitingSentaku);
 
             for (int i = 0; i < 10; i++) Player.items.Add(Find("Cola").GetComponent<ItemSub>());
-            Assert.Contains("Itembox is full.", Buy("Conveni", 1));
+            Buy("Conveni", 1);
+            Assert.Contains("Itembox is full.", Message);
             Assert.Equal(500, Player.Money);
             Assert.Equal(10, Player.items.Count);
         }
@@ -103,10 +106,11 @@ namespace Game.Tests
             Assert.Equal(Player.HandRtrm, Find("Onigiri").transform.parent);
             Assert.Equal("Munch munch... Delicious!", Said(Player.gameObject));
             Assert.Equal(1f, Time.timeScale);
-            Assert.Contains("没物品", Type("call ItemListCanvas ItemListManager ShowCharacterItem Use", "get MessageText Text text"));
+            Type("call ItemListCanvas ItemListManager ShowCharacterItem Use");
+            Assert.Contains("没物品", Message);
         }
-        // B9 give, from the talk menu: a full partner refuses food and the player keeps it; a hungry one takes it,
-        // thanks, and both like each other more by (price + hunger / 2) / 50.
+        // B9 give, from the talk menu: a full partner refuses food, a nameless one (ID -1) takes nothing, and the
+        // player keeps it; a hungry one takes it, thanks, and both like each other more by (price + hunger / 2) / 50.
         [Fact]
         public void GivingFoodRaisesLikingUnlessThePartnerIsFull()
         {
@@ -118,6 +122,16 @@ namespace Game.Tests
             Type("run 0.1", "call TalkCanvas ButtonSentakuSi OnSentakuPress 3", "run 0.1", "call ItemListCanvas ButtonSentakuSi OnSentakuPress 1", "run 0.1");
             Assert.Equal("ハラいっぱいだ！", Said(partner.gameObject));
             Assert.Single(Player.items);
+
+            partner.Hungry = 50;
+            int id = partner.ID;
+            partner.ID = -1;
+            TalkManager.Instance.ShowTalk(partner.gameObject);
+            Type("run 0.1", "call TalkCanvas ButtonSentakuSi OnSentakuPress 3", "run 0.1", "call ItemListCanvas ButtonSentakuSi OnSentakuPress 1", "run 0.1");
+            Assert.Equal("Items are full.", Said(partner.gameObject));
+            Assert.Single(Player.items);
+            Assert.Empty(partner.items);
+            partner.ID = id;
 
             partner.Hungry = 50;
             TalkManager.Instance.ShowTalk(partner.gameObject);
@@ -139,8 +153,6 @@ namespace Game.Tests
             ItemSub onigiri = Find("Onigiri").GetComponent<ItemSub>();
             npc.items.Add(onigiri);
             Engine.Run(4f);
-            var cai = npc.GetComponent<CharacterAI>();
-            System.Console.WriteLine("DBG mode " + cai.isMoveMode + " hungry " + npc.Hungry + " en " + cai.enabled + " active " + npc.gameObject.activeInHierarchy + " frame " + Time.frameCount + " t " + Time.time);
             Assert.Empty(npc.items);
             Assert.Equal(npc.HandRtrm, onigiri.transform.parent);
             Assert.Equal("Munch munch... Delicious!", Said(npc.gameObject));
@@ -154,13 +166,13 @@ namespace Game.Tests
             Start("wsimulator");
             ShopDestroyTrigger shop = The<ShopDestroyTrigger>("Shops/GunShop/Building");
             shop.Damage(10, Vector3.zero, Vector3.zero, 0, Player.gameObject, shop.gameObject);
-            string said = Type("run 0.1");
+            Engine.Run(0.1f);
             CharacterStatus clerk = The<CharacterStatus>("Clerk1");
             CharacterAI ai = clerk.GetComponent<CharacterAI>();
             Assert.Equal(-100, clerk.Likability[Player.ID]);
             Assert.Same(Player.gameObject, ai.GetAttacker());
             Assert.Equal(CharacterAI.MoveMode.Attack, ai.isMoveMode);
-            Assert.Contains("警察に通報された！注意！", said);
+            Assert.Contains("警察に通報された！注意！", Message);
             Assert.Equal(CharacterAI.MoveMode.Attack, The<CharacterAI>("Police0").isMoveMode);
             Assert.Same(Player.gameObject, The<CharacterAI>("Police1").GetAttacker());
 
@@ -183,8 +195,9 @@ namespace Game.Tests
             {
                 shop.enabled = true;
                 shop.Damage(10, Vector3.zero, Vector3.zero, 0, Player.gameObject, shop.gameObject);
-                string said = Type("run 2");
-                Assert.Equal(i < 3, said.Contains("警察の増援が来た！注意！"));
+                SystemManager.Instance.m_MessageText.text = "";
+                Engine.Run(2f);
+                Assert.Equal(i < 3, Message.Contains("警察の増援が来た！注意！"));
                 Assert.Equal(2 * System.Math.Min(i, 2), parent.transform.childCount);
             }
             CharacterAI backup = parent.transform.GetChild(0).GetComponent<CharacterAI>();

@@ -151,5 +151,63 @@ namespace Game.Tests
             Assert.False(gate.Open);
             Assert.True(gate.isClose);
         }
+
+        // B19: the cup ride carries who stands on its stage (NPCs too) and its exit floor lets them off; the pool floor
+        // lifts a sunk NPC; a bomb hurts and is spent; a house rammed hard enough falls and four seconds later an angry
+        // neighbour comes for the player; a slide gives what touches it its friction-less material.
+        [Fact]
+        public void PhysicsPropsCarryLiftHurtAndBreak()
+        {
+            Start("wsimulator");
+            Transform stage = Find("CupStage").transform;
+            Type("hit CupStage PlayerGirl 1", "hit CupStage PlayerBoy 1");
+            Assert.Equal(stage.parent, Find("PlayerGirl").transform.parent);
+            Assert.Equal(stage.parent, Find("PlayerBoy").transform.parent);
+            Type("hit CupExitFloor PlayerGirl 1");
+            Assert.Null(Find("PlayerGirl").transform.parent);
+
+            Find("PlayerGirl").transform.position = new Vector3(-30, 0.5f, -30);
+            Type("enter PoolFloor PlayerGirl");
+            Assert.Equal(1.919f, Find("PlayerGirl").transform.position.y, 3);
+
+            Type("hit Bomb PlayerGirl 1");
+            Assert.Equal(70f, Health("PlayerGirl"));
+            Assert.False(Find("Bomb").activeSelf);
+
+            Type("hit House PlayerBoy 4");
+            Assert.True(Find("House").activeSelf);
+            Type("hit House PlayerBoy 5");
+            Assert.False(Find("House").activeSelf);
+            Assert.False(Find("HouseRoof").activeSelf);
+            Assert.True(Find("HouseDebris").activeSelf);
+            Type("run 4.5");
+            CharacterAI mob = null;
+            foreach (CharacterAI ai in Object.FindObjectsOfType<CharacterAI>())
+            {
+                if (ai.name.StartsWith("AngryMan") && ai.gameObject.activeInHierarchy) mob = ai;
+            }
+            Assert.NotNull(mob);
+            Assert.Equal(Find("PlayerBoy"), mob.m_Attacker[0]);
+
+            Type("hit IceSlide PlayerGirl 1");
+            Assert.Equal("Ice", Find("PlayerGirl").GetComponent<Collider>().material.name);
+        }
+
+        // B20: a ponytail sways down under its small weight and keeps its length; a sphere in the way pushes it out.
+        [Fact]
+        public void PonytailDroopsKeepsItsLengthAndIsPushedOutOfTheHead()
+        {
+            Start("wsimulator");
+            Transform bone = Find("Ponytail/HairBone").transform;
+            Transform tip = Find("Ponytail/HairBone/HairTip").transform;
+            Type("run 2");
+            Assert.True(tip.position.y < bone.position.y - 0.0005f);
+            Assert.Equal(0.3f, Vector3.Distance(bone.position, tip.position), 3);
+
+            Transform head = Find("Ponytail/Head").transform;
+            head.position = tip.position + new Vector3(0, -0.1f, 0);
+            Type("run 0.5");
+            Assert.True(Vector3.Distance(tip.position, head.position) >= 0.149f);
+        }
     }
 }

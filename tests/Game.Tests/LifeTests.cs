@@ -1,0 +1,126 @@
+using System.Reflection;
+using Opsive.ThirdPersonController;
+using UnityEngine;
+using Xunit;
+using static Player.Commands;
+
+namespace Game.Tests
+{
+    // Town life: what follows the clock, the schedules, the wake-up list, NPC reactions, clothes and status.
+    public class LifeTests : Play
+    {
+        static string Bgm()
+        {
+            AudioSource source = (AudioSource)typeof(SoundManager).GetField("bgmSource", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SoundManager.Instance);
+            return source.clip == null ? null : source.clip.name;
+        }
+
+        // B1: skipping time turns the light to evening and night and the music to the night tune, and makes every
+        // NPC take up what its timetable says for the new time (each clears its own flag in its turn).
+        [Fact]
+        public void LightMusicAndNpcsFollowTheClock()
+        {
+            Start("wsimulator");
+            SystemManager sm = SystemManager.Instance;
+            Light light = The<Light>("Directional Light");
+            Assert.Equal(sm.LightColors[0], light.color);
+            Assert.Equal("bgm_main", Bgm());
+
+            while (sm.GameTime < 63000f) Type("call ButtonNextTime ButtonSetting OnClickNextTime");
+            Assert.Equal(sm.LightColors[1], light.color);
+            Assert.Equal(sm.LightIntensitys[1], light.intensity);
+            Assert.Equal("bgm_main", Bgm());
+            int teacher = The<CharacterStatus>("Teacher_Kokugo").ID;
+            Assert.True(sm.AItimeUpdate[teacher]);
+
+            Type("run 3.5");
+            Assert.False(sm.AItimeUpdate[teacher]);
+            Assert.True(sm.AItimeUpdate[150]);
+
+            while (sm.GameTime < 72000f) Type("call ButtonNextTime ButtonSetting OnClickNextTime");
+            Assert.Equal(sm.LightColors[2], light.color);
+            Assert.Equal("bgm_night", Bgm());
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime");
+            Assert.Equal(1, sm.day);
+            Assert.Equal(sm.LightColors[0], light.color);
+            Assert.Equal("bgm_main", Bgm());
+        }
+
+        // B2: class 1-1 walks its timetable: to the school gate in the morning, each to its own classroom seat at
+        // 8:30 (ChairManager by ID), home after school.
+        [Fact]
+        public void StudentsWalkToSchoolSitInClassAndGoHome()
+        {
+            Start("wsimulator", 1f);
+            CharacterAI one = The<CharacterAI>("Student1"), two = The<CharacterAI>("Student2");
+            Assert.Equal("GotoSchool", one.AItitle);
+            Assert.Equal(Find("SchoolGatePoint").transform.position, one.transform.position);
+
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 5");
+            Assert.Equal("Class1_1_Classroom", one.AItitle);
+            Assert.Equal(ChairManager.Instance.IDCheck(1, CharacterAI.Room.Classroom), one.m_SittingSeat);
+            Assert.Equal(Find("ClassroomChair2").GetComponent<SitObject>(), two.m_SittingSeat);
+            Assert.True(one.m_Sit.IsActive);
+            Assert.True(two.m_Sit.IsActive);
+            Assert.False(one.m_SittingSeat.CanSit());
+
+            for (int i = 0; i < 3; i++) Type("call ButtonNextTime ButtonSetting OnClickNextTime");
+            Type("run 3.5");
+            Assert.Equal("GotoHome", one.AItitle);
+            Assert.False(one.m_Sit.IsActive);
+            Type("run 20");
+            Assert.True(Vector3.Distance(Find("Student1Home").transform.position, one.transform.position) < 1.5f);
+        }
+
+        // B4: hit by the player, a teacher runs off (alerting the one beside him, who flees too) to the police box,
+        // where the report sets the police on the player.
+        [Fact]
+        public void HurtNpcFleesAlertsOthersAndReportsThePlayerToThePolice()
+        {
+            Start("wsimulator");
+            GameObject player = Find("PlayerBoy");
+            CharacterAI teacher = The<CharacterAI>("Teacher_Kokugo"), other = The<CharacterAI>("Teacher_Kokugo2");
+            teacher.GetComponent<Health>().Damage(10f, teacher.transform.position, Vector3.zero, 0f, player, teacher.gameObject);
+            Type("run 1.5");
+            Assert.Equal(CharacterAI.MoveMode.Runaway, teacher.isMoveMode);
+            Assert.Equal(player, teacher.GetAttacker());
+            Assert.Equal(CharacterAI.MoveMode.Runaway, other.isMoveMode);
+            Assert.Contains(teacher.Agent_Target, AI_MovePointManager.Instance.RunawayPoint);
+
+            string message = "";
+            for (int i = 0; i < 60 && !message.Contains("警察に通報された！注意！"); i++)
+            {
+                Type("run 1");
+                message += SystemManager.Instance.m_MessageText.text;
+            }
+            Assert.Contains("警察に通報された！注意！", message);
+            Assert.True(Vector3.Distance(teacher.Agent_Target.position, teacher.transform.position) < 1.5f);
+            CharacterAI police = The<CharacterAI>("Police0");
+            Assert.Equal(CharacterAI.MoveMode.Attack, police.isMoveMode);
+            Assert.Equal(player, police.GetAttacker());
+        }
+
+        // B3: a student knocked out in class is back, alive and on the way to school, the next morning, not before.
+        [Fact]
+        public void KnockedOutStudentIsBackTheNextSchoolDay()
+        {
+            Start("wsimulator", 1f);
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 4");
+            CharacterAI one = The<CharacterAI>("Student1");
+            Health health = one.GetComponent<Health>();
+            health.Damage(500f, one.transform.position, Vector3.zero, 0f, Find("PlayerBoy"), one.gameObject);
+            Assert.False(health.IsAlive());
+            Assert.Equal(1, one.WakeupDay);
+
+            while (SystemManager.Instance.day == 0) Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 0.5");
+            Assert.False(health.IsAlive());
+            SystemManager.Instance.GameTime = one.WakeupTime + 60f;
+            Type("run 1");
+            Assert.True(health.IsAlive());
+            Assert.True(one.gameObject.activeSelf);
+            Assert.Equal(one.WakeupPos, one.transform.position);
+            Type("run 3.5");
+            Assert.Equal("GotoSchool", one.AItitle);
+        }
+    }
+}
