@@ -14,6 +14,8 @@ namespace Player
             LifeLayers();
             LifeSchedules();
             LifeMovePoints();
+            LifeClothes();
+            LifeSnacks();
             LifeSeats();
             LifeCars();
             LifeSegwayCourse();
@@ -58,6 +60,8 @@ namespace Player
             {
                 Block(root, "GotoSchool1_1", 7, 0, 8, 30, Move("GotoSchool", CharacterAI.MoveMode.Goto, gate)),
                 Block(root, "Class1_1", 8, 30, 12, 0, Move("Class1_1_Classroom", CharacterAI.MoveMode.GotoSeatAuto, null, CharacterAI.ActionMode.Sit)),
+                Block(root, "Pool1_1", 12, 0, 13, 0, Move("Pool_Swim", CharacterAI.MoveMode.Action, null, CharacterAI.ActionMode.None, CharacterAI.ActionMode.ChangeSwim)),
+                Block(root, "Class1_1b", 13, 0, 15, 30, Move("Class1_1_Classroom", CharacterAI.MoveMode.GotoSeatAuto, null, CharacterAI.ActionMode.Sit)),
                 Block(root, "AfterSchool1_1", 15, 30, 23, 0, Move("GotoHome", CharacterAI.MoveMode.GotoHome, null)),
             };
             var week = (CharacterAI_Set[])typeof(StudentManager).GetField("AISet1_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
@@ -69,6 +73,36 @@ namespace Player
                 student.GetComponent<CharacterStatus>().HomePoint = home;
                 student.GetComponent<CharacterAI>().WakeupON = true;
             }
+        }
+
+        // The girl of class 1-1 (ID 2, body number 1) has her swimsuit body waiting; the face moves over to it.
+        static void LifeClothes()
+        {
+            CharacterBaseManager bodies = TownManagers.transform.Find("CharacterBaseManager").GetComponent<CharacterBaseManager>();
+            GameObject girl = TownStudents.Students1_1[1];
+            CharacterStatus swim = Kit.Character("GirlSwim2", TownCast, 2, 1, girl.transform.position, false, false);
+            swim.gameObject.layer = LayerMask.NameToLayer("Player");
+            Transform head = girl.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head");
+            Kit.Obj("face", head.gameObject);
+            Kit.Obj("eyes", head.gameObject);
+            Kit.Obj("eyes", swim.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head").gameObject);
+            Kit.Set(bodies, "MobBody_GirlSwim", new[] { null, swim.gameObject });
+        }
+
+        // The English teacher carries a rice ball and the science teacher a tea; they eat and drink when hungry.
+        static void LifeSnacks()
+        {
+            Snack(TownStudents.Teacher_Eigo, "Rice ball", ItemSub.Type.Eat, 30);
+            Snack(TownStudents.Teacher_Rika, "Tea", ItemSub.Type.Drink, 10);
+        }
+
+        static void Snack(GameObject holder, string name, ItemSub.Type type, int recovery)
+        {
+            ItemSub item = Kit.Obj<ItemSub>(name, holder, false);
+            item.Name = name;
+            item.type = type;
+            item.Recovery = recovery;
+            holder.GetComponent<CharacterStatus>().items.Add(item);
         }
 
         // Where NPCs run to when attacked (both by the police box: whoever gets there reports the attacker), one walk
@@ -111,7 +145,7 @@ namespace Player
             points.KyodanPosRotate = lecterns[3];
         }
 
-        static CharacterAI_Time.NextMove Move(string title, CharacterAI.MoveMode mode, Transform point, CharacterAI.ActionMode then = CharacterAI.ActionMode.None)
+        static CharacterAI_Time.NextMove Move(string title, CharacterAI.MoveMode mode, Transform point, CharacterAI.ActionMode then = CharacterAI.ActionMode.None, CharacterAI.ActionMode now = CharacterAI.ActionMode.None)
         {
             var move = new CharacterAI_Time.NextMove
             {
@@ -123,6 +157,7 @@ namespace Player
                 patrolMode = CharacterAI.PatrolMode.Point,
                 PatrolPoint = new[] { point },
                 nextActionMode = then,
+                actionMode = now,
                 Chatstrs = new string[0],
                 week = new CharacterAI_Time.Week(),
             };

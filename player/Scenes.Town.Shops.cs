@@ -11,12 +11,13 @@ namespace Player
     {
         static partial void TownShops()
         {
+            if (System.Environment.GetEnvironmentVariable("NOSHOPS") != null) return;
             GameObject shops = Kit.Obj("Shops");
-            Shop(shops, "Conveni", new Vector3(60, 0, -30), TownStudents.Clerks[0], false,
+            Shop(shops, "Conveni", new Vector3(200, 0, -300), TownStudents.Clerks[0], false,
                 Goods("Onigiri", "Onigiri", ItemSub.Type.Eat, 150, 20),
                 Goods("Cola", "Cola", ItemSub.Type.Drink, 120, 10),
                 Goods("LovePotion", "Love Potion", ItemSub.Type.Medicine, 1000, 0));
-            Shop(shops, "GunShop", new Vector3(100, 0, -30), TownStudents.Clerks[1], true,
+            Shop(shops, "GunShop", new Vector3(240, 0, -300), TownStudents.Clerks[1], true,
                 Goods("PistolBullet", "Pistol Bullet", ItemSub.Type.PistolBullet, 300, 0, 30),
                 Goods("ShotGunBullet", "ShotGun Bullet", ItemSub.Type.ShotGunBullet, 500, 0, 10));
 
@@ -31,7 +32,7 @@ namespace Player
             }
 
             GameObject nurse = TownStudents.Clerks[3];
-            nurse.transform.position = new Vector3(140, 0, -30);
+            nurse.transform.position = new Vector3(280, 0, -300);
             nurse.GetComponent<ChatEvent>().TalkOther = "HEAL ￥3000";
         }
 

@@ -626,7 +626,7 @@ public partial class StudentManager:MonoBehaviour
 				WakeUp[count].gameObject.SetActive(true);
 				ai.Mesh.GetComponentInChildren<SkinnedMeshRenderer>().updateWhenOffscreen = false;
 
-				RagdollGenerater rg = GetComponent<RagdollGenerater>();
+				RagdollGenerater rg = WakeUp[count].GetComponent<RagdollGenerater>();
 				if(rg!=null){
 					rg.ResetRootPosition();
 				}

@@ -64,12 +64,11 @@ namespace Game.Tests
             Assert.True(two.m_Sit.IsActive);
             Assert.False(one.m_SittingSeat.CanSit());
 
-            for (int i = 0; i < 3; i++) Type("call ButtonNextTime ButtonSetting OnClickNextTime");
-            Type("run 3.5");
-            Assert.Equal("GotoHome", one.AItitle);
-            Assert.False(one.m_Sit.IsActive);
+            for (int i = 0; i < 3; i++) Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
+            Assert.Equal("GotoHome", two.AItitle);
+            Assert.False(two.m_Sit.IsActive);
             Type("run 20");
-            Assert.True(Vector3.Distance(Find("Student1Home").transform.position, one.transform.position) < 1.5f);
+            Assert.True(Vector3.Distance(Find("Student2Home").transform.position, two.transform.position) < 1.5f);
         }
 
         // B4: hit by the player, a teacher runs off (alerting the one beside him, who flees too) to the police box,
@@ -118,9 +117,57 @@ namespace Game.Tests
             Type("run 1");
             Assert.True(health.IsAlive());
             Assert.True(one.gameObject.activeSelf);
-            Assert.Equal(one.WakeupPos, one.transform.position);
-            Type("run 3.5");
             Assert.Equal("GotoSchool", one.AItitle);
+            Assert.Equal(Find("SchoolGatePoint").transform.position, one.transform.position);
+        }
+
+        // B5: at the pool the girl changes into her swimsuit body (which takes her place in the class list) and at
+        // the next lesson back into her uniform.
+        [Fact]
+        public void StudentChangesIntoSwimsuitAndBack()
+        {
+            Start("wsimulator", 1f);
+            GameObject girl = Find("Student2"), swim = Find("GirlSwim2");
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime", "call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
+            Assert.False(girl.activeSelf);
+            Assert.True(swim.activeSelf);
+            Assert.Equal(swim, StudentManager.Instance.Students1_1[1]);
+            Assert.Equal(girl.transform.position, swim.transform.position);
+            Assert.Equal(swim.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head"), Find("face").transform.parent);
+            Assert.Equal(2, swim.GetComponent<CharacterStatus>().ID);
+
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
+            Assert.True(girl.activeSelf);
+            Assert.False(swim.activeSelf);
+            Assert.Equal(girl, StudentManager.Instance.Students1_1[1]);
+            Assert.False(girl.GetComponent<CharacterAI>().isClothChanged);
+        }
+
+        // B6: a hurt, hungry NPC eats what it carries (healed by the item, less hungry, item gone), another drinks;
+        // a liking change is clamped and every change puts the character on the save's waiting list.
+        [Fact]
+        public void NpcsEatAndDrinkToHealAndStatusChangesWaitForTheSave()
+        {
+            Start("wsimulator");
+            CharacterStatus eigo = The<CharacterStatus>("Teacher_Eigo"), rika = The<CharacterStatus>("Teacher_Rika");
+            Health health = eigo.GetComponent<Health>();
+            health.Damage(50f, eigo.transform.position, Vector3.zero, 0f, null, eigo.gameObject);
+            rika.GetComponent<Health>().Damage(20f, rika.transform.position, Vector3.zero, 0f, null, rika.gameObject);
+            int hungry = eigo.Hungry;
+            Type("run 3.5");
+            Assert.Equal(80f, health.CurrentHealth);
+            Assert.Empty(eigo.items);
+            Assert.Equal(hungry + 1 - 100 / 20, eigo.Hungry);
+            Assert.Equal(90f, rika.GetComponent<Health>().CurrentHealth);
+            Assert.Empty(rika.items);
+
+            eigo.AddLike(8, 30);
+            eigo.AddLike(8, -2000);
+            Assert.Equal(-999, eigo.Likability[8]);
+            var waiting = (System.Collections.Generic.List<CharacterStatus>)typeof(SaveGameManager).GetField("CStatusList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SaveGameManager.Instance);
+            Assert.Contains(eigo, waiting);
+            Assert.Contains(rika, waiting);
+            Assert.Single(waiting, c => c == eigo);
         }
     }
 }
