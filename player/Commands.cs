@@ -158,6 +158,13 @@ namespace Player
             if (type == typeof(string)) return s;
             if (type.IsEnum) return Enum.Parse(type, s);
             if (type == typeof(bool)) return bool.Parse(s);
+            if (type == typeof(GameObject)) return Find(s);
+            if (typeof(Component).IsAssignableFrom(type)) return Find(s).GetComponent(type);
+            if (type == typeof(Vector3))
+            {
+                float[] v = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                return new Vector3(v[0], v[1], v[2]);
+            }
             return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
         }
     }

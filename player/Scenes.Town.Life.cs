@@ -23,6 +23,16 @@ namespace Player
             LifeProps();
             LifeSway();
             LifeJetPacks();
+            LifeKick();
+        }
+
+        // The made boy's kick: a foot collider, on only while the kick animation runs, that strikes as a melee weapon.
+        static void LifeKick()
+        {
+            GameObject foot = TownBoy.transform.Find("root/Hips/RightFoot").gameObject;
+            foot.AddComponent<CapsuleCollider>().enabled = false;
+            foot.AddComponent<KickAttackHitCollider>();
+            foot.AddComponent<Opsive.ThirdPersonController.MeleeWeapon>();
         }
 
         // The jet pack on each made character's back (opened by its blend shape), handed to its Fly ability.
@@ -89,7 +99,8 @@ namespace Player
             Kit.Set(bodies, "MobBody_GirlSwim", new[] { null, swim.gameObject });
         }
 
-        // The English teacher carries a rice ball and the science teacher a tea; they eat and drink when hungry.
+        // The English teacher carries a rice ball and the science teacher a tea; both have just eaten, and eat and drink
+        // when hungry again.
         static void LifeSnacks()
         {
             Snack(TownStudents.Teacher_Eigo, "Rice ball", ItemSub.Type.Eat, 30);
@@ -103,6 +114,7 @@ namespace Player
             item.type = type;
             item.Recovery = recovery;
             holder.GetComponent<CharacterStatus>().items.Add(item);
+            holder.GetComponent<CharacterStatus>().Hungry = 0;
         }
 
         // Where NPCs run to when attacked (both by the police box: whoever gets there reports the attacker), one walk
@@ -181,6 +193,12 @@ namespace Player
         {
             SitObject chair = Kit.Seat("Chair", null, new Vector3(5, 0, 5));
             Kit.Set(Kit.Trigger<SitTrigger>("ChairTrigger", null, new Vector3(5, 0, 4)), "Sitobj", chair);
+            // The torture room's electric chair: sitting on it is a trophy; its switch is an interactive target.
+            SitObject denki = Kit.Seat("GoumonDenkiIsu", null, new Vector3(5, 0, 12));
+            denki.TrophySitCheck = true;
+            denki.DenkiIsuPose = true;
+            denki.gameObject.AddComponent<DenkiIsuSwitchInteractive>();
+            Kit.Set(Kit.Trigger<SitTrigger>("DenkiIsuTrigger", null, new Vector3(5, 0, 11)), "Sitobj", denki);
 
             GameObject bed = Kit.Obj("Bed");
             bed.transform.position = new Vector3(8, 0, 5);
@@ -242,6 +260,7 @@ namespace Player
             GameObject startPoint = Kit.Obj("SegwayStartPoint", course.gameObject);
             startPoint.transform.position = at + new Vector3(0, 0, 2);
             GameObject segway = Kit.Obj<SegwayController>("Segway", course.gameObject).gameObject;
+            segway.AddComponent<BoxCollider>();
             segway.tag = "Segway";
             segway.transform.position = at + new Vector3(0, 0, 3);
             course.Segways.Add(segway);
@@ -336,6 +355,33 @@ namespace Player
             YureBone spring = bone.AddComponent<YureBone>();
             spring.child = tip.transform;
             Kit.Obj<YureCollider>("Head", hair).radius = 0.1f;
+
+            // A shop-window mannequin walking by bone script (its body seen), which is also a puppet that can lose
+            // its balance (its upper animator layers then drop out).
+            GameObject doll = Kit.Obj("Mannequin");
+            doll.transform.position = new Vector3(3, 0, 60);
+            Animator animator = doll.AddComponent<Animator>();
+            animator.layerCount = 3;
+            RigidbodyCharacterController controller = doll.AddComponent<RigidbodyCharacterController>();
+            Kit.Obj<SkinnedMeshRenderer>("Body", doll).isVisible = true;
+            GameObject hips = Kit.Obj("Hips", doll);
+            GameObject spine = Kit.Obj("Spine", hips);
+            GameObject chest = Kit.Obj("Chest", spine);
+            GameObject upper = Kit.Obj("UpperChest", chest);
+            Kit.Obj("Head", Kit.Obj("Neck", upper));
+            foreach (string side in new[] { "Left", "Right" })
+            {
+                GameObject arm = Kit.Obj(side + "UpperArm", Kit.Obj(side + "Shoulder", upper));
+                Kit.Obj(side + "Hand", Kit.Obj(side + "LowerArm", arm));
+                Kit.Obj(side + "Foot", Kit.Obj(side + "LowerLeg", Kit.Obj(side + "UpperLeg", hips)));
+            }
+            doll.AddComponent<BoneScriptAnimation>().animeID = BoneScriptAnimation.AnimeID.Walk1;
+            RootMotion.Dynamics.BehaviourPuppet puppet = doll.AddComponent<RootMotion.Dynamics.BehaviourPuppet>();
+            puppet.puppetMaster = doll.AddComponent<RootMotion.Dynamics.PuppetMaster>();
+            puppet.puppetMaster.targetAnimator = animator;
+            Opsive.ThirdPersonController.Integrations.PuppetMaster.PuppetController puppetController = doll.AddComponent<Opsive.ThirdPersonController.Integrations.PuppetMaster.PuppetController>();
+            Kit.Set(puppetController, "m_Puppet", puppet);
+            Kit.Set(puppetController, "m_Controller", controller);
         }
     }
 }

@@ -11,7 +11,6 @@ namespace Player
     {
         static partial void TownShops()
         {
-            if (System.Environment.GetEnvironmentVariable("NOSHOPS") != null) return;
             GameObject shops = Kit.Obj("Shops");
             Shop(shops, "Conveni", new Vector3(200, 0, -300), TownStudents.Clerks[0], false,
                 Goods("Onigiri", "Onigiri", ItemSub.Type.Eat, 150, 20),

@@ -128,7 +128,7 @@ namespace Player
             GameObject talk = Kit.Panel("TalkCanvas", canvas);
             TalkManager talkManager = talk.AddComponent<TalkManager>();
             Kit.Set(talkManager, "OtherText", Kit.Label("OtherText", talk));
-            Kit.Set(talkManager, "OtherButton", Kit.Button("OtherButton", talk, talkManager.Other).gameObject);
+            Kit.Set(talkManager, "OtherButton", Kit.Button("OtherButton", talk, () => SystemManager.Instance.ChoiceSentakusi = 9).gameObject);
             talk.AddComponent<OnAwakeUnVisible>();
 
             sm.ChatUI = new ChatHP_UI[3];
@@ -294,8 +294,8 @@ namespace Player
             }
         }
 
-        // A choice canvas: a SentakusiCommandManager with its title and four option buttons (ButtonSentakuSi
-        // presses 1..4) and a cancel button (0).
+        // A choice canvas: a SentakusiCommandManager with its title and ten option buttons (ButtonSentakuSi
+        // presses 1..10, as many as the item list fills) and a cancel button (0).
         static SentakusiCommandManager Choices(string name, GameObject canvas)
         {
             GameObject choice = Kit.Panel(name, canvas);
@@ -304,8 +304,8 @@ namespace Player
             command.Title = Kit.Label("Title", title);
             Kit.Set(command, "TitleObj", title);
             ButtonSentakuSi press = choice.AddComponent<ButtonSentakuSi>();
-            command.Sentakusi = new Button[4];
-            for (int i = 0; i < 4; i++)
+            command.Sentakusi = new Button[10];
+            for (int i = 0; i < 10; i++)
             {
                 int n = i + 1;
                 command.Sentakusi[i] = Kit.Button("Sentakusi" + n, choice, () => press.OnSentakuPress(n));

@@ -200,7 +200,7 @@ public class CharacterAI_Set : MonoBehaviour
                                 }
                                 if (kyodanNextTarget)
                                 {
-                                    nextMoves[cnt2].Agent_Target = KyodanReplace(nextMoves[cnt2].Agent_Target, classRoom);
+                                    nextMoves[cnt2].nextTarget = KyodanReplace(nextMoves[cnt2].nextTarget, classRoom);
                                 }
                                 if (kyodanPatrolPoint)
                                 {

@@ -153,11 +153,13 @@ namespace Game.Tests
             Health health = eigo.GetComponent<Health>();
             health.Damage(50f, eigo.transform.position, Vector3.zero, 0f, null, eigo.gameObject);
             rika.GetComponent<Health>().Damage(20f, rika.transform.position, Vector3.zero, 0f, null, rika.gameObject);
-            int hungry = eigo.Hungry;
             Type("run 3.5");
+            Assert.Equal(50f, health.CurrentHealth);
+            Assert.Single(eigo.items);
+            Type("run 15");
             Assert.Equal(80f, health.CurrentHealth);
             Assert.Empty(eigo.items);
-            Assert.Equal(hungry + 1 - 100 / 20, eigo.Hungry);
+            Assert.Equal(6 - 100 / 20, eigo.Hungry);
             Assert.Equal(90f, rika.GetComponent<Health>().CurrentHealth);
             Assert.Empty(rika.items);
 
@@ -168,6 +170,74 @@ namespace Game.Tests
             Assert.Contains(eigo, waiting);
             Assert.Contains(rika, waiting);
             Assert.Single(waiting, c => c == eigo);
+        }
+
+        // B2 rule: a teacher's "Begin_Teach" moves aimed at the lectern template are sent to the lectern of the room
+        // the move before led to (1-2 here), whether the lectern is the walk target or the next target.
+        [Fact]
+        public void TeacherScheduleIsSentToTheLecternOfTheRoomBefore()
+        {
+            Start("wsimulator");
+            var root = new GameObject("Sensei_Test");
+            Transform template = new GameObject("KyodanC").transform, door = new GameObject("Door1_2").transform;
+            CharacterAI_Time walk = new GameObject("Walk").AddComponent<CharacterAI_Time>();
+            walk.SetNextMove(new[] { Move("GotoRoom", null, null, new[] { template, door }) });
+            CharacterAI_Time teach = new GameObject("Teach").AddComponent<CharacterAI_Time>();
+            teach.SetNextMove(new[] { Move("Begin_Teach", template, null, new Transform[0]), Move("Begin_Teach2", null, template, new Transform[0]) });
+            CharacterAI_Set set = root.AddComponent<CharacterAI_Set>();
+            set.AItime = new[] { Block(walk), Block(teach) };
+
+            CharacterAI_Time.NextMove[] moves = set.GetNextMove();
+            Transform lectern = AI_MovePointManager.Instance.KyodanPosC[1].trm[2];
+            Assert.Equal(lectern, moves[1].Agent_Target);
+            Assert.Equal(lectern, moves[2].nextTarget);
+            Assert.Null(moves[2].Agent_Target);
+        }
+
+        static CharacterAI_Time.NextMove Move(string title, Transform target, Transform next, Transform[] points)
+        {
+            return new CharacterAI_Time.NextMove { title = title, Agent_Target = target, nextTarget = next, PatrolPoint = points, Chatstrs = new string[0] };
+        }
+
+        static CharacterAI_Set.CharacterAI_TimeExt Block(CharacterAI_Time time)
+        {
+            return new CharacterAI_Set.CharacterAI_TimeExt { AItime = time, BeginTimeE = new CharacterAI_Time.Times(9, 0, 0), EndTimeE = new CharacterAI_Time.Times(10, 0, 0) };
+        }
+
+        // B4: touching an NPC shows its mood over its head: one who loves the player (heart) starts guarding and
+        // following it, a cheerful one is glad, one who dislikes the player angry; a confused one stops fighting;
+        // an NPC far from the player is not drawn until the player comes near.
+        [Fact]
+        public void NpcMoodLoveAndDefendConfusionAndDistanceCulling()
+        {
+            Start("wsimulator");
+            CharacterAI fan = The<CharacterAI>("Teacher_Kokugo"), glad = The<CharacterAI>("Teacher_Eigo"), cross = The<CharacterAI>("Teacher_Rika");
+            fan.GetComponent<CharacterStatus>().AddLike(8, 100);
+            glad.GetComponent<CharacterStatus>().isMood = 10;
+            cross.GetComponent<CharacterStatus>().AddLike(8, -20);
+            Type("enter Teacher_Kokugo PlayerBoy", "enter Teacher_Eigo PlayerBoy", "enter Teacher_Rika PlayerBoy");
+            Transform head = fan.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head");
+            Assert.Equal(ParticleManager.Instance.Heart.name + "(Clone)", head.GetChild(head.childCount - 1).name);
+            Assert.Equal(CharacterAI.MoveMode.Defend, fan.isMoveMode);
+            Assert.Equal(Find("PlayerBoy"), fan.DefendCharacter);
+            Assert.Equal(CharacterAI.PurposeMode.Defender, fan.isPurposeMode);
+            Assert.Contains(glad.transform.GetComponentsInChildren<Transform>(true), t => t.name == ParticleManager.Instance.Fun.name + "(Clone)");
+            Assert.Contains(cross.transform.GetComponentsInChildren<Transform>(true), t => t.name == ParticleManager.Instance.Anger.name + "(Clone)");
+
+            cross.ChangeMoveMode(CharacterAI.MoveMode.Attack);
+            cross.AttackerAdd(Find("PlayerBoy"));
+            cross.ConfusionStartInvoke();
+            Assert.Equal(CharacterAI.MoveMode.Idle, cross.isMoveMode);
+            Assert.Null(cross.GetAttacker());
+
+            CharacterAI clerk = The<CharacterAI>("Police1");
+            Type("run 0.5");
+            Assert.False(clerk.Mesh.activeSelf);
+            Assert.True(glad.Mesh.activeSelf);
+            Find("PlayerBoy").transform.position = clerk.transform.position + new Vector3(5, 0, 0);
+            Type("run 0.5");
+            Assert.True(clerk.Mesh.activeSelf);
+            Assert.False(glad.Mesh.activeSelf);
         }
     }
 }

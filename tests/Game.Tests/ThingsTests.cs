@@ -29,6 +29,12 @@ namespace Game.Tests
             Assert.True(chair.CanSit());
             Assert.False(Scenes().isCharacterSitting);
 
+            Trophy denki = System.Array.Find(TrophyManager.Instance.trophys, t => t.tID == Trophy.ID.GoumonDenkiIsu);
+            Assert.False(denki.Clear);
+            Type("enter DenkiIsuTrigger PlayerBoy", "call PlayerBoy Sit StartAbility", "run 1");
+            Assert.True(denki.Clear);
+            Type("call PlayerBoy Sit StopAbility");
+
             SleepObject bed = The<SleepObject>("Bed");
             for (int i = 0; i < 2; i++)
             {
@@ -57,6 +63,14 @@ namespace Game.Tests
             Assert.Equal(75f, Health("PlayerGirl"));
             Type("hit SedanCar1 PlayerGirl 1");
             Assert.Equal(75f, Health("PlayerGirl"));
+
+            Find("PlayerGirl").transform.position = Find("Segway").transform.position + Vector3.right;
+            Type("call PlayerGirl SegwayRide CanStartAbility", "call PlayerGirl SegwayRide StartAbility");
+            Assert.Equal(Find("PlayerGirl"), The<SegwayController>("Segway").RidingCharacter);
+            Type("hit SedanCar1 Segway 1");
+            Assert.Null(The<SegwayController>("Segway").RidingCharacter);
+            Assert.False(The<SegwayRide>("PlayerGirl").IsActive);
+            Assert.True(The<RagdollGenerater>("PlayerGirl").isRagDoll);
 
             Type("hit SedanCar1 Car_SportsCar1 20");
             Assert.Equal(0f, Health("Car_SportsCar1"));
@@ -189,6 +203,17 @@ namespace Game.Tests
             Assert.NotNull(mob);
             Assert.Equal(Find("PlayerBoy"), mob.m_Attacker[0]);
 
+            string foot = Path(Find("PlayerBoy").transform.Find("root/Hips/RightFoot").gameObject);
+            float before = Health("PlayerGirl");
+            Type("hit " + foot + " PlayerGirl 3");
+            Assert.Equal(before, Health("PlayerGirl"));
+            Type("call PlayerBoy CharacterStatus OnKickAttackStart");
+            Assert.True(Find(foot).GetComponent<Collider>().enabled);
+            Type("hit " + foot + " PlayerGirl 3");
+            Assert.Equal(before - 10f, Health("PlayerGirl"));
+            new KickAttackStartEnd().OnStateExit(The<Animator>("PlayerBoy"), new AnimatorStateInfo(), 0);
+            Assert.False(The<CharacterStatus>("PlayerBoy").isKickAttack);
+
             Type("hit IceSlide PlayerGirl 1");
             Assert.Equal("Ice", Find("PlayerGirl").GetComponent<Collider>().material.name);
         }
@@ -208,6 +233,37 @@ namespace Game.Tests
             head.position = tip.position + new Vector3(0, -0.1f, 0);
             Type("run 0.5");
             Assert.True(Vector3.Distance(tip.position, head.position) >= 0.149f);
+        }
+
+        // B20: the walking mannequin swings its arms and legs in opposite phase, arms held out; it stops posing when
+        // not seen. Losing balance drops its upper animator layers, regaining it brings them back.
+        [Fact]
+        public void MannequinWalksByBoneScriptAndPuppetLayersFollowBalance()
+        {
+            Start("wsimulator");
+            Transform armL = Find("Mannequin/Hips/Spine/Chest/UpperChest/LeftShoulder/LeftUpperArm").transform;
+            Transform armR = Find("Mannequin/Hips/Spine/Chest/UpperChest/RightShoulder/RightUpperArm").transform;
+            Transform legR = Find("Mannequin/Hips/RightUpperLeg").transform;
+            Type("run 0.3");
+            float swing = Mathf.DeltaAngle(0, armL.localEulerAngles.x);
+            Assert.NotEqual(0f, swing, 1);
+            Assert.Equal(-swing, Mathf.DeltaAngle(0, armR.localEulerAngles.x), 1);
+            Assert.Equal(swing, Mathf.DeltaAngle(0, legR.localEulerAngles.x), 1);
+            Assert.Equal(80f, armL.localEulerAngles.z, 1);
+            Type("run 0.3");
+            Assert.NotEqual(swing, Mathf.DeltaAngle(0, armL.localEulerAngles.x), 1);
+            The<SkinnedMeshRenderer>("Mannequin/Body").isVisible = false;
+            Quaternion held = armL.localRotation;
+            Type("run 0.3");
+            Assert.Equal(held, armL.localRotation);
+
+            var weights = (System.Collections.Generic.Dictionary<int, float>)typeof(Animator).GetField("m_LayerWeights", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(The<Animator>("Mannequin"));
+            Type("call Mannequin PuppetController OnLoseBalance");
+            Assert.Equal(0f, weights[1]);
+            Assert.Equal(0f, weights[2]);
+            Assert.False(weights.ContainsKey(0));
+            Type("call Mannequin PuppetController OnRegainBalance");
+            Assert.Equal(1f, weights[2]);
         }
     }
 }
