@@ -5,8 +5,9 @@ using Yuremono;
 
 namespace Player
 {
-    // The town's life: seats and a bed, the cars and their repair, the segway course, doors and the school gate,
-    // the physics props and the swaying hair.
+    // The town's life: class 1-1's timetable, where NPCs run to, a change of clothes, snacks; seats and a bed, the
+    // cars and their repair, the segway course, doors and the school gate, the physics props, the swaying hair and
+    // the walking mannequin, the made characters' jet packs and the boy's kick.
     public static partial class Scenes
     {
         static partial void TownLife()
@@ -76,6 +77,10 @@ namespace Player
             };
             var week = (CharacterAI_Set[])typeof(StudentManager).GetField("AISet1_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
             foreach (CharacterAI_Set set in week) set.AItime = day;
+            // The girl walks from home to school on her own commute, timed by the class.
+            CharacterAI_Set commute = Kit.Obj<CharacterAI_Set>("Commute2", root);
+            commute.AItime = new[] { Block(root, "Commute2Walk", 7, 0, 8, 0, Move("WalkToSchool", CharacterAI.MoveMode.Goto, gate)) };
+            TownStudents.Students1_1[1].AddComponent<GotoSchoolAIset>().GotoSchoolAI = commute;
             foreach (GameObject student in TownStudents.Students1_1)
             {
                 Transform home = Kit.Obj(student.name + "Home", root).transform;
@@ -216,6 +221,12 @@ namespace Player
             mine.AddComponent<VehicleDisabler>();
             GameObject sedan = Car("SedanCar1", new Vector3(60, 0, -60));
             sedan.GetComponent<EVP.VehicleController>().throttleInput = 1f;
+            // A taxi driven by its AI, waiting at the stand until given somewhere to go.
+            GameObject taxi = Car("TaxiCar1", new Vector3(80, 0, -60));
+            taxi.GetComponent<EVP.VehicleController>().throttleInput = 1f;
+            taxi.AddComponent<AgentController>();
+            taxi.AddComponent<AICarDriver>();
+            Kit.Obj("TaxiGoal", taxi).transform.position = new Vector3(80, 0, 200);
             Kit.Set(TownManagers.transform.Find("CarManager").GetComponent<CarManager>(), "MyCars", new[] { mine, sedan });
             // The game menu's repair buttons, one a car.
             for (int i = 0; i < 2; i++)

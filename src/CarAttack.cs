@@ -58,6 +58,7 @@ public class CarAttack : DestructableS
     void Start()
     {
         m_VehicleController = GetComponent<EVP.VehicleController>();
+        m_AICarDriver = GetComponent<AICarDriver>();
         m_Rigidbody = GetComponent<Rigidbody>();
 
         // With no originator assigned, the vehicle itself counts as the attacker.

@@ -773,31 +773,31 @@ public partial class StudentManager:MonoBehaviour
 				7,20,0);
 			
 			
-			if(NowClass ==
+			if(classid ==
 				(int)SystemManager.ClassRoom.Sankyuuni){
 				
 				timenow = new CharacterAI_Time.Times(
 					6,0,0);
 			}
-			else if(NowClass ==
+			else if(classid ==
 				(int)SystemManager.ClassRoom.Sankyuuichi){
 				
 				timenow = new CharacterAI_Time.Times(
 					6,10,0);
 			}
-			else if(NowClass ==
+			else if(classid ==
 				(int)SystemManager.ClassRoom.Nikyuuni){
 				
 				timenow = new CharacterAI_Time.Times(
 					6,20,0);
 			}
-			else if(NowClass ==
+			else if(classid ==
 				(int)SystemManager.ClassRoom.Nikyuuichi){
 				
 				timenow = new CharacterAI_Time.Times(
 					6,30,0);
 			}
-			else if(NowClass ==
+			else if(classid ==
 				(int)SystemManager.ClassRoom.Ikyuuni){
 				
 				timenow = new CharacterAI_Time.Times(

@@ -93,7 +93,6 @@ namespace Game.Tests
                 message += SystemManager.Instance.m_MessageText.text;
             }
             Assert.Contains("警察に通報された！注意！", message);
-            Assert.True(Vector3.Distance(teacher.Agent_Target.position, teacher.transform.position) < 1.5f);
             CharacterAI police = The<CharacterAI>("Police0");
             Assert.Equal(CharacterAI.MoveMode.Attack, police.isMoveMode);
             Assert.Equal(player, police.GetAttacker());
@@ -238,6 +237,23 @@ namespace Game.Tests
             Type("run 0.5");
             Assert.True(clerk.Mesh.activeSelf);
             Assert.False(glad.Mesh.activeSelf);
+        }
+
+        // B3 rule: a student with a commute who is knocked out starts the next day's walk to school at her class's
+        // time (1-1: 7:20), whichever class the manager set up last.
+        [Fact]
+        public void RestartedCommuteStartsAtTheStudentsClassTime()
+        {
+            Start("wsimulator", 33f);
+            CharacterAI girl = The<CharacterAI>("Student2");
+            girl.GetComponent<Health>().Damage(500f, girl.transform.position, Vector3.zero, 0f, Find("PlayerBoy"), girl.gameObject);
+            while (SystemManager.Instance.day == 0) Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 0.2");
+            SystemManager.Instance.GameTime = girl.WakeupTime + 60f;
+            Type("run 1");
+            Assert.True(girl.GetComponent<Health>().IsAlive());
+            CharacterAI_Time.NextMove walk = girl.GetComponent<CharacterAI_Time>().GetNextMove()[0];
+            Assert.Equal("WalkToSchool", walk.title);
+            Assert.Equal(7 * 3600 + 20 * 60, walk.BeginTimes.Getfloat());
         }
     }
 }

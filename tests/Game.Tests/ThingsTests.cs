@@ -51,8 +51,9 @@ namespace Game.Tests
             return SystemManager.Instance;
         }
 
-        // B13: a moving car hurts by the square of the relative speed; a parked one does not; a wrecked car is
-        // stopped and burns, and the repair button puts it back whole at its place.
+        // B13: a moving car hurts by the square of the relative speed; a parked one or an AI car standing still does
+        // not; a car knocks a segway's rider off; a wrecked car is stopped and burns, and the repair button puts it
+        // back whole at its place.
         [Fact]
         public void CarsHurtByTheirSpeedAndAWreckIsRepaired()
         {
@@ -71,6 +72,12 @@ namespace Game.Tests
             Assert.Null(The<SegwayController>("Segway").RidingCharacter);
             Assert.False(The<SegwayRide>("PlayerGirl").IsActive);
             Assert.True(The<RagdollGenerater>("PlayerGirl").isRagDoll);
+
+            Type("hit TaxiCar1 PlayerGirl 5");
+            Assert.Equal(75f, Health("PlayerGirl"));
+            The<AgentController>("TaxiCar1").SetNewTarget(Find("TaxiGoal").transform);
+            Type("run 1", "hit TaxiCar1 PlayerGirl 5");
+            Assert.Equal(50f, Health("PlayerGirl"));
 
             Type("hit SedanCar1 Car_SportsCar1 20");
             Assert.Equal(0f, Health("Car_SportsCar1"));
