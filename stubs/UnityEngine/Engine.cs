@@ -122,6 +122,7 @@ namespace UnityEngine
             s_ActiveScene = "";
             s_FixedStep = 0;
             Time.ResetAll();
+            Random.Reseed(1);
             Resources.s_Cache.Clear();
             Debug.unityLogger.logEnabled = true;
         }
