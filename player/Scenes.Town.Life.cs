@@ -25,6 +25,56 @@ namespace Player
             LifeSway();
             LifeJetPacks();
             LifeKick();
+            LifeIk();
+            LifeSchool();
+        }
+
+        // Class 1-1's school bags (on each student's chest), the desk objects the seated take out, and a mob who walks
+        // into the school along the "SchoolIN1" path when its way point event fires.
+        static void LifeSchool()
+        {
+            foreach (GameObject student in TownStudents.Students1_1)
+            {
+                Kit.Obj<Kaban>("Kaban", student.transform.Find("root/Hips/Spine/Chest").gameObject);
+            }
+            DeskObjManager desk = Kit.Obj<DeskObjManager>("DeskObjManager", TownManagers);
+            foreach (string name in new[] { "Enpitu", "SmartPhone", "Note", "Book", "Onigiri", "Bentou", "Sandwich", "YakisobaPan", "Coffee", "Greentea", "Hasi", "Knife", "Fork", "Spoon", "Danberu" })
+            {
+                GameObject prefab = Engine.Prefab(name);
+                prefab.AddComponent<ItemSub>();
+                Kit.Set(desk, name, prefab);
+            }
+            Kit.Set(desk, "HideDanberu", Kit.Obj("HideDanberu", desk.gameObject, false));
+
+            SWS.BezierPathManager path = Kit.Obj<SWS.BezierPathManager>("SchoolIN1");
+            path.waypoints = new[] { Kit.Obj("SchoolIN1_0", path.gameObject).transform, Kit.Obj("SchoolIN1_1", path.gameObject).transform };
+            path.waypoints[0].position = new Vector3(-10, 0, 40);
+            path.waypoints[1].position = new Vector3(-10, 0, 50);
+            GameObject mob = Kit.Obj("MobWalker");
+            mob.transform.position = new Vector3(-10, 0, 30);
+            mob.AddComponent<SWS.splineMove>();
+            mob.AddComponent<MobWayPointSearch>();
+        }
+
+        // The made boy's aim and look IK, run by the controller bridge toward the camera's look position, his eyes, and
+        // the pistol his right hand holds when he equips it.
+        static void LifeIk()
+        {
+            GameObject boy = TownBoy.gameObject;
+            boy.AddComponent<RootMotion.FinalIK.AimIK>();
+            boy.AddComponent<RootMotion.FinalIK.LookAtIK>();
+            boy.AddComponent<RootMotion.FinalIK.FullBodyBipedIK>();
+            boy.AddComponent<Opsive.ThirdPersonController.Integration.FinalIK.FinalIKControllerBridge>();
+            // The body's own head chain, where CharacterStatus finds the eyes for LookAtIK.
+            GameObject bone = boy.transform.Find("root").gameObject;
+            foreach (string b in new[] { "center", "groove", "upper body", "upper body2", "neck", "head" }) bone = Kit.Obj(b, bone);
+            Kit.Obj("eyes", bone);
+            Kit.Obj("eye_R_", bone);
+            Transform hand = boy.transform.Find("root/Hips/Spine/Chest/RightHand");
+            Item pistol = Kit.Obj<Item>("Pistol", hand.gameObject);
+            pistol.ItemType = WeaponTypes[0];
+            pistol.ItemName = "Pistol";
+            pistol.HandTransform = hand;
         }
 
         // The made boy's kick: a foot collider, on only while the kick animation runs, that strikes as a melee weapon.
@@ -219,6 +269,17 @@ namespace Player
             GameObject mine = Car("Car_SportsCar1", new Vector3(40, 0, -60));
             mine.AddComponent<IsMyCar>();
             mine.AddComponent<VehicleDisabler>();
+            // The driver's seat, for every body type.
+            CarSitPoint seat = mine.AddComponent<CarSitPoint>();
+            seat.m_SitPosR = Kit.Obj("DriverSeat", mine).transform;
+            seat.m_SitPosR.localPosition = new Vector3(-0.3f, 0.2f, 0);
+            seat.m_SitPosR_CatButler = seat.m_SitPosR_Child = seat.m_SitPosR_Girl = seat.m_SitPosR;
+            // The made characters get in a car on the Default layer before them; the main camera follows the car
+            // driven.
+            TownBoy.GetComponent<DriveEdyVehicle>().m_VehicleLayer = LayerMask.GetMask("Default");
+            TownGirl.GetComponent<DriveEdyVehicle>().m_VehicleLayer = LayerMask.GetMask("Default");
+            TownSystem.m_CameraController.gameObject.AddComponent<CameraHandler>();
+            TownSystem.m_CameraController.gameObject.AddComponent<EVP.VehicleCameraController>();
             GameObject sedan = Car("SedanCar1", new Vector3(60, 0, -60));
             sedan.GetComponent<EVP.VehicleController>().throttleInput = 1f;
             // A taxi driven by its AI, waiting at the stand until given somewhere to go.

@@ -1,4 +1,4 @@
-// Stand-in for the physics components and queries: bodies and colliders keep their values; no simulation; rays hit nothing; overlaps test collider positions.
+// Stand-in for the physics components and queries: bodies and colliders keep their values; no simulation; rays hit the nearest sphere, box or capsule (as its bounding sphere), line casts hit nothing; overlaps test collider positions.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -69,20 +69,29 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
     }
 
     public class SphereCollider : Collider
     {
+        public Vector3 center;
+        public float radius = 0.5f;
     }
 
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
+        public float radius = 0.5f;
+        public float height = 2f;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
+        public Vector3 point;
+        public Vector3 normal;
+        public float distance;
 
         public Transform transform
         {
@@ -140,14 +149,121 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(origin, direction, out hitInfo, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
         }
 
+        // The nearest enabled collider of an active object on the mask that the ray enters within maxDistance; a
+        // collider holding the origin is not hit.
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             hitInfo = new RaycastHit();
-            return false;
+            Vector3 dir = direction.normalized;
+            if (dir == Vector3.zero)
+            {
+                return false;
+            }
+            hitInfo.distance = maxDistance;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0
+                    || (c.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore))
+                {
+                    continue;
+                }
+                float t;
+                Vector3 normal;
+                if (Intersect(c, origin, dir, out t, out normal) && t <= hitInfo.distance)
+                {
+                    hitInfo.collider = c;
+                    hitInfo.distance = t;
+                    hitInfo.point = origin + dir * t;
+                    hitInfo.normal = normal;
+                }
+            }
+            if (hitInfo.collider == null)
+            {
+                hitInfo = new RaycastHit();
+                return false;
+            }
+            return true;
+        }
+
+        private static bool Intersect(Collider c, Vector3 origin, Vector3 dir, out float t, out Vector3 normal)
+        {
+            Transform tr = c.transform;
+            t = 0f;
+            normal = Vector3.zero;
+            BoxCollider box = c as BoxCollider;
+            if (box != null)
+            {
+                // Slabs in the box's own space; the ray keeps its world parameter there.
+                Vector3 lo = tr.InverseTransformPoint(origin) - box.center;
+                Vector3 ld = tr.InverseTransformPoint(origin + dir) - box.center - lo;
+                float[] o = { lo.x, lo.y, lo.z };
+                float[] d = { ld.x, ld.y, ld.z };
+                float[] size = { box.size.x, box.size.y, box.size.z };
+                float enter = float.NegativeInfinity;
+                float exit = float.PositiveInfinity;
+                float[] face = new float[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    float half = size[i] * 0.5f;
+                    if (Mathf.Abs(d[i]) < 1e-6f)
+                    {
+                        if (o[i] < -half || o[i] > half)
+                        {
+                            return false;
+                        }
+                        continue;
+                    }
+                    float t1 = (-half - o[i]) / d[i];
+                    float t2 = (half - o[i]) / d[i];
+                    if (System.Math.Min(t1, t2) > enter)
+                    {
+                        enter = System.Math.Min(t1, t2);
+                        face = new float[3];
+                        face[i] = d[i] > 0 ? -1f : 1f;
+                    }
+                    exit = System.Math.Min(exit, System.Math.Max(t1, t2));
+                }
+                if (enter < 0f || enter > exit)
+                {
+                    return false;
+                }
+                t = enter;
+                normal = tr.TransformDirection(new Vector3(face[0], face[1], face[2]));
+                return true;
+            }
+            float radius;
+            Vector3 centre;
+            Vector3 s = tr.lossyScale;
+            float scale = Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+            SphereCollider sphere = c as SphereCollider;
+            CapsuleCollider capsule = c as CapsuleCollider;
+            if (sphere != null)
+            {
+                centre = tr.TransformPoint(sphere.center);
+                radius = sphere.radius * scale;
+            }
+            else if (capsule != null)
+            {
+                centre = tr.TransformPoint(capsule.center);
+                radius = Mathf.Max(capsule.radius, capsule.height * 0.5f) * scale;
+            }
+            else
+            {
+                return false;
+            }
+            Vector3 m = origin - centre;
+            float b = Vector3.Dot(m, dir);
+            float q = m.sqrMagnitude - radius * radius;
+            if (q <= 0f || b > 0f || b * b - q < 0f)
+            {
+                return false;
+            }
+            t = -b - (float)System.Math.Sqrt(b * b - q);
+            normal = (origin + dir * t - centre).normalized;
+            return true;
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask)

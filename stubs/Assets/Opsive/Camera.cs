@@ -1,4 +1,4 @@
-// Stand-in for the Opsive TPC camera controller (follows its character's anchor) and camera handler.
+// Stand-in for the Opsive TPC camera controller (follows its character's anchor, gives the look position) and camera handler.
 using UnityEngine;
 
 namespace Opsive.ThirdPersonController
@@ -20,6 +20,12 @@ namespace Opsive.ThirdPersonController
             }
             transform.position = Anchor.position + Anchor.rotation * m_Offset;
             transform.LookAt(Anchor.position + Vector3.up * 1.5f);
+        }
+
+        // The point straight ahead of the camera that the character looks and aims at.
+        public Vector3 TargetLookPosition()
+        {
+            return transform.position + transform.forward * 50f;
         }
 
         // Nothing of the camera's own state is switched on in the stand-in, so there is nothing to switch off.

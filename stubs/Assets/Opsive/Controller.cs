@@ -1,4 +1,4 @@
-// Stand-in for the Opsive TPC character controller: keeps the movement state set on it, moves by the given input, and runs its abilities (start/stop and their per-step hooks).
+// Stand-in for the Opsive TPC character controller: keeps the movement state set on it, moves by the given input, runs its abilities (start/stop and their per-step hooks) and says when IK and items may be used.
 using System.Collections.Generic;
 using UnityEngine;
 using Opsive.ThirdPersonController.Abilities;
@@ -53,6 +53,32 @@ namespace Opsive.ThirdPersonController
         public void SetRotation(Quaternion rotation)
         {
             transform.rotation = rotation;
+        }
+
+        // IK may move a layer's bones unless an active ability plays its own state on that layer.
+        public bool CanUseIK(int layer)
+        {
+            foreach (var ability in GetComponents<Ability>())
+            {
+                if (ability.IsActive && !string.IsNullOrEmpty(ability.GetDestinationState(layer)))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        // An item can be used while no ability is active.
+        public bool CanUseItem()
+        {
+            foreach (var ability in GetComponents<Ability>())
+            {
+                if (ability.IsActive)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public bool TryStartAbility(Ability ability)

@@ -100,6 +100,12 @@ namespace Opsive.ThirdPersonController
             return null;
         }
 
+        // The equipped primary item, null when none is equipped.
+        public Item CurrentPrimaryItem
+        {
+            get { return m_CurrentPrimary != null ? GetItem(m_CurrentPrimary) : null; }
+        }
+
         public Item GetCurrentItem(Type itemBaseType)
         {
             if (m_CurrentPrimary == null || !itemBaseType.IsInstanceOfType(m_CurrentPrimary))
