@@ -47,6 +47,7 @@ namespace Player
             g.AddComponent<CharacterRespawner>();
             g.AddComponent<Inventory>();
             g.AddComponent<InventoryHandler>();
+            g.AddComponent<ItemHandler>();
             g.AddComponent<ControllerHandler>().enabled = player;
             g.AddComponent<CharacterIK>();
             g.AddComponent<CharacterFootsteps>();

@@ -58,12 +58,10 @@ namespace Player
 
         // An event character: a mob without an ID (-1), as the scripts treat those who are nobody's friend.
         // One that waits hidden for its event starts in the scene and hides itself after its first frame
-        // (CharacterUnActiveOnStart), so its AI has found its body when the event shows it. Event characters fight,
-        // and CharacterAI.Attack turns on their ItemHandler.
+        // (CharacterUnActiveOnStart), so its AI has found its body when the event shows it.
         static GameObject Npc(string name, GameObject parent, Vector3 position, bool active = true)
         {
             GameObject g = Kit.Character(name, parent, -1, 0, position).gameObject;
-            g.AddComponent<ItemHandler>();
             if (!active) g.AddComponent<CharacterUnActiveOnStart>();
             return g;
         }

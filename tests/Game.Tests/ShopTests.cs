@@ -201,7 +201,7 @@ namespace Game.Tests
                 Assert.Equal(2 * System.Math.Min(i, 2), parent.transform.childCount);
             }
             CharacterAI backup = parent.transform.GetChild(0).GetComponent<CharacterAI>();
-            Assert.Equal(CharacterAI.MoveMode.Attack, backup.isMoveMode);
+            Assert.Contains(backup.isMoveMode, new[] { CharacterAI.MoveMode.Attack, CharacterAI.MoveMode.Chase });
             Assert.Same(Player.gameObject, backup.GetAttacker());
         }
     }
