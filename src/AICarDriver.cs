@@ -37,7 +37,7 @@ public class AICarDriver : MonoBehaviour
             {
                 wantSpeed = MaxSpeed;
                 Quaternion look = Quaternion.LookRotation(toTarget);
-                transform.rotation = TurnTowards(transform.rotation, look, TurnSpeed * Time.deltaTime);
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, look, TurnSpeed * Time.deltaTime);
             }
         }
         float step = Acceleration * Time.deltaTime;
@@ -48,18 +48,5 @@ public class AICarDriver : MonoBehaviour
     public float GetCurrentSpeed()
     {
         return CurrentSpeed;
-    }
-
-    /// <summary>
-    /// Turns from toward to by at most maxDegrees.
-    /// </summary>
-    private static Quaternion TurnTowards(Quaternion from, Quaternion to, float maxDegrees)
-    {
-        float angle = Quaternion.Angle(from, to);
-        if (angle <= maxDegrees)
-        {
-            return to;
-        }
-        return Quaternion.Slerp(from, to, maxDegrees / angle);
     }
 }

@@ -44,7 +44,7 @@ public class SimpleTurret : MonoBehaviour
         Quaternion look = Quaternion.LookRotation(toTarget);
         if (Head != null)
         {
-            Head.rotation = TurnTowards(Head.rotation, look, RotationSpeed * Time.deltaTime);
+            Head.rotation = Quaternion.RotateTowards(Head.rotation, look, RotationSpeed * Time.deltaTime);
         }
 
         FireTime -= Time.deltaTime;
@@ -65,18 +65,5 @@ public class SimpleTurret : MonoBehaviour
         {
             rb.velocity = look * Vector3.forward * BulletSpeed;
         }
-    }
-
-    /// <summary>
-    /// Turns from toward to by at most maxDegrees.
-    /// </summary>
-    private static Quaternion TurnTowards(Quaternion from, Quaternion to, float maxDegrees)
-    {
-        float angle = Quaternion.Angle(from, to);
-        if (angle <= maxDegrees)
-        {
-            return to;
-        }
-        return Quaternion.Slerp(from, to, maxDegrees / angle);
     }
 }

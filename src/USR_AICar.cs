@@ -30,7 +30,7 @@ public class USR_AICar : MonoBehaviour
             return;
         }
         Quaternion look = Quaternion.LookRotation(toPoint);
-        transform.rotation = TurnTowards(transform.rotation, look, TurnSpeed * Time.deltaTime);
+        transform.rotation = Quaternion.RotateTowards(transform.rotation, look, TurnSpeed * Time.deltaTime);
         float step = Acceleration * Time.deltaTime;
         CurrentSpeed = Mathf.Clamp(MaxSpeed, CurrentSpeed - step, CurrentSpeed + step);
         transform.position += transform.forward * (CurrentSpeed / 3.6f) * Time.deltaTime;
@@ -39,18 +39,5 @@ public class USR_AICar : MonoBehaviour
     public void ResetSpeed()
     {
         CurrentSpeed = 0f;
-    }
-
-    /// <summary>
-    /// Turns from toward to by at most maxDegrees.
-    /// </summary>
-    private static Quaternion TurnTowards(Quaternion from, Quaternion to, float maxDegrees)
-    {
-        float angle = Quaternion.Angle(from, to);
-        if (angle <= maxDegrees)
-        {
-            return to;
-        }
-        return Quaternion.Slerp(from, to, maxDegrees / angle);
     }
 }

@@ -108,6 +108,17 @@ namespace UnityEngine
             return dot > 1f - 0.000001f ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
         }
 
+        // Turns from toward to by at most maxDegreesDelta.
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            float angle = Angle(from, to);
+            if (angle <= maxDegreesDelta)
+            {
+                return to;
+            }
+            return Slerp(from, to, maxDegreesDelta / angle);
+        }
+
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
