@@ -207,12 +207,8 @@ namespace Player
             CarManager cars = Kit.Obj<CarManager>("CarManager", m);
             foreach (string list in new[] { "MyCars", "PatrolCars", "Driver" }) Kit.Set(cars, list, new GameObject[0]);
 
+            // Its weapon types are given by the town's saves part (TownSaves), which shares them between builds.
             WeaponManager weapons = Kit.Obj<WeaponManager>("WeaponManager", m);
-            int itemId = 1;
-            foreach (FieldInfo f in typeof(WeaponManager).GetFields().Where(f => f.FieldType == typeof(ItemType)))
-            {
-                f.SetValue(weapons, new ItemType { name = f.Name, ID = itemId++ });
-            }
             Kit.Set(weapons, "WeaponTest", Kit.Obj("WeaponTest", m, false));
 
             ParticleManager particles = Kit.Obj<ParticleManager>("ParticleManager", m);
