@@ -138,6 +138,8 @@ namespace Player
             sm.CF2_ButtonsAdventure = Kit.Panel("CF2_ButtonsAdventure", sm.CF2_Canvas);
             sm.CF2_ButtonsCar = Kit.Panel("CF2_ButtonsCar", sm.CF2_Canvas, false);
             sm.CF2_ButtonBuy = Kit.Button("CF2_ButtonBuy", sm.CF2_Canvas, sm.OnClickBuy).gameObject;
+            sm.CF2_ButtonTalk = Kit.Button("CF2_ButtonTalk", sm.CF2_Canvas, sm.OnClickTalk, null, false).gameObject;
+            Kit.Button("CF2_ButtonItem", sm.CF2_Canvas, sm.OnClickItem);
             sm.CF2_LookJoyStick = Kit.Panel("CF2_LookJoyStick", sm.CF2_Canvas);
             sm.m_CanvasScore = Kit.Panel("CanvasScore", canvas, false);
             sm.m_CanvasScoreText = Kit.Label("ScoreText", sm.m_CanvasScore);

@@ -8,8 +8,6 @@ public class AdmobManager : MonoBehaviour
 {
     public static AdmobManager Instance;
 
-    private bool isBannerShow = false;
-
     void Awake()
     {
         if (Instance != null && Instance != this)
@@ -23,19 +21,17 @@ public class AdmobManager : MonoBehaviour
 
     public void AdmobBannerShow()
     {
-        isBannerShow = true;
         if (AMenu.mInstance != null)
         {
-            AMenu.mInstance.triggerBanner(isBannerShow);
+            AMenu.mInstance.triggerBanner(false);
         }
     }
 
     public void AdmobBannerHide()
     {
-        isBannerShow = false;
         if (AMenu.mInstance != null)
         {
-            AMenu.mInstance.triggerBanner(isBannerShow);
+            AMenu.mInstance.triggerBanner(true);
         }
     }
 }

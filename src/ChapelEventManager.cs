@@ -137,6 +137,7 @@ public partial class ChapelEventManager : MonoBehaviour
 
 	public void CharacterHide()
 	{
+		ResetCharacter();
 		Hanayome.SetActive(false);
 		Hanamuko.SetActive(false);
 		for(int i=0;i<Man.GetLength(0);i++)
@@ -148,5 +149,6 @@ public partial class ChapelEventManager : MonoBehaviour
 			Woman[i].SetActive(false);
 		}
 		Showed = false;
+		EventBegined = false;
 	}
 }

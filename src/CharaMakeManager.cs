@@ -478,6 +478,7 @@ public partial class CharaMakeManager : MonoBehaviour
         obj.GetComponent<CharacterStatus>().DeepCopy(SystemManager.Instance.ChangeCharacter[cnum].GetComponent<CharacterStatus>(), false, false);
 
         DontDestroyOnLoad(obj);
+        if (DestroyManager.Instance != null) DestroyManager.Instance.AddDestroyObj(obj);
         obj.SetActive(true);
 
         Animator animator = obj.GetComponent<Animator>();

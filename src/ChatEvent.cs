@@ -70,6 +70,7 @@ public class ChatEvent : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
+        if (!col.isTrigger && col.tag == "Player") SystemManager.Instance.CF2_ChangeButtonVisible_Talk(gameObject);
         Aisatu(col);
     }
 
@@ -77,6 +78,7 @@ public class ChatEvent : MonoBehaviour
     {
         if (!col.isTrigger)
         {
+            if (col.tag == "Player") SystemManager.Instance.CF2_ChangeButtonVisible_Talk(null);
             if (ShopEnterINPoint == null)
             {
                 if (col.tag == "Player")

@@ -393,6 +393,7 @@ public partial class SystemManager
     public GameObject CF2_ButtonsAdventure;
     public GameObject CF2_ButtonsCar;
     public GameObject CF2_ButtonBuy;
+    public GameObject CF2_ButtonTalk;
     public GameObject CF2_LookJoyStick;
     public bool CF2_LookJoyStickON = true;
     //システム設定の画面
@@ -457,6 +458,31 @@ public partial class SystemManager
 
     //今いる店
     public ShoppingTrigger m_ShoppingTrigger;
+
+    /// <summary>
+    /// 話すボタン：近くの相手を登録して出す（nullで消す）
+    /// </summary>
+    public void CF2_ChangeButtonVisible_Talk(GameObject chara)
+    {
+        m_TalkChara = chara;
+        if (CF2_ButtonTalk != null) CF2_ButtonTalk.SetActive(chara != null);
+    }
+
+    public void OnClickTalk()
+    {
+        if (m_TalkChara != null) TalkManager.Instance.ShowTalk(m_TalkChara);
+    }
+
+    //今話せる相手
+    public GameObject m_TalkChara;
+
+    /// <summary>
+    /// アイテムボタン：持ち物を使う一覧を出す
+    /// </summary>
+    public void OnClickItem()
+    {
+        ItemListManager.Instance.ShowCharacterItem(ItemListManager.ItemAction.Use);
+    }
 
     public void CF2_LookJoySickONOFF(bool bl)
     {

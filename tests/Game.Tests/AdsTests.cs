@@ -53,15 +53,14 @@ namespace Game.Tests
             Assert.False(Find("Canvas/VerText").activeSelf);
         }
 
-        // A18: the banner is shown while the making is open and hidden when the made characters leave for the town.
+        // A18: the banner switch asks the host to show the banner on the making (hide False) and to hide it when the
+        // made characters leave for the town (hide True).
         [Fact]
         public void BannerShowsOnTheMakingAndHidesOnTheStart()
         {
-            Start("Title", 0.2f);
-            Assert.Contains("triggerBanner True", Console("call ButtonSetting ButtonSetting ButtonAvator", "run 1"));
-            Assert.True(Field<bool>(AdmobManager.Instance, "isBannerShow"));
-            Assert.Contains("triggerBanner False", Console("call ButtonSetting ButtonSetting ButtonStartFromCharaMake"));
-            Assert.False(Field<bool>(AdmobManager.Instance, "isBannerShow"));
+            Start("CharaMake", 0.2f);
+            Assert.Contains("triggerBanner False", Console("call AdmobManager AdmobManager AdmobBannerShow"));
+            Assert.Contains("triggerBanner True", Console("call ButtonSetting ButtonSetting ButtonStartFromCharaMake"));
         }
 
         // A18: the shop's part-time job pays its 1500 whether or not a movie is ready; the movie plays only when one is

@@ -178,7 +178,8 @@ namespace Game.Tests
             Assert.False(UFOManager.Instance.Showed);
         }
 
-        // C6: at the chapel in the evening the wedding gathers; after 21:00 it is gone; a shot bell falls.
+        // C6: at the chapel in the evening the wedding gathers; after 21:00 it is gone, and the next evening it is back
+        // in place; a shot bell falls.
         [Fact]
         public void ChapelWeddingGathersAndBellFalls()
         {
@@ -187,8 +188,13 @@ namespace Game.Tests
             Assert.False(Find("Hanayome").activeSelf);
             At(19f, new Vector3(290, 6.5f, -100));
             foreach (string who in new[] { "Hanayome", "Hanamuko", "ChapelMan0", "ChapelWoman0" }) Assert.True(Find(who).activeSelf, who);
+            Vector3 place = Find("Hanayome").transform.position;
+            Find("Hanayome").transform.position = Vector3.zero;
             At(21.5f, new Vector3(290, 6.5f, -100));
             foreach (string who in new[] { "Hanayome", "Hanamuko", "ChapelMan0", "ChapelWoman0" }) Assert.False(Find(who).activeSelf, who);
+            At(19f, new Vector3(290, 6.5f, -100));
+            foreach (string who in new[] { "Hanayome", "Hanamuko", "ChapelMan0", "ChapelWoman0" }) Assert.True(Find(who).activeSelf, who);
+            Assert.Equal(place, Find("Hanayome").transform.position);
 
             var bell = The<ChapelBellFallTriger>("ChapelBell");
             bell.Damage(50f, Vector3.zero, Vector3.zero, 0f, Sm.m_Character, bell.gameObject);

@@ -180,11 +180,13 @@ namespace Game.Tests
             Assert.Equal(day + 1, sm.day);
         }
 
-        // A13: the title button asks first; cancel stays in the game, confirm loads the title.
+        // A13: the title button asks first; cancel stays in the game, confirm loads the title without the characters
+        // made for the game.
         [Fact]
         public void BackToTitleAsksThenLoadsTheTitle()
         {
-            Start("wsimulator");
+            Start("Title");
+            Type("call ButtonSetting ButtonSetting ButtonStart", "run 3");
             Type(Menu, "call Canvas/CanvasGameSetting/ButtonBackToTitle ButtonSetting ButtonBackToTitleOnSystenSetting");
             Assert.True(Active("Canvas/CanvasBackToTitle"));
             Type("call ButtonCancel ButtonSetting CloseThisWindow");
@@ -194,6 +196,7 @@ namespace Game.Tests
                 "call ButtonTitle ButtonSetting ButtonTitle", "run 0.1");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<TitleManager>());
             Assert.Null(UnityEngine.Object.FindObjectOfType<SystemManager>());
+            Assert.DoesNotContain("Player(Clone)", Type("list Player(Clone)"));
             Assert.Equal(1f, Time.timeScale);
         }
 

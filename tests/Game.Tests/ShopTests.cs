@@ -88,7 +88,7 @@ namespace Game.Tests
             Assert.Empty(Player.items);
         }
 
-        // B9: using food from the item list heals, puts it in the hand, says so and takes it from the items.
+        // B9: using food from the item list (the item button) heals, puts it in the hand, says so and takes it from the items.
         [Fact]
         public void UsingFoodHealsAndUsesItUp()
         {
@@ -96,7 +96,7 @@ namespace Game.Tests
             Buy("Conveni", 1);
             CharacterHealth health = Player.GetComponent<CharacterHealth>();
             health.Damage(50, Vector3.zero, Vector3.zero, 0, null, null);
-            Type("call ItemListCanvas ItemListManager ShowCharacterItem Use");
+            Type("call SystemManager SystemManager OnClickItem");
             Assert.Contains("text = Onigiri", Type("get Canvas/ItemListCanvas/Sentakusi1/Text Text text"));
             Assert.Equal(0f, Time.timeScale);
 
@@ -106,7 +106,7 @@ namespace Game.Tests
             Assert.Equal(Player.HandRtrm, Find("Onigiri").transform.parent);
             Assert.Equal("Munch munch... Delicious!", Said(Player.gameObject));
             Assert.Equal(1f, Time.timeScale);
-            Type("call ItemListCanvas ItemListManager ShowCharacterItem Use");
+            Type("call SystemManager SystemManager OnClickItem");
             Assert.Contains("没物品", Message);
         }
         // B9 give, from the talk menu: a full partner refuses food, a nameless one (ID -1) takes nothing, and the

@@ -15,13 +15,13 @@ namespace Game.Tests
 
         CharacterStatus Player { get { return SystemManager.Instance.m_CharacterStatus; } }
 
-        // Opens the talk menu with npc, who likes the player that much, and presses choice n.
+        // Walks up to npc, who likes the player that much, opens the talk menu by the talk button and presses choice n.
         CharacterStatus Talk(string npc, int like, int n)
         {
             CharacterStatus partner = The<CharacterStatus>(npc);
             partner.Likability[Player.ID] = (short)like;
-            TalkManager.Instance.ShowTalk(partner.gameObject);
-            Type("run 0.1", "call TalkCanvas ButtonSentakuSi OnSentakuPress " + n, "run 0.1");
+            Type("enter " + npc + " PlayerBoy", "call SystemManager SystemManager OnClickTalk", "run 0.1",
+                "call TalkCanvas ButtonSentakuSi OnSentakuPress " + n, "run 0.1");
             return partner;
         }
 
@@ -31,12 +31,15 @@ namespace Game.Tests
             return ui == null ? null : ui.ChatText.text;
         }
 
-        // B7: "hello" greets back by likability; a friend greets with a gesture and both like each other one more.
+        // B7: the talk button shows near an NPC and goes when the player leaves; "hello" greets back by likability; a
+        // friend greets with a gesture and both like each other one more.
         [Fact]
         public void HelloAnswersByLikability()
         {
             Start("wsimulator");
+            Assert.False(Find("CF2_ButtonTalk").activeSelf);
             CharacterStatus clerk = Talk("Clerk0", 0, 1);
+            Assert.True(Find("CF2_ButtonTalk").activeSelf);
             Assert.Equal("Hi.", Said(clerk));
             Assert.False(Find("Canvas/TalkCanvas").activeSelf);
             Assert.True(Find("Canvas/SousaCanvas").activeSelf);
@@ -48,6 +51,8 @@ namespace Game.Tests
             Assert.Equal("你好!", Said(clerk));
             Assert.Equal(11, clerk.Likability[Player.ID]);
             Assert.Equal(1, Player.Likability[clerk.ID]);
+            Type("exit Clerk0 PlayerBoy");
+            Assert.False(Find("CF2_ButtonTalk").activeSelf);
         }
 
         // "Talk" offers compliments and insults; a compliment to a plain partner in a fair mood adds 2 both ways, an
