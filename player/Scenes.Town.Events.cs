@@ -244,8 +244,10 @@ namespace Player
             GameObject saucer = Kit.Obj("UFO", root, false);
             saucer.AddComponent<Rigidbody>();
             saucer.AddComponent<SphereCollider>();
-            saucer.AddComponent<Health>();
-            saucer.AddComponent<UFO_AI>();
+            Kit.Set(saucer.AddComponent<Health>(), "m_MaxHealth", 1000f);
+            // Its turrets: the one on the saucer, which attacks, and a second one under it.
+            saucer.AddComponent<SimpleTurret>();
+            saucer.AddComponent<UFO_AI>().m_SimpleTurret2 = Kit.Obj<SimpleTurret>("Turret2", saucer);
             Kit.Set(ufo, "UFOObj", saucer);
         }
 
@@ -350,7 +352,15 @@ namespace Player
             yakuza.SpawnPointJimusyo = Points("SpawnPointJimusyo", root, new Vector3(160, 0, 170), new Vector3(2, 0, 0), 2);
             yakuza.SpawnPointRouya = new Transform[0];
             yakuza.SpawnPointKumityouShitsu = Points("SpawnPointKumityo", root, new Vector3(170, 3, 180), new Vector3(2, 0, 0), 2);
-            Kit.Set(yakuza, "YakuzaObj", Npc("Negai", root, new Vector3(150, 0, 140)));
+            // The patrol's template: its copies walk a round of the office's corners.
+            CharacterAI patrol = Npc("Negai", root, new Vector3(150, 0, 140)).GetComponent<CharacterAI>();
+            patrol.Patrol = true;
+            patrol.PatrolPoint = new[]
+            {
+                Point("YakuzaPatrol0", root, new Vector3(140, 0, 140)), Point("YakuzaPatrol1", root, new Vector3(180, 0, 140)),
+                Point("YakuzaPatrol2", root, new Vector3(180, 0, 190)), Point("YakuzaPatrol3", root, new Vector3(140, 0, 190))
+            };
+            Kit.Set(yakuza, "YakuzaObj", patrol.gameObject);
             yakuza.KumityouObj = Npc("Kumityou", root, new Vector3(172, 3, 182));
             Kit.Set(yakuza, "YakuzaObj_Rouya", new[] { Npc("YakuzaRouya0", root, new Vector3(165, -3, 170)) });
             GameObject katana = Kit.Obj("YakuzaKatana", root);

@@ -288,6 +288,17 @@ namespace Player
             taxi.AddComponent<AgentController>();
             taxi.AddComponent<AICarDriver>();
             Kit.Obj("TaxiGoal", taxi).transform.position = new Vector3(80, 0, 200);
+            // A traffic car driving its round of the road (USR_AICar), with the driver AI the taxi has.
+            GameObject traffic = Car("TrafficCar1", new Vector3(120, 0, -100));
+            traffic.GetComponent<EVP.VehicleController>().throttleInput = 1f;
+            traffic.AddComponent<AgentController>();
+            traffic.AddComponent<AICarDriver>();
+            GameObject road = Kit.Obj("TrafficRoad");
+            Kit.Set(traffic.AddComponent<USR_AICar>(), "WayPoints", new[]
+            {
+                Point("TrafficWay0", road, new Vector3(120, 0, -100)), Point("TrafficWay1", road, new Vector3(180, 0, -100)),
+                Point("TrafficWay2", road, new Vector3(180, 0, -140)), Point("TrafficWay3", road, new Vector3(120, 0, -140))
+            });
             Kit.Set(TownManagers.transform.Find("CarManager").GetComponent<CarManager>(), "MyCars", new[] { mine, sedan });
             // The game menu's repair buttons, one a car.
             for (int i = 0; i < 2; i++)

@@ -47,6 +47,11 @@ namespace Player
             GameObject juice = Pickup("PickupJuice", pickups, ItemSub.Type.Drink, 0, 150, true);
             GameObject magazine = Pickup("PickupMagazine", pickups, ItemSub.Type.Treasures, 0, 300, false);
             Words("word", Row("IGot1", "You got ", ""), Row("IGot2", ".", "を手に入れた"));
+            // The templates loaded items are made again from, by name (ItemManager.itemsubs): the pickups' juice and
+            // magazine here; the shops add their goods, the onigiri among them.
+            ItemManager items = Core<ItemManager>();
+            items.itemsubs = new[] { Goods("Juice", "Juice", ItemSub.Type.Drink, 150, 0), Goods("Magazine", "Magazine", ItemSub.Type.Treasures, 300, 0) };
+            foreach (ItemSub item in items.itemsubs) item.transform.SetParent(items.transform, false);
 
             // Hidden money: a trigger shows a hidden pile; the one on the school roof only for a car.
             GameObject hidden = Kit.Obj("HiddenMoney", pickups, false);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Player
@@ -41,6 +42,8 @@ namespace Player
             GameObject shop = Kit.Obj(name, parent);
             shop.transform.position = position;
             foreach (ItemSub item in goods) item.transform.SetParent(shop.transform, false);
+            ItemManager items = Core<ItemManager>();
+            items.itemsubs = items.itemsubs.Concat(goods).ToArray();
 
             ShoppingTrigger area = Kit.Trigger<ShoppingTrigger>("ShopArea", shop, position);
             area.itemsub = new List<ItemSub>(goods);

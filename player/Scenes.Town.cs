@@ -139,6 +139,9 @@ namespace Player
             sm.CF2_ButtonsCar = Kit.Panel("CF2_ButtonsCar", sm.CF2_Canvas, false);
             sm.CF2_ButtonBuy = Kit.Button("CF2_ButtonBuy", sm.CF2_Canvas, sm.OnClickBuy).gameObject;
             sm.CF2_LookJoyStick = Kit.Panel("CF2_LookJoyStick", sm.CF2_Canvas);
+            // The touch rig, its panel and buttons by the names AMenu finds them; it hides with the control canvas.
+            GameObject rig = Kit.Panel("CF2-Panel", Kit.Panel("CF2-Canvas", Kit.Obj("CF2-Opsive-TPC-Rig", sm.CF2_Canvas)));
+            foreach (string button in new[] { "Button-Camera", "Fire-Button", "Action-Button", "Jump-Button" }) Kit.Panel(button, rig);
             sm.m_CanvasScore = Kit.Panel("CanvasScore", canvas, false);
             sm.m_CanvasScoreText = Kit.Label("ScoreText", sm.m_CanvasScore);
 

@@ -13,7 +13,8 @@ namespace Game.Tests
         }
 
         // A18: the video window before a new game asks the host for an interstitial and a splash and plays the reward
-        // movie; the host shows nothing and nothing is granted, and the new game starts as without the window.
+        // movie; the host shows nothing and nothing is granted, and the new game starts as without the window, where
+        // the town's control rig dismisses the splash.
         [Fact]
         public void AdWindowBeforeANewGameReachesTheHostAndStartsTheGame()
         {
@@ -31,6 +32,7 @@ namespace Game.Tests
             Console("run 3");
             Assert.Equal("Boku(Player(Clone)", SystemManager.Instance.m_Character.name);
             Assert.False(LoadGameManager.Instance.LoadFlag);
+            Assert.False(Field<bool>(AMenu.mInstance, "need_dismiss_splash"));
         }
 
         // A18: the host's ad counter 0 or 1 puts the game in review mode, which hides the listed costumes of the making;

@@ -161,7 +161,8 @@ namespace Game.Tests
             Assert.Empty(moths);
         }
 
-        // C5: at night the UFO comes to one of its points; shooting it down clears the trophy; by day it is gone.
+        // C5: at night the UFO comes to one of its points; shooting it down clears the trophy and stops both its
+        // turrets; by day it is gone.
         [Fact]
         public void UfoAtNightShotDownThenGoneByDay()
         {
@@ -173,6 +174,7 @@ namespace Game.Tests
             ufo.GetComponent<Health>().InstantDeath();
             Engine.Run(1f);
             Assert.True(Cleared(Trophy.ID.Event_UFO));
+            Assert.False(ufo.GetComponent<SimpleTurret>().enabled || ufo.GetComponent<UFO_AI>().m_SimpleTurret2.enabled);
             At(12f, new Vector3(0, 0, 0));
             Assert.False(ufo.activeSelf);
             Assert.False(UFOManager.Instance.Showed);
@@ -280,13 +282,16 @@ namespace Game.Tests
             Assert.False(Find("SusiyaDoor").GetComponent<Collider>().enabled);
         }
 
-        // C9: the patrol is made at the start; the hall fills with yakuza when the player comes in; crossing the
+        // C9: the patrol is made at the start and walks its round; the hall fills with yakuza when the player comes in; crossing the
         // hall sends every yakuza still standing (not the beaten ones) after the player; the boss waits upstairs.
         [Fact]
         public void YakuzaOfficeHallTurnsOnThePlayerAndTheBossAppears()
         {
             Start("wsimulator", 2.5f);
             Assert.Equal(2, Engine.AllGameObjects().Count(g => g.name.StartsWith("Negai(Clone)")));
+            Vector3 from = Find("Negai(Clone)1").transform.position;
+            Engine.Run(5f);
+            Assert.NotEqual(from, Find("Negai(Clone)1").transform.position);
             Type("enter YakuzaEventManager PlayerBoy", "run 1");
             var made = Field<GameObject[]>(YakuzaEventManager.Instance, "DestroyObj").Where(g => g != null).ToList();
             Assert.Equal(10, made.Count);

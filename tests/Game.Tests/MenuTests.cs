@@ -129,7 +129,7 @@ namespace Game.Tests
         }
 
         // A11: the group switches hide and bring back their NPCs and flip their labels; all-off hides every NPC and
-        // the other main character; the car switch keeps its state; students step between Max and VeryLittle.
+        // the other main character; the car switch keeps its state and hides the traffic car; students step between Max and VeryLittle.
         [Fact]
         public void GroupSwitchesStudentsJoystickAndSkipTime()
         {
@@ -147,6 +147,7 @@ namespace Game.Tests
             Type("call ButtonCar ButtonSetting OnClick_CarOFF 0");
             Assert.Equal("Car: OFF", TextOf("Canvas/CanvasGameSetting/ButtonCar/Text"));
             Assert.False(SystemSettingManager.Instance.CarON);
+            Assert.False(Active("TrafficCar1"));
 
             StudentManager students = StudentManager.Instance;
             Type("call ButtonStudentsMinus ButtonSetting OnClick_StudentsMinus");

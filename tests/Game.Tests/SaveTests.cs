@@ -96,6 +96,8 @@ namespace Game.Tests
             CharacterStatus player = Sm.m_CharacterStatus;
             Assert.Equal(500 + 500 + 3000, player.Money);
             Assert.Equal(new[] { "Onigiri" }, player.items.Select(i => i.Name));
+            // Made again from the town's onigiri (ItemManager.itemsubs, the shop's), with its price and recovery.
+            Assert.Equal((150, 20, ItemSub.Type.Eat), (player.items[0].value, player.items[0].Recovery, player.items[0].type));
             Assert.Equal(30, The<CharacterStatus>("Cast/Student1").Likability[id]);
             Assert.Equal(-20, The<CharacterStatus>("Cast/Teacher_Kokugo").Likability[id]);
             Assert.False(Find("Pickups/Money500").activeSelf);
