@@ -141,6 +141,9 @@ namespace Player
             sm.CF2_ButtonTalk = Kit.Button("CF2_ButtonTalk", sm.CF2_Canvas, sm.OnClickTalk, null, false).gameObject;
             Kit.Button("CF2_ButtonItem", sm.CF2_Canvas, sm.OnClickItem);
             sm.CF2_LookJoyStick = Kit.Panel("CF2_LookJoyStick", sm.CF2_Canvas);
+            // The touch rig, its panel and buttons by the names AMenu finds them; it hides with the control canvas.
+            GameObject rig = Kit.Panel("CF2-Panel", Kit.Panel("CF2-Canvas", Kit.Obj("CF2-Opsive-TPC-Rig", sm.CF2_Canvas)));
+            foreach (string button in new[] { "Button-Camera", "Fire-Button", "Action-Button", "Jump-Button" }) Kit.Panel(button, rig);
             sm.m_CanvasScore = Kit.Panel("CanvasScore", canvas, false);
             sm.m_CanvasScoreText = Kit.Label("ScoreText", sm.m_CanvasScore);
 
