@@ -459,6 +459,9 @@ namespace Player
                 cars[i] = Kit.Seat("coaster" + i, root, new Vector3(-200 - 2 * i, 0, -185)).gameObject;
                 splineMove move = cars[i].AddComponent<splineMove>();
                 move.pathContainer = path;
+                move.onStart = true;
+                move.events = new List<UnityEngine.Events.UnityEvent> { new(), new(), new() };
+                move.events[2].AddListener(coaster.OnJetCoasterStop);
             }
             coaster.JetBoat = cars;
 

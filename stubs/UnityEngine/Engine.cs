@@ -84,6 +84,7 @@ namespace UnityEngine
                     Time.s_InFixed = false;
                 }
             }
+            RunVisibility();
             CallAll("Update");
             RunInvokes();
             Resume(0);
@@ -214,6 +215,24 @@ namespace UnityEngine
             foreach (Component c in Snapshot())
             {
                 if (c.m_Live && c.m_Started && !c.m_Destroyed) Message(c, message);
+            }
+        }
+
+        // A renderer is seen by the main camera when it is in front of it and within its far clip plane; isVisible
+        // follows that when it changes (or holds what was set on it), and its object is told when isVisible changes.
+        static void RunVisibility()
+        {
+            Camera cam = Camera.main;
+            foreach (GameObject go in AllGameObjects())
+            {
+                foreach (Renderer r in go.GetComponents<Renderer>())
+                {
+                    bool seen = cam != null && r.enabled && go.activeInHierarchy && cam.InView(go.m_Transform.position);
+                    if (seen != r.m_Seen) r.isVisible = r.m_Seen = seen;
+                    if (r.isVisible == r.m_Told) continue;
+                    r.m_Told = r.isVisible;
+                    go.SendMessage(r.m_Told ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+                }
             }
         }
 
@@ -349,15 +368,16 @@ namespace UnityEngine
 
         // ---- messages by name ----
 
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
         static MethodInfo FindMethod(Type type, string name, int argc, Type argType)
         {
             var key = (type, name, argc, argType);
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found)) return found;
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && t != typeof(object) && found == null; t = t.BaseType)
             {
-                foreach (MethodInfo m in t.GetMethods(flags))
+                foreach (MethodInfo m in t.GetMethods(Declared))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     ParameterInfo[] ps = m.GetParameters();
@@ -589,7 +609,11 @@ namespace UnityEngine
             root.m_Name = src.m_Name + "(Clone)";
             foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
             {
-                if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map, 0);
+                if (pair.Key is Component && !(pair.Key is Transform))
+                {
+                    CopyFields(pair.Key, pair.Value, map, 0);
+                    FillEmpty((Component)pair.Value);
+                }
             }
             if (parent != null) root.m_Transform.SetParent(parent, worldStays);
             if (setPose) root.m_Transform.SetPositionAndRotation(pos, rot);
@@ -662,19 +686,37 @@ namespace UnityEngine
             return PlainSerializable(t);
         }
 
+        static bool Serialized(FieldInfo f)
+        {
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType);
+        }
+
         // Unity copies serialized fields (public or [SerializeField]); engine stand-in types keep all their fields.
         static void CopyFields(object src, object dst, Dictionary<object, object> map, int depth)
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = src.GetType(); t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component)
                 && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 bool engine = IsEngineType(t);
-                foreach (FieldInfo f in t.GetFields(flags))
+                foreach (FieldInfo f in t.GetFields(Declared))
                 {
                     if (f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) continue;
-                    if (!engine && !((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType))) continue;
+                    if (!engine && !Serialized(f)) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, depth, engine));
+                }
+            }
+        }
+
+        // Unity gives a made component's serialized array and List fields an empty array or list, never null.
+        internal static void FillEmpty(Component c)
+        {
+            for (Type t = c.GetType(); !IsEngineType(t); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Declared))
+                {
+                    if (f.IsLiteral || f.IsInitOnly || f.IsNotSerialized || !Serialized(f) || f.GetValue(c) != null) continue;
+                    if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (IsList(f.FieldType)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 }
             }
         }

@@ -121,6 +121,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
+            Engine.FillEmpty(c);
             m_Components.Add(c);
             Engine.Refresh(c);
             return c;
@@ -253,7 +254,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+            if (!(activeInHierarchy && Engine.Send(this, methodName, value)) && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }

@@ -38,6 +38,12 @@ namespace UnityEngine
             }
         }
 
+        internal bool InView(Vector3 position)
+        {
+            float z = Vector3.Dot(position - transform.position, transform.forward);
+            return z > 0f && z <= farClipPlane;
+        }
+
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
@@ -114,7 +120,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public bool isVisible { get; set; }
+        [field: NonSerialized] public bool isVisible { get; set; }
+        [NonSerialized] internal bool m_Seen, m_Told;
     }
 
     public class MeshRenderer : Renderer

@@ -75,19 +75,21 @@ namespace Game.Tests
             Assert.False(pose.GetComponent<CharacterAI>().enabled);
         }
 
-        // Off screen a walker set to pause stops its animator and controller, and comes back when seen; a dead one
-        // seen again stays stopped.
+        // Off screen (behind the camera) a walker set to pause stops its animator and controller, and comes back when
+        // seen; a dead one seen again stays stopped.
         [Fact]
         public void OffScreenWalkerPausesAndResumes()
         {
             Start("wsimulator");
             GameObject walker = Find("OffScreenWalker");
             GameObject mesh = walker.transform.Find("Mesh").gameObject;
-            mesh.SendMessage("OnBecameInvisible");
+            SystemManager.Instance.m_Character.transform.position = walker.transform.position + new Vector3(0, 0, 10);
+            Type("run 0.1");
             Assert.False(walker.GetComponent<Animator>().enabled);
             Assert.False(walker.GetComponent<RigidbodyCharacterController>().enabled);
             Assert.False(mesh.GetComponent<IsRendered>()._isRendered);
-            mesh.SendMessage("OnBecameVisible");
+            SystemManager.Instance.m_Character.transform.position = walker.transform.position - new Vector3(0, 0, 5);
+            Type("run 0.1");
             Assert.True(walker.GetComponent<Animator>().enabled);
             Assert.True(walker.GetComponent<RigidbodyCharacterController>().enabled);
             Assert.True(mesh.GetComponent<IsRendered>()._isRendered);

@@ -98,6 +98,13 @@ namespace Game.Tests
                 Assert.StartsWith("SentaiEnemy", Find(ranger).GetComponent<CharacterAI>().GetAttacker().name);
             }
             Assert.Equal("Whew!", The<ChatEvent>("RangerYellow").str_Aisatu);
+            // The fighters go on fighting without an error.
+            var log = new System.IO.StringWriter();
+            System.IO.TextWriter errors = System.Console.Error;
+            System.Console.SetError(log);
+            Engine.Run(8f);
+            System.Console.SetError(errors);
+            Assert.DoesNotContain("Exception", log.ToString());
 
             At(21.5f, new Vector3(-20, 0, -30));
             Assert.False(Find("SentaiEnemy0").activeSelf);
@@ -356,7 +363,8 @@ namespace Game.Tests
             Assert.False(Sm.SpotLightShow.activeSelf);
         }
 
-        // C11 rules: a teddy seen starts its dance; one dancing in circles speeds up when a character passes.
+        // C11 rules: a teddy seen starts its dance (and stops its animator behind the camera); one dancing in circles
+        // speeds up when a character passes.
         [Fact]
         public void TeddyDancesWhenSeenAndSpeedsUp()
         {
@@ -364,10 +372,12 @@ namespace Game.Tests
             GameObject teddy = Find("TeddyB");
             teddy.SetActive(true);
             teddy.GetComponent<Animator>().enabled = false;
-            teddy.transform.Find("Mesh").gameObject.SendMessage("OnBecameVisible");
+            Sm.m_Character.transform.position = teddy.transform.position - new Vector3(0, 0, 5);
+            Type("run 2");
             Assert.True(teddy.GetComponent<Animator>().enabled);
             Assert.True(teddy.GetComponent<Opsive.ThirdPersonController.Abilities.Generic>().IsActive);
-            teddy.transform.Find("Mesh").gameObject.SendMessage("OnBecameInvisible");
+            Sm.m_Character.transform.position = teddy.transform.position + new Vector3(0, 0, 10);
+            Type("run 0.1");
             Assert.False(teddy.GetComponent<Animator>().enabled);
 
             CharacterAI ai = teddy.GetComponent<CharacterAI>();
@@ -399,7 +409,7 @@ namespace Game.Tests
         }
 
         // C13: on the field the start trigger waits; the game puts everybody at the start, bombs fall every few
-        // seconds, each goal counts on the score board; leaving the field ends it.
+        // seconds and go off, each goal counts on the score board; leaving the field ends it.
         [Fact]
         public void BigBallSoccerBombsAndEveryGoalCounts()
         {
@@ -416,14 +426,13 @@ namespace Game.Tests
             Assert.Equal("2 - 1", Sm.m_CanvasScoreText.text);
 
             Sm.m_Character.transform.position = new Vector3(0, 0, 0);
-            Engine.Run(0.1f);
-            int bombs = Engine.AllGameObjects().Count(g => g.name.StartsWith("OodamaBomb"));
-            Engine.Run(4f);
-            Assert.Equal(bombs, Engine.AllGameObjects().Count(g => g.name.StartsWith("OodamaBomb")));
+            Engine.Run(6f);
+            Assert.Equal(0, Engine.AllGameObjects().Count(g => g.name.StartsWith("OodamaBomb")));
         }
 
         // C14: the coffee cups' switch offers faster or slower; the speed steps by 5 within its range and turns the
-        // ride; the coaster's cars go back to their start and set off again; riding the ferris wheel clears its trophy.
+        // ride; the coaster's cars run their path, at its end go back to their start and set off again; riding the ferris
+        // wheel clears its trophy.
         [Fact]
         public void RidesSpeedSwitchCoasterResetAndFerrisWheel()
         {
@@ -437,8 +446,9 @@ namespace Game.Tests
             foreach (int i in Enumerable.Range(0, 5)) Type("enter CoffeeCupSpeedSwitch PlayerBoy", "call SentakusiCanvas ButtonSentakuSi OnSentakuPress 2", "run 0.1");
             Assert.Equal(0f, cups.speed);
 
-            Find("coaster0").transform.position = new Vector3(0, 50, 0);
-            Type("call JetCoaster YuenchiWayPointEvent OnJetCoasterStop", "run 1");
+            Type("run 3");
+            Assert.NotEqual(new Vector3(-200, 0, -185), Find("coaster0").transform.position);
+            Type("run 2");
             Assert.Equal(new Vector3(-200, 0, -185), Find("coaster0").transform.position);
             Type("run 11");
             Assert.NotEqual(new Vector3(-200, 0, -185), Find("coaster0").transform.position);

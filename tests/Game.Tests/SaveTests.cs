@@ -76,7 +76,8 @@ namespace Game.Tests
         [Fact]
         public void LoadFromTheTitleGivesBackTheSavedTown()
         {
-            FromTitle("ButtonStart");
+            Start("Title");
+            Type("call ButtonSetting ButtonSetting ButtonStart", "run 1");
             int id = Sm.m_CharacterStatus.ID;
             Sm.m_CharacterStatus.Name = "デバッグモード";
             Type("run 3");
@@ -166,6 +167,7 @@ namespace Game.Tests
             player.Money = 400;
             Enter("PickupMagazine");
             Assert.Equal(100, player.Money);
+            Enter("PickupJuice");
             Assert.Equal(new[] { "Juice", "Magazine" }, player.items.Select(i => i.Name));
 
             Enter("HiddenMoneyTrigger");

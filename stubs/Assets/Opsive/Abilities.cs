@@ -109,7 +109,8 @@ namespace Opsive.ThirdPersonController.Abilities
     {
     }
 
-    // Plays the animator state m_StateName; without clip lengths, the animation's end comes after m_Duration seconds.
+    // Plays the animator state m_StateName; without clip lengths, the animation's end comes after m_Duration seconds
+    // (with no state named, nothing plays, so no end stops it).
     public class Generic : Ability
     {
         public string m_StateName;
@@ -124,7 +125,10 @@ namespace Opsive.ThirdPersonController.Abilities
         protected override void AbilityStarted()
         {
             base.AbilityStarted();
-            m_EndEvent = Scheduler.Schedule(m_Duration, StopAbility);
+            if (!string.IsNullOrEmpty(m_StateName))
+            {
+                m_EndEvent = Scheduler.Schedule(m_Duration, StopAbility);
+            }
         }
 
         protected override void AbilityStopped()

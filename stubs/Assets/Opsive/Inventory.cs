@@ -207,9 +207,14 @@ namespace Opsive.ThirdPersonController
         }
     }
 
-    // A thrown explosive: the throw sets its rigidbody moving and remembers who threw it.
+    // A thrown explosive: the throw sets its rigidbody moving and remembers who threw it; at the end of its lifespan
+    // it explodes, damaging and pushing what is within its radius, and goes back to the pool.
     public class Grenade : MonoBehaviour
     {
+        [SerializeField] protected float m_Lifespan = 5f;
+        [SerializeField] protected float m_Radius = 5f;
+        [SerializeField] protected float m_DamageAmount = 10f;
+        [SerializeField] protected float m_ImpactForce = 10f;
         private GameObject m_Originator;
 
         public void ApplyThrowForce(GameObject originator, Vector3 velocity, Vector3 torque)
@@ -221,6 +226,30 @@ namespace Opsive.ThirdPersonController
                 rigidbody.velocity = velocity;
                 rigidbody.angularVelocity = torque;
             }
+            Invoke("Explode", m_Lifespan);
+        }
+
+        private void Explode()
+        {
+            var hits = new Collider[256];
+            var damaged = new List<Health>();
+            int count = Physics.OverlapSphereNonAlloc(transform.position, m_Radius, hits, -1);
+            for (int i = 0; i < count; i++)
+            {
+                var force = (hits[i].transform.position - transform.position).normalized * m_ImpactForce;
+                var health = hits[i].GetComponentInParent<Health>();
+                if (health != null && !damaged.Contains(health))
+                {
+                    damaged.Add(health);
+                    health.Damage(m_DamageAmount, transform.position, force, m_Radius, m_Originator, hits[i].gameObject);
+                }
+                var rigidbody = hits[i].GetComponent<Rigidbody>();
+                if (rigidbody != null)
+                {
+                    rigidbody.AddForce(force, ForceMode.Impulse);
+                }
+            }
+            ObjectPool.Destroy(gameObject);
         }
     }
 }

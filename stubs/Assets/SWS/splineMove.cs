@@ -1,5 +1,8 @@
-// Stand-in for Simple Waypoint System splineMove: moves its object through the path's points in straight lines at its speed, in the frame loop.
+// Stand-in for Simple Waypoint System splineMove: moves its object through the path's points in straight lines at its speed, in the frame loop;
+// starts by itself with onStart and raises a waypoint's event on reaching it.
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace SWS
 {
@@ -12,13 +15,23 @@ namespace SWS
         }
 
         public PathManager pathContainer;
+        public bool onStart;
         public LoopType loopType = LoopType.none;
         public bool moveToPath;
         public float speed = 5f;
+        public List<UnityEvent> events = new List<UnityEvent>();
 
         private Vector3[] points;
         private int next;
         private bool moving;
+
+        private void Start()
+        {
+            if (onStart)
+            {
+                StartMove();
+            }
+        }
 
         // moveToPath: travel from where the object is to the first point; else start on it.
         public void StartMove()
@@ -72,6 +85,10 @@ namespace SWS
                 }
                 transform.position = target;
                 step -= dist;
+                if (next < events.Count && events[next] != null)
+                {
+                    events[next].Invoke();
+                }
                 next++;
             }
         }
