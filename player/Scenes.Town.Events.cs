@@ -480,12 +480,32 @@ namespace Player
             Kit.Obj<KumitaisouManager>("KumitaisouManager", root);
             SchoolItagakiManager itagaki = Kit.Obj<SchoolItagakiManager>("SchoolItagakiManager", root);
             itagaki.ItagakiPos = Points("ItagakiPos", root, new Vector3(20, 1, 100), new Vector3(0, 4, 0), 6);
+            // The boards hang on one holder, which writing puts at the room's board place.
+            GameObject boards = Kit.Obj("Itagaki", root);
             foreach (string subject in new[] { "Itagaki_Eigo", "Itagaki_Sugaku", "Itagaki_Kokugo" })
             {
-                GameObject board = Kit.Obj(subject, root);
+                GameObject board = Kit.Obj(subject, boards);
                 for (int i = 0; i < 2; i++) Kit.Obj<MeshRenderer>(subject + "Text" + i, board, false);
                 Kit.Set(itagaki, subject, board);
             }
+
+            // The English teacher's timetable: to the school gate at 7:00; at 8:30 class 1-1's lesson, a line written on
+            // the English board at each of two spots in room 1-1 (x left of -10 on the ground floor); at 12:00 the boards
+            // are wiped.
+            Transform[] spots = Points("Itagaki1_1Spot", root, new Vector3(-24, 0, 1), new Vector3(0, 0, 2), 2);
+            CharacterAI_Time.NextMove teach = Move("Teach1_1", CharacterAI.MoveMode.Itagaki, spots[0]);
+            teach.PatrolPoint = spots;
+            Transform eigo = boards.transform.Find("Itagaki_Eigo");
+            teach.GameObjects = new[] { eigo.GetChild(0).gameObject, eigo.GetChild(1).gameObject };
+            // The wipe has no points to walk: it may begin while the last line is still being written.
+            CharacterAI_Time.NextMove wipe = Move("ItagakiRemoveAll", CharacterAI.MoveMode.Action, null, CharacterAI.ActionMode.None, CharacterAI.ActionMode.ItagakiRemoveAll);
+            wipe.PatrolPoint = new Transform[0];
+            TownStudents.Teacher_Eigo.AddComponent<CharacterAI_Set>().AItime = new[]
+            {
+                Block(root, "TeacherGotoSchool", 7, 0, 8, 30, Move("GotoSchool", CharacterAI.MoveMode.Goto, TownManagers.transform.Find("Schedules/SchoolGatePoint"))),
+                Block(root, "Teach1_1", 8, 30, 12, 0, teach),
+                Block(root, "Wipe1_1", 12, 0, 13, 0, wipe),
+            };
         }
     }
 }

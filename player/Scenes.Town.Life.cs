@@ -117,16 +117,29 @@ namespace Player
             GameObject root = Kit.Obj("Schedules", TownManagers);
             Transform gate = Kit.Obj("SchoolGatePoint", root).transform;
             gate.position = new Vector3(0, 0, 45);
+            // After school a student with a club goes to the club's timetable, one without goes home.
+            CharacterAI_Time.NextMove afterSchool = Move("AfterSchool", CharacterAI.MoveMode.Action, null, CharacterAI.ActionMode.None, CharacterAI.ActionMode.GetAfterSchool);
+            afterSchool.CompliteNext = true;
             CharacterAI_Set.CharacterAI_TimeExt[] day =
             {
                 Block(root, "GotoSchool1_1", 7, 0, 8, 30, Move("GotoSchool", CharacterAI.MoveMode.Goto, gate)),
                 Block(root, "Class1_1", 8, 30, 12, 0, Move("Class1_1_Classroom", CharacterAI.MoveMode.GotoSeatAuto, null, CharacterAI.ActionMode.Sit)),
                 Block(root, "Pool1_1", 12, 0, 13, 0, Move("Pool_Swim", CharacterAI.MoveMode.Action, null, CharacterAI.ActionMode.None, CharacterAI.ActionMode.ChangeSwim)),
                 Block(root, "Class1_1b", 13, 0, 15, 30, Move("Class1_1_Classroom", CharacterAI.MoveMode.GotoSeatAuto, null, CharacterAI.ActionMode.Sit)),
-                Block(root, "AfterSchool1_1", 15, 30, 23, 0, Move("GotoHome", CharacterAI.MoveMode.GotoHome, null)),
+                Block(root, "AfterSchool1_1", 15, 30, 23, 0, afterSchool, Move("GotoHome", CharacterAI.MoveMode.GotoHome, null)),
             };
             var week = (CharacterAI_Set[])typeof(StudentManager).GetField("AISet1_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
             foreach (CharacterAI_Set set in week) set.AItime = day;
+            // Student1 is in the book club: after school to the library until 18:00, then home.
+            TownStudents.Students1_1[0].GetComponent<CharacterStatus>().JoinedClub = CharacterStatus.Club.Book;
+            Transform library = Kit.Obj("LibraryPoint", root).transform;
+            library.position = new Vector3(-5, 0, 50);
+            var club = (CharacterAI_Set)typeof(StudentManager).GetField("AISet_Club_Book", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
+            club.AItime = new[]
+            {
+                Block(root, "Club_Book", 15, 30, 18, 0, Move("Club_Book", CharacterAI.MoveMode.Goto, library)),
+                Block(root, "ClubGotoHome", 18, 0, 23, 0, Move("GotoHome", CharacterAI.MoveMode.GotoHome, null)),
+            };
             // The girl walks from home to school on her own commute, timed by the class.
             CharacterAI_Set commute = Kit.Obj<CharacterAI_Set>("Commute2", root);
             commute.AItime = new[] { Block(root, "Commute2Walk", 7, 0, 8, 0, Move("WalkToSchool", CharacterAI.MoveMode.Goto, gate)) };
@@ -137,6 +150,9 @@ namespace Player
                 home.position = student.transform.position + new Vector3(0, 0, -30);
                 student.GetComponent<CharacterStatus>().HomePoint = home;
                 student.GetComponent<CharacterAI>().WakeupON = true;
+                // Left far behind (the player out of its big trigger), a walker gives way to its dummy until that is seen.
+                student.GetComponent<CharacterStatus>().ActiveOnVisible = true;
+                Kit.Trigger<CharacterAI_SubTrigger>("TriggerBig", student, student.transform.position).triggerType = CharacterAI_SubTrigger.TriggerType.Big;
             }
         }
 
@@ -226,6 +242,7 @@ namespace Player
                 nextActionMode = then,
                 actionMode = now,
                 Chatstrs = new string[0],
+                GameObjects = new GameObject[0],
                 week = new CharacterAI_Time.Week(),
             };
             return move;

@@ -211,14 +211,18 @@ namespace Player
             WeaponManager weapons = Kit.Obj<WeaponManager>("WeaponManager", m);
             Kit.Set(weapons, "WeaponTest", Kit.Obj("WeaponTest", m, false));
 
+            // The marks over heads are prefabs, copied where they are shown.
             ParticleManager particles = Kit.Obj<ParticleManager>("ParticleManager", m);
             foreach (FieldInfo f in typeof(ParticleManager).GetFields().Where(f => f.FieldType == typeof(ParticleSystem)))
             {
-                f.SetValue(particles, Kit.Obj<ParticleSystem>(f.Name, particles.gameObject, false));
+                f.SetValue(particles, Engine.Prefab(f.Name).AddComponent<ParticleSystem>());
             }
 
             CharacterPointManager points = Kit.Obj<CharacterPointManager>("CharacterPointManager", m);
-            Kit.Set(points, "Dummy", Kit.Obj<IsRenderedDummy>("CharacterDummy", points.gameObject).gameObject);
+            // A character's stand-in while off screen; seen (its renderer), it hands the character back.
+            GameObject dummy = Kit.Obj<IsRenderedDummy>("CharacterDummy", points.gameObject).gameObject;
+            dummy.AddComponent<MeshRenderer>();
+            Kit.Set(points, "Dummy", dummy);
 
             // The students, two a class, asleep until StudentManager's class schedule wakes them.
             StudentManager students = TownStudents = Kit.Obj<StudentManager>("StudentManager", m);

@@ -109,8 +109,8 @@ namespace Game.Tests
             Assert.False(walker.GetComponent<RigidbodyCharacterController>().enabled);
         }
 
-        // A character put off screen is hidden and a dummy takes its place; when the dummy is seen the character
-        // comes back where the dummy stands.
+        // A walker the player leaves far behind (out of its big trigger) is hidden and a dummy takes its place; when
+        // the dummy is seen the character comes back where the dummy stands.
         [Fact]
         public void OffScreenDummyStandsInAndHandsBack()
         {
@@ -118,10 +118,10 @@ namespace Game.Tests
             GameObject student = Find("Student1");
             student.SetActive(true);
             student.transform.position = new Vector3(5, 0, 5);
-            SystemManager.Instance.CharacterUnVisible(student);
+            Type("exit Cast/Student1/TriggerBig PlayerBoy");
             Assert.False(student.activeSelf);
-            GameObject dummy = CharacterPointManager.Instance.Add(student, 1);
-            Assert.True(dummy.activeSelf);
+            GameObject dummy = Engine.AllGameObjects().Find(g => g.activeSelf && g.GetComponent<IsRenderedDummy>() != null);
+            Assert.Equal(student, dummy.GetComponent<IsRenderedDummy>().MobObj);
             Assert.Equal(new Vector3(5, 0, 5), dummy.transform.position);
 
             dummy.transform.position = new Vector3(8, 0, 5);

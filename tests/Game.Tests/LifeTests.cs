@@ -71,6 +71,24 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(Find("Student2Home").transform.position, two.transform.position) < 1.5f);
         }
 
+        // B2 rule: after school a student in a club goes to its place (the book club's library) and home at its end;
+        // one without a club goes straight home.
+        [Fact]
+        public void ClubMemberGoesToTheClubAfterSchoolThenHome()
+        {
+            Start("wsimulator", 1f);
+            CharacterAI one = The<CharacterAI>("Student1"), two = The<CharacterAI>("Student2");
+            SystemManager.Instance.GameTime = 15.5f * 3600;
+            Type("run 3.5");
+            Assert.Equal("Club_Book", one.AItitle);
+            Assert.Equal("GotoHome", two.AItitle);
+            Type("run 20");
+            Assert.True(Vector3.Distance(Find("LibraryPoint").transform.position, one.transform.position) < 1.5f);
+            SystemManager.Instance.GameTime = 18 * 3600;
+            Type("run 3.5");
+            Assert.Equal("GotoHome", one.AItitle);
+        }
+
         // B4: hit by the player, a teacher runs off (alerting the one beside him, who flees too) to the police box,
         // where the report sets the police on the player.
         [Fact]
@@ -216,12 +234,14 @@ namespace Game.Tests
             cross.GetComponent<CharacterStatus>().AddLike(8, -20);
             Type("enter Teacher_Kokugo PlayerBoy", "enter Teacher_Eigo PlayerBoy", "enter Teacher_Rika PlayerBoy");
             Transform head = fan.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head");
-            Assert.Equal(ParticleManager.Instance.Heart.name + "(Clone)", head.GetChild(head.childCount - 1).name);
+            Transform heart = head.GetChild(head.childCount - 1);
+            Assert.Equal(ParticleManager.Instance.Heart.name + "(Clone)", heart.name);
+            Assert.True(heart.gameObject.activeSelf);
             Assert.Equal(CharacterAI.MoveMode.Defend, fan.isMoveMode);
             Assert.Equal(Find("PlayerBoy"), fan.DefendCharacter);
             Assert.Equal(CharacterAI.PurposeMode.Defender, fan.isPurposeMode);
             Assert.Contains(glad.transform.GetComponentsInChildren<Transform>(true), t => t.name == ParticleManager.Instance.Fun.name + "(Clone)");
-            Assert.Contains(cross.transform.GetComponentsInChildren<Transform>(true), t => t.name == ParticleManager.Instance.Anger.name + "(Clone)");
+            Assert.Contains(cross.transform.GetComponentsInChildren<Transform>(true), t => t.name == ParticleManager.Instance.Anger.name + "(Clone)" && t.gameObject.activeSelf);
 
             cross.ChangeMoveMode(CharacterAI.MoveMode.Attack);
             cross.AttackerAdd(Find("PlayerBoy"));

@@ -9,8 +9,9 @@ namespace Game.Tests
     public class SchoolTests : Play
     {
         // B2: on the way to school there is no seat to put the bag by; seated in class, a student puts it by the seat
-        // and writes (pencil in hand, note on the desk), then takes the bag back and the props go; the teacher writes
-        // the blackboard; a mob's way point event sends it into the school along "SchoolIN1".
+        // and writes (pencil in hand, note on the desk), then takes the bag back and the props go; the teacher on his
+        // timetable writes the blackboard, wiped at noon; a mob's way point event sends it into the school along
+        // "SchoolIN1".
         [Fact]
         public void ClassPutsBagDownWritesNotesAndBoardAndMobWalksIn()
         {
@@ -44,22 +45,15 @@ namespace Game.Tests
             Assert.Empty(one.WillDestoryObj);
             Assert.False(note != null && note.activeSelf);
 
-            // The English teacher walks two writing spots in room 1-1 (x left of -10, ground floor) and writes a line at
-            // each; the board's holder goes to that room's blackboard place.
+            // At 8:30 the English teacher's timetable has him teach class 1-1: a line written at each of two spots in
+            // room 1-1, the boards' holder at that room's blackboard place; at 12:00 the boards are wiped.
             CharacterAI teacher = The<CharacterAI>("Teacher_Eigo");
-            Transform[] spots = { new GameObject("Spot0").transform, new GameObject("Spot1").transform };
-            spots[0].position = new Vector3(-12, teacher.transform.position.y, teacher.transform.position.z);
-            spots[1].position = spots[0].position + new Vector3(-1, 0, 0);
-            teacher.transform.position = spots[0].position + new Vector3(1, 0, 0);
-            teacher.GameObjects = new[] { Find("Itagaki_EigoText0"), Find("Itagaki_EigoText1") };
-            teacher.PatrolPoint = spots;
-            teacher.isPatrolMode = CharacterAI.PatrolMode.Point;
-            teacher.Patrol = true;
-            teacher.ResetPatrol();
-            teacher.ChangeMoveMode(CharacterAI.MoveMode.Itagaki);
+            Assert.Equal("Teach1_1", teacher.AItitle);
             Type("run 6");
             Assert.True(Find("Itagaki_EigoText0").activeSelf && Find("Itagaki_EigoText1").activeSelf);
-            Assert.Equal(SchoolItagakiManager.Instance.ItagakiPos[0].localPosition, Find("Itagaki_Eigo").transform.parent.localPosition);
+            Assert.Equal(SchoolItagakiManager.Instance.ItagakiPos[0].localPosition, Find("Itagaki").transform.localPosition);
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
+            Assert.False(Find("Itagaki_EigoText0").activeSelf || Find("Itagaki_EigoText1").activeSelf);
 
             Type("call MobWalker MobWayPointSearch NextWayPoint", "run 10");
             Assert.Equal(Find("SchoolIN1_1").transform.position, Find("MobWalker").transform.position);
