@@ -16,8 +16,9 @@ namespace Player
         static readonly string[] Chain = { "Hips", "Spine", "Chest", "UpperChest", "Neck", "Head" };
 
         // A character as the scripts find it: the body ("Mesh" with its IsRendered, "root" with the bones and the
-        // jet pack), the Opsive controller with its abilities, and the game's status, AI and chat. A playable
-        // character (player) takes the touch input instead of the AI.
+        // jet pack, a BoneScriptAnimation left off as the scripts only ever turn it off), the Opsive controller with its
+        // abilities, and the game's status, AI and chat. A playable character (player) takes the touch input instead of
+        // the AI.
         public static CharacterStatus Character(string name, GameObject parent, int id, int sex, Vector3 position, bool player = false, bool active = true)
         {
             GameObject g = Obj(name, parent, active);
@@ -32,8 +33,8 @@ namespace Player
             GameObject hips = g.transform.Find("root/Hips").gameObject;
             GameObject spine = hips.transform.Find("Spine").gameObject;
             GameObject chest = spine.transform.Find("Chest").gameObject;
-            foreach (string b in new[] { "LeftHand", "RightHand" }) Obj(b, chest);
-            foreach (string b in new[] { "LeftFoot", "RightFoot" }) Obj(b, hips);
+            foreach (string b in new[] { "LeftHand", "RightHand", "LeftUpperArm", "RightUpperArm", "LeftLowerArm", "RightLowerArm" }) Obj(b, chest);
+            foreach (string b in new[] { "LeftFoot", "RightFoot", "LeftUpperLeg", "RightUpperLeg", "LeftLowerLeg", "RightLowerLeg" }) Obj(b, hips);
             GameObject jet = Obj("JetPack", spine);
             Obj<JetPackFire>("JetPackFire", jet);
             Obj<JetPackOpenClose>("JetPack", jet);
@@ -41,6 +42,7 @@ namespace Player
             g.AddComponent<Rigidbody>();
             g.AddComponent<CapsuleCollider>();
             g.AddComponent<Animator>();
+            g.AddComponent<BoneScriptAnimation>().enabled = false;
             g.AddComponent<AnimatorMonitor>();
             g.AddComponent<RigidbodyCharacterController>();
             g.AddComponent<CharacterHealth>();
@@ -92,11 +94,12 @@ namespace Player
             return g.AddComponent<T>();
         }
 
-        // A seat: a SitObject with the point the character sits on.
+        // A seat on the "Sit" layer: a SitObject with the point the character sits on.
         public static SitObject Seat(string name, GameObject parent, Vector3 position, bool active = true)
         {
             GameObject g = Obj(name, parent, active);
             g.transform.position = position;
+            g.layer = LayerMask.NameToLayer("Sit");
             g.AddComponent<BoxCollider>();
             SitObject seat = g.AddComponent<SitObject>();
             seat.SitPosition = Obj("SitPosition", g).transform;

@@ -176,8 +176,8 @@ namespace Player
             Transform bone = Engine.Prefab("root", g.transform).transform;
             foreach (string b in new[] { "Hips", "Spine", "Chest", "UpperChest", "Neck", "Head" }) bone = Engine.Prefab(b, bone).transform;
             Transform hips = g.transform.Find("root/Hips");
-            Engine.Prefab("LeftFoot", hips);
-            Engine.Prefab("RightFoot", hips);
+            foreach (string b in new[] { "LeftFoot", "RightFoot", "LeftUpperLeg", "RightUpperLeg", "LeftLowerLeg", "RightLowerLeg" }) Engine.Prefab(b, hips);
+            foreach (string b in new[] { "LeftUpperArm", "RightUpperArm", "LeftLowerArm", "RightLowerArm" }) Engine.Prefab(b, hips.Find("Spine/Chest"));
             g.AddComponent<Animator>();
         }
 
@@ -198,6 +198,7 @@ namespace Player
         static void Playable(GameObject g)
         {
             Bones(g);
+            g.AddComponent<BoneScriptAnimation>().enabled = false;
             GameObject jet = Engine.Prefab("JetPack", g.transform.Find("root/Hips/Spine"));
             Engine.Prefab("JetPackFire", jet.transform).AddComponent<JetPackFireN.JetPackFire>();
             Engine.Prefab("JetPack", jet.transform).AddComponent<JetPackOpenClose>();

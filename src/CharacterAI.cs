@@ -230,7 +230,7 @@ public class CharacterAI : MonoBehaviour
         }
         m_FinalIKControllerBridge = GetComponent<Opsive.ThirdPersonController.Integration.FinalIK.FinalIKControllerBridge>();
         m_BoneScriptAnimation = GetComponent<BoneScriptAnimation>();
-        BoneScriptAnimeAttached = m_BoneScriptAnimation != null;
+        BoneScriptAnimeAttached = true;
         m_chatEvent = GetComponent<ChatEvent>();
         m_Health = GetComponent<Health>();
         m_RigidbodyCC = GetComponent<RigidbodyCharacterController>();

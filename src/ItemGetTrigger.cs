@@ -29,7 +29,7 @@ public class ItemGetTrigger : MonoBehaviour
             status.items.Add(i);
             if (i.value > 0 && !Pickup)
             {
-                if (!SystemManager.Instance.MoneyAddPay(-i.value, true, col.gameObject)) { status.items.Remove(i); return; }
+                SystemManager.Instance.MoneyAddPay(-i.value, true, col.gameObject);
             }
             else
             {

@@ -151,27 +151,20 @@ public partial class SystemManager
     //=====================================================
 
     /// <summary>
-    /// お金を足す（マイナスは支払い）。足りなければ払わずfalse
+    /// お金を足す（マイナスは支払い）
     /// </summary>
-    public bool MoneyAddPay(int value, bool show, GameObject chara = null)
+    public void MoneyAddPay(int value, bool show, GameObject chara = null)
     {
         CharacterStatus cs = null;
         if (chara != null) cs = chara.GetComponent<CharacterStatus>();
         if (cs == null) cs = m_CharacterStatus;
-        if (cs == null) return false;
+        if (cs == null) return;
 
-        if (cs.Money + value < 0)
-        {
-            MessageAdd(Localize.Instance.FindKey("You dont have enough money"));
-            SoundManager.Instance.PlaySe("buis");
-            return false;
-        }
         cs.Money += value;
         if (show)
         {
             MessageAdd((value >= 0 ? "+￥" : "-￥") + Mathf.Abs(value));
         }
-        return true;
     }
 
     //=====================================================
@@ -326,14 +319,7 @@ public partial class SystemManager
     void BgmPlay(string name)
     {
         if (string.IsNullOrEmpty(name) || SoundManager.Instance == null) return;
-        try
-        {
-            SoundManager.Instance.PlayBgm(name);
-        }
-        catch (KeyNotFoundException)
-        {
-            Debug.LogWarning("BGM not found: " + name);
-        }
+        SoundManager.Instance.PlayBgm(name);
     }
 
     /// <summary>

@@ -64,10 +64,10 @@ namespace Game.Tests
             Assert.False(Field<bool>(AdmobManager.Instance, "isBannerShow"));
         }
 
-        // A18: the shop's part-time job pays its 1500 whether or not a movie is ready; the movie plays only when one is
-        // prepared (test switch), and the job refused pays nothing.
+        // A18: the shop's part-time job pays its 1500 though no movie is ready to play; the movie's end (reported by the
+        // test, as the SDK would) pays nothing more, and the job refused pays nothing.
         [Fact]
-        public void PartTimeJobPaysAndPlaysAMovieOnlyWhenOneIsReady()
+        public void PartTimeJobPaysWhetherOrNotAMovieIsWatched()
         {
             Start("wsimulator", 0.5f);
             CharacterStatus player = SystemManager.Instance.m_Character.GetComponent<CharacterStatus>();
@@ -78,14 +78,12 @@ namespace Game.Tests
             Assert.Equal(money + 1500, player.Money);
             Assert.DoesNotContain("playMovieReward", printed);
 
-            AdfurikunMovieRewardUtility.Watched = true;
-            SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.CarPartTimeJob, "job", new[] { "OK", "Cancel" }, clerk);
-            Assert.Contains("再生終了", Console("call SentakusiCanvas ButtonSentakuSi OnSentakuPress 1", "run 0.1"));
-            Assert.Equal(money + 3000, player.Money);
+            The<AdfurikunMovieRewardUtility>("AdfurikunMovieRewardUtility").onFinishPlaying("test", "test");
+            Assert.Equal(money + 1500, player.Money);
 
             SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.CarPartTimeJob, "job", new[] { "OK", "Cancel" }, clerk);
             Console("call SentakusiCanvas ButtonSentakuSi OnSentakuPress 2", "run 0.1");
-            Assert.Equal(money + 3000, player.Money);
+            Assert.Equal(money + 1500, player.Money);
         }
 
         // A18: respawning by video asks the host for a video, which is never watched: nothing closes or respawns.

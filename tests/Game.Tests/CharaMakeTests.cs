@@ -138,14 +138,13 @@ namespace Game.Tests
             Assert.False(Find("Canvas/Scroll View Acce/Viewport/Content/Button (0)/PlayMark").activeSelf);
         }
 
-        // A8 with a watched ad (test switch): the item is unlocked, worn, its mark hidden and the lock saved; the host's
+        // A8 with a watched ad (reported by the test, as the host would): the item is unlocked, worn, its mark hidden and the lock saved; the host's
         // relock locks it again and saves; a relock string without "type-number" is refused, an unknown type ignored.
         [Fact]
         public void WatchedUnlockIsSavedAndTheHostsRelockLocksAgain()
         {
             Start("CharaMake", 0.2f);
-            gamelib.GameApi.Watched = true;
-            Assert.Contains("saveUnlockItem clothing-2", Console(Buttons + "ButtonShowUnlockCloth 2"));
+            Assert.Contains("saveUnlockItem clothing-2", Console(Buttons + "ButtonShowUnlockCloth 2", "call AMenu AMenu onRewardSuccess"));
             Assert.Equal(2, Maker.ClothNum[1]);
             Assert.False(ES2.LoadArray<bool>("LockClothingGirl")[2]);
             GameObject mark = Find("Canvas/Scroll View Cloth (Girl)/Viewport/Content/Button (2)/PlayMark");
@@ -189,15 +188,14 @@ namespace Game.Tests
             Assert.Same(boy, sm.m_Character);
         }
 
-        // A8 for characters with a watched ad (test switch): the unlock is saved and its mark hidden; the host's
+        // A8 for characters with a watched ad (reported by the test, as the host would): the unlock is saved and its mark hidden; the host's
         // relock "chara-n" locks it again and saves.
         [Fact]
         public void CharacterUnlockIsSavedAndRelocked()
         {
             Start("wsimulator", 0.5f);
             string key = "Unlock_Chara" + SaveGameManager.Instance.SlotStr();
-            gamelib.GameApi.Watched = true;
-            Console("call ButtonMenu ButtonSetting ButtonShowUnlockCharaChange 2");
+            Console("call ButtonMenu ButtonSetting ButtonShowUnlockCharaChange 2", "call AMenu AMenu onRewardSuccess");
             Assert.True(ES2.LoadArray<bool>(key)[2]);
             Assert.False(Find("AdsMark_Child").transform.Find("PlayMark").gameObject.activeSelf);
             Assert.True(Find("AdsMark_Cat").transform.Find("PlayMark").gameObject.activeSelf);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The flow tests' base: the ad and billing stand-ins start unpaid and are set back after each test; Console runs
+    // The flow tests' base: the host's ad counter starts at 100 and is set back after each test; Console runs
     // typed lines and returns all they printed, the engine's log and errors included.
     public abstract class Flow : Play, IDisposable
     {
@@ -16,9 +16,7 @@ namespace Game.Tests
 
         static void Unpaid()
         {
-            gamelib.GameApi.Watched = false;
             gamelib.GameApi.AdsCounter = 100;
-            AdfurikunMovieRewardUtility.Watched = false;
         }
 
         protected string Console(params string[] lines)

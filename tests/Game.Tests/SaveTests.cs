@@ -144,8 +144,8 @@ namespace Game.Tests
             Assert.True(ES2.Exists("CharacterStatus8_Slot1"));
         }
 
-        // B10: money and items go to the player alone, once; a free item says so, a priced one is paid for and not
-        // taken without the money; hidden money shows once, and the car-only pile only for a car being driven.
+        // B10: money and items go to the player alone, once; a free item says so, a priced one is paid for; hidden
+        // money shows once, and the car-only pile only for a car being driven.
         [Fact]
         public void PickupsGoToThePlayerOnceAndPricedOnesArePaid()
         {
@@ -159,13 +159,8 @@ namespace Game.Tests
 
             Enter("PickupJuice");
             Assert.EndsWith("You got Juice.", Sm.m_MessageText.text);
-            player.Money = 200;
             Enter("PickupMagazine");
-            Assert.Equal(200, player.Money);
-            Assert.True(Find("Pickups/PickupMagazine").activeSelf);
-            player.Money = 400;
-            Enter("PickupMagazine");
-            Assert.Equal(100, player.Money);
+            Assert.Equal(1200, player.Money);
             Assert.Equal(new[] { "Juice", "Magazine" }, player.items.Select(i => i.Name));
 
             Enter("HiddenMoneyTrigger");

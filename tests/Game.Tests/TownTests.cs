@@ -58,23 +58,17 @@ namespace Game.Tests
             Assert.False(UFOManager.Instance.Showed);
         }
 
-        // MoneyAddPay: too little money is refused with the message and no change; a payment the money covers
-        // is taken and shown; another character's money is its own.
+        // MoneyAddPay: a payment is taken and shown; another character's money is its own.
         [Fact]
-        public void MoneyAddPayRefusesWhatTheMoneyDoesNotCover()
+        public void MoneyAddPayTakesFromTheNamedCharacter()
         {
             Start("wsimulator");
             CharacterStatus boy = Sm.m_CharacterStatus;
-            Assert.Equal(500, boy.Money);
-            Assert.False(Sm.MoneyAddPay(-1000, true));
-            Assert.Equal(500, boy.Money);
-            Assert.Contains(Localize.Instance.FindKey("You dont have enough money"), Type("get MessageText Text text"));
-
-            Assert.True(Sm.MoneyAddPay(-200, true));
+            Sm.MoneyAddPay(-200, true);
             Assert.Equal(300, boy.Money);
             Assert.Contains("-￥200", Type("get MessageText Text text"));
 
-            Assert.True(Sm.MoneyAddPay(-500, false, Sm.ChangeCharacter[1]));
+            Sm.MoneyAddPay(-500, false, Sm.ChangeCharacter[1]);
             Assert.Equal(0, Sm.ChangeCharacter[1].GetComponent<CharacterStatus>().Money);
             Assert.Equal(300, boy.Money);
         }

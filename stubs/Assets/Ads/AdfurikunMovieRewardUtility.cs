@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class AdfurikunMovieRewardUtility : MonoBehaviour
 {
-    // Only tests set this, to try a movie that was watched to the end.
-    public static bool Watched = false;
-
     public Action<string> onPrepareSuccess;
     public Action<string, string> onStartPlaying;
     public Action<string, string> onFinishPlaying;
@@ -15,27 +12,11 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 
     public bool isPreparedMovieReward()
     {
-        return Watched;
+        return false;
     }
 
     public void playMovieReward()
     {
         Debug.Log("Adfurikun: playMovieReward (no movie is shown)");
-        if (!Watched)
-        {
-            return;
-        }
-        if (onStartPlaying != null)
-        {
-            onStartPlaying("test", "test");
-        }
-        if (onFinishPlaying != null)
-        {
-            onFinishPlaying("test", "test");
-        }
-        if (onCloseAd != null)
-        {
-            onCloseAd("test", "test");
-        }
     }
 }

@@ -5,10 +5,8 @@ namespace gamelib
 {
     public static class GameApi
     {
-        // The ad counter the host reports; 0 or 1 would put the game in review mode. Only tests change these.
+        // The ad counter the host reports; 0 or 1 would put the game in review mode. Only tests change this.
         public static int AdsCounter = 100;
-        // Only tests set this, to try a video or unlock that was watched/paid: the host then reports success to the AMenu object.
-        public static bool Watched = false;
 
         public static int getAdsCtr()
         {
@@ -38,19 +36,16 @@ namespace gamelib
         public static void postShowVedio()
         {
             Debug.Log("GameApi: postShowVedio (no video)");
-            Report();
         }
 
         public static void postShowVideoMessage(string msg)
         {
             Debug.Log("GameApi: postShowVideoMessage \"" + msg + "\" (no video)");
-            Report();
         }
 
         public static void postShowChooseMessage(string msg, string itemId)
         {
             Debug.Log("GameApi: postShowChooseMessage \"" + msg + "\" " + itemId + " (nothing unlocked)");
-            Report();
         }
 
         public static void showToast(string msg)
@@ -73,19 +68,6 @@ namespace gamelib
 
         public static void postHideSplash()
         {
-        }
-
-        private static void Report()
-        {
-            if (!Watched)
-            {
-                return;
-            }
-            GameObject menu = GameObject.Find("AMenu");
-            if (menu != null)
-            {
-                menu.SendMessage("onRewardSuccess");
-            }
         }
     }
 }

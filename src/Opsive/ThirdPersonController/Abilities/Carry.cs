@@ -57,11 +57,6 @@ namespace Opsive.ThirdPersonController.Abilities
             return "Carry";
         }
 
-        public override bool CanStopAbility()
-        {
-            return true;
-        }
-
         protected override void AbilityStopped()
         {
             base.AbilityStopped();

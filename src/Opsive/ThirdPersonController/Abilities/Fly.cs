@@ -85,11 +85,6 @@ namespace Opsive.ThirdPersonController.Abilities
             return false;
         }
 
-        public override bool CanStopAbility()
-        {
-            return true;
-        }
-
         protected override void AbilityStopped()
         {
             base.AbilityStopped();

@@ -61,11 +61,6 @@ namespace Opsive.ThirdPersonController.Abilities
             return StateNames[(int)type];
         }
 
-        public override bool CanStopAbility()
-        {
-            return true;
-        }
-
         /// <summary>
         /// Shows the indicator, with the name of the action offered, only while one is offered.
         /// </summary>

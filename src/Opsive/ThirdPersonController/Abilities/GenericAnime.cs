@@ -39,10 +39,5 @@ namespace Opsive.ThirdPersonController.Abilities
             }
             return string.Empty;
         }
-
-        public override bool CanStopAbility()
-        {
-            return true;
-        }
     }
 }

@@ -80,11 +80,6 @@ namespace Opsive.ThirdPersonController.Abilities
             m_Segway.transform.rotation = m_Transform.rotation;
         }
 
-        public override bool CanStopAbility()
-        {
-            return true;
-        }
-
         protected override void AbilityStopped()
         {
             base.AbilityStopped();
