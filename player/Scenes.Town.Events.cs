@@ -244,7 +244,7 @@ namespace Player
             GameObject saucer = Kit.Obj("UFO", root, false);
             saucer.AddComponent<Rigidbody>();
             saucer.AddComponent<SphereCollider>();
-            Kit.Set(saucer.AddComponent<Health>(), "m_MaxHealth", 1000f);
+            saucer.AddComponent<Health>();
             // Its turrets: the one on the saucer, which attacks, and a second one under it.
             saucer.AddComponent<SimpleTurret>();
             saucer.AddComponent<UFO_AI>().m_SimpleTurret2 = Kit.Obj<SimpleTurret>("Turret2", saucer);
