@@ -257,7 +257,7 @@ namespace Player
             int nextId = 97;
             for (int i = 0; i < TeacherFields.Length; i++)
             {
-                CharacterStatus t = Kit.Character(TeacherFields[i], TownCast, nextId++, i % 2, new Vector3(30, 0, 3 * i));
+                CharacterStatus t = Kit.Character(TeacherFields[i], TownCast, nextId++, i % 2, new Vector3(30, 0, -3 * i));
                 t.Age = 40;
                 typeof(StudentManager).GetField(TeacherFields[i]).SetValue(students, t.gameObject);
             }
