@@ -8,7 +8,7 @@ using static Player.Commands;
 namespace Game.Tests
 {
     // The town's events (C1-C15): each starts from SystemManager's time check, a trigger or the call the scene wires.
-    public class EventTests : Play
+    public class EventTests : Flow
     {
         SystemManager Sm { get { return SystemManager.Instance; } }
 
@@ -99,12 +99,7 @@ namespace Game.Tests
             }
             Assert.Equal("Whew!", The<ChatEvent>("RangerYellow").str_Aisatu);
             // The fighters go on fighting without an error.
-            var log = new System.IO.StringWriter();
-            System.IO.TextWriter errors = System.Console.Error;
-            System.Console.SetError(log);
-            Engine.Run(8f);
-            System.Console.SetError(errors);
-            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.DoesNotContain("Exception", Console("run 8"));
 
             At(21.5f, new Vector3(-20, 0, -30));
             Assert.False(Find("SentaiEnemy0").activeSelf);
