@@ -244,7 +244,8 @@ namespace Player
             GameObject saucer = Kit.Obj("UFO", root, false);
             saucer.AddComponent<Rigidbody>();
             saucer.AddComponent<SphereCollider>();
-            saucer.AddComponent<Health>();
+            // Its health: UFO_AI's attack stages begin under 1000.
+            Kit.Set(saucer.AddComponent<Health>(), "m_MaxHealth", 1000f);
             // Its turrets: the one on the saucer, which attacks, and a second one under it.
             saucer.AddComponent<SimpleTurret>();
             saucer.AddComponent<UFO_AI>().m_SimpleTurret2 = Kit.Obj<SimpleTurret>("Turret2", saucer);
@@ -436,7 +437,10 @@ namespace Player
             GameObject root = Kit.Obj("Oodama", events);
             OodamaManager oodama = Kit.Obj<OodamaManager>("OodamaManager", root);
             Kit.Set(oodama, "StartTrigger", Kit.Obj("OodamaStartTrigger", root));
-            Kit.Set(oodama, "StartPoint", new[] { Point("OodamaStartPoint0", root, new Vector3(120, 0, 270)).gameObject, Point("OodamaStartPoint1", root, new Vector3(124, 0, 270)).gameObject });
+            // The player's start point only: class 2-2's players start from its list's slot 1 on, which this cast leaves
+            // empty (its girl and boy are slots 0 and 8); their first point stands on the field alone.
+            Kit.Set(oodama, "StartPoint", new[] { Point("OodamaStartPoint0", root, new Vector3(120, 0, 270)).gameObject });
+            Point("OodamaStartPoint1", root, new Vector3(124, 0, 270));
             Kit.Set(oodama, "BombPoint", Points("BombPoint", root, new Vector3(100, 5, 250), new Vector3(10, 0, 0), 3));
             GameObject bomb = Engine.Prefab("OodamaBomb");
             bomb.AddComponent<Rigidbody>();

@@ -35,6 +35,7 @@ namespace Player
         {
             foreach (GameObject student in TownStudents.Students1_1)
             {
+                if (student == null) continue;
                 Kit.Obj<Kaban>("Kaban", student.transform.Find("root/Hips/Spine/Chest").gameObject);
             }
             DeskObjManager desk = Kit.Obj<DeskObjManager>("DeskObjManager", TownManagers);
@@ -130,8 +131,8 @@ namespace Player
             };
             var week = (CharacterAI_Set[])typeof(StudentManager).GetField("AISet1_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
             foreach (CharacterAI_Set set in week) set.AItime = day;
-            // Student1 is in the book club: after school to the library until 18:00, then home.
-            TownStudents.Students1_1[0].GetComponent<CharacterStatus>().JoinedClub = CharacterStatus.Club.Book;
+            // Student9 (the boy) is in the book club: after school to the library until 18:00, then home.
+            TownStudents.Students1_1[8].GetComponent<CharacterStatus>().JoinedClub = CharacterStatus.Club.Book;
             Transform library = Kit.Obj("LibraryPoint", root).transform;
             library.position = new Vector3(-5, 0, 50);
             var club = (CharacterAI_Set)typeof(StudentManager).GetField("AISet_Club_Book", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TownStudents);
@@ -141,11 +142,12 @@ namespace Player
                 Block(root, "ClubGotoHome", 18, 0, 23, 0, Move("GotoHome", CharacterAI.MoveMode.GotoHome, null)),
             };
             // The girl walks from home to school on her own commute, timed by the class.
-            CharacterAI_Set commute = Kit.Obj<CharacterAI_Set>("Commute2", root);
-            commute.AItime = new[] { Block(root, "Commute2Walk", 7, 0, 8, 0, Move("WalkToSchool", CharacterAI.MoveMode.Goto, gate)) };
-            TownStudents.Students1_1[1].AddComponent<GotoSchoolAIset>().GotoSchoolAI = commute;
+            CharacterAI_Set commute = Kit.Obj<CharacterAI_Set>("Commute1", root);
+            commute.AItime = new[] { Block(root, "Commute1Walk", 7, 0, 8, 0, Move("WalkToSchool", CharacterAI.MoveMode.Goto, gate)) };
+            TownStudents.Students1_1[0].AddComponent<GotoSchoolAIset>().GotoSchoolAI = commute;
             foreach (GameObject student in TownStudents.Students1_1)
             {
+                if (student == null) continue;
                 Transform home = Kit.Obj(student.name + "Home", root).transform;
                 home.position = student.transform.position + new Vector3(0, 0, -30);
                 student.GetComponent<CharacterStatus>().HomePoint = home;
@@ -156,18 +158,25 @@ namespace Player
             }
         }
 
-        // The girl of class 1-1 (ID 2, body number 1) has her swimsuit body waiting; the face moves over to it.
+        // Class 1-1's girl (ID 1, body number 0) and boy (ID 9, body number 9 - 1 - 8) have their swimsuit bodies
+        // waiting; the face moves over to them.
         static void LifeClothes()
         {
             CharacterBaseManager bodies = TownManagers.transform.Find("CharacterBaseManager").GetComponent<CharacterBaseManager>();
-            GameObject girl = TownStudents.Students1_1[1];
-            CharacterStatus swim = Kit.Character("GirlSwim2", TownCast, 2, 1, girl.transform.position, false, false);
+            Kit.Set(bodies, "MobBody_GirlSwim", new[] { SwimBody(TownStudents.Students1_1[0], "GirlSwim1") });
+            Kit.Set(bodies, "MobBody_BoySwim", new[] { SwimBody(TownStudents.Students1_1[8], "BoySwim9") });
+        }
+
+        static GameObject SwimBody(GameObject student, string name)
+        {
+            CharacterStatus status = student.GetComponent<CharacterStatus>();
+            CharacterStatus swim = Kit.Character(name, TownCast, status.ID, status.Sex, student.transform.position, false, false);
             swim.gameObject.layer = LayerMask.NameToLayer("Player");
-            Transform head = girl.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head");
+            Transform head = student.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head");
             Kit.Obj("face", head.gameObject);
             Kit.Obj("eyes", head.gameObject);
             Kit.Obj("eyes", swim.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head").gameObject);
-            Kit.Set(bodies, "MobBody_GirlSwim", new[] { null, swim.gameObject });
+            return swim.gameObject;
         }
 
         // The English teacher carries a rice ball and the science teacher a tea; both have just eaten, and eat and drink

@@ -40,9 +40,9 @@ namespace Player
         // The word tables; add rows with Words(table, rows).
         internal static Localize TownLocalize;
 
-        // The cast: six classes of two (the first ID of each class and the next), the teachers StudentManager names,
-        // five clerks, two police. The made characters are IDs 8 and 48 (StatusManager names them so), kept
-        // out of the class lists.
+        // The cast: six classes of two (a girl at the first ID of each class, a boy eight after), the teachers
+        // StudentManager names, five clerks, two police. The made characters are IDs 8 and 48 (StatusManager names them
+        // so), kept out of the class lists.
         static readonly int[] ClassFirstIDs = { 1, 17, 33, 49, 65, 81 };
         static readonly string[] TeacherFields = { "Teacher_Kokugo", "Teacher_Kokugo2", "Teacher_Eigo", "Teacher_Rika", "Teacher_Sugaku", "Teacher_Ongaku", "Teacher_Kateika", "Teacher_PC", "Teacher_TaiikuMan1", "Teacher_TaiikuWoMan1", "Teacher_Kyoto" };
 
@@ -229,19 +229,20 @@ namespace Player
             dummy.AddComponent<MeshRenderer>();
             Kit.Set(points, "Dummy", dummy);
 
-            // The students, two a class, asleep until StudentManager's class schedule wakes them.
+            // The students, a girl and a boy a class, asleep until StudentManager's class schedule wakes them. A class
+            // numbers its students from its first ID: girls first, boys from the ninth place (the class list's slot 8).
             StudentManager students = TownStudents = Kit.Obj<StudentManager>("StudentManager", m);
             string[] classFields = { "1_1", "1_2", "2_1", "2_2", "3_1", "3_2" };
             int[] classRooms = { 11, 12, 21, 22, 31, 32 };
             for (int c = 0; c < 6; c++)
             {
-                GameObject[] list = new GameObject[2];
+                GameObject[] list = new GameObject[9];
                 for (int i = 0; i < 2; i++)
                 {
-                    int id = ClassFirstIDs[c] + i;
-                    CharacterStatus s = Kit.Character("Student" + id, TownCast, id, i, new Vector3(-10 - 2 * i, 0, 10 * c), false, false);
+                    int id = ClassFirstIDs[c] + 8 * i;
+                    CharacterStatus s = Kit.Character("Student" + id, TownCast, id, 1 - i, new Vector3(-10 - 2 * i, 0, 10 * c), false, false);
                     s.ClassRoom = classRooms[c];
-                    list[i] = s.gameObject;
+                    list[8 * i] = s.gameObject;
                 }
                 typeof(StudentManager).GetField("Students" + classFields[c]).SetValue(students, list);
                 Kit.Set(students, "AISet" + classFields[c], Week("AISet" + classFields[c], students.gameObject));
@@ -287,8 +288,8 @@ namespace Player
             // The seats of the classrooms (by ChairManager.GetIDClassroomChair) and of the special rooms (by GetID).
             ChairManager chairs = TownChairs = Kit.Obj<ChairManager>("ChairManager", m);
             GameObject seats = Kit.Obj("Seats");
-            chairs.ClassroomChair = new SitObject[chairs.GetIDClassroomChair(ClassFirstIDs[5] + 1) + 1];
-            foreach (int id in ClassFirstIDs.SelectMany(first => new[] { first, first + 1 }).Concat(new[] { 8, 48 }))
+            chairs.ClassroomChair = new SitObject[chairs.GetIDClassroomChair(ClassFirstIDs[5] + 8) + 1];
+            foreach (int id in ClassFirstIDs.SelectMany(first => new[] { first, first + 8 }).Concat(new[] { 8, 48 }))
             {
                 chairs.ClassroomChair[chairs.GetIDClassroomChair(id)] = Kit.Seat("ClassroomChair" + id, seats, new Vector3(-20, 0, id));
             }

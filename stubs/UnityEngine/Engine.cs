@@ -218,8 +218,9 @@ namespace UnityEngine
             }
         }
 
-        // A renderer is seen by the main camera when it is in front of it and within its far clip plane; isVisible
-        // follows that when it changes (or holds what was set on it), and its object is told when isVisible changes.
+        // A renderer is seen by the main camera when it is in front of it, within its far clip plane and inside the
+        // picture; isVisible follows that when it changes (or holds what was set on it), and its object is told when
+        // isVisible changes.
         static void RunVisibility()
         {
             Camera cam = Camera.main;

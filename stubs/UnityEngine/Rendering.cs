@@ -38,10 +38,11 @@ namespace UnityEngine
             }
         }
 
+        // In front, within the far clip plane and inside the screen's picture.
         internal bool InView(Vector3 position)
         {
-            float z = Vector3.Dot(position - transform.position, transform.forward);
-            return z > 0f && z <= farClipPlane;
+            Vector3 p = WorldToScreenPoint(position);
+            return p.z > 0f && p.z <= farClipPlane && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)

@@ -151,9 +151,9 @@ namespace Game.Tests
         public void EveryOffScreenDummyIsWalkedOn()
         {
             Start("wsimulator");
-            Find("Student1").transform.position = Find("Student2").transform.position = new Vector3(0, 0, 5000);
+            Find("Student1").transform.position = Find("Student9").transform.position = new Vector3(0, 0, 5000);
             GameObject first = CharacterPointManager.Instance.Add(Find("Student1"), 5);
-            GameObject second = CharacterPointManager.Instance.Add(Find("Student2"), 2);
+            GameObject second = CharacterPointManager.Instance.Add(Find("Student9"), 2);
             Engine.Run(4f);
             foreach (GameObject dummy in new[] { first, second })
             {

@@ -173,6 +173,12 @@ namespace Game.Tests
             GameObject ufo = Find("UFO");
             Assert.True(ufo.activeSelf);
             Assert.Contains(UFOManager.Instance.UFO_RandomPoint, p => Vector3.Distance(p.position, ufo.transform.position) < 30f);
+            Assert.Contains("Target = null", Console("get UFO SimpleTurret Target"));
+            // Under 1000 its turret attacks the player.
+            ufo.GetComponent<Health>().Damage(300f, Vector3.zero, Vector3.zero, 0f, Sm.m_Character, ufo);
+            Engine.Run(30f);
+            Assert.False(Cleared(Trophy.ID.Event_UFO));
+            Assert.Contains("Target = PlayerBoy (Transform)", Console("get UFO SimpleTurret Target"));
             ufo.GetComponent<Health>().InstantDeath();
             Engine.Run(1f);
             Assert.True(Cleared(Trophy.ID.Event_UFO));
@@ -425,7 +431,7 @@ namespace Game.Tests
             Assert.True(Find("OodamaStartTrigger").activeSelf);
             Type("call OodamaManager OodamaManager GameStart", "run 3.5");
             Assert.False(Find("OodamaStartTrigger").activeSelf);
-            Assert.Equal(new Vector3(124, 0, 270), StudentManager.Instance.Students2_2[1].transform.position);
+            Assert.Equal(new Vector3(120, 0, 270), Sm.m_Character.transform.position);
             Assert.True(Engine.AllGameObjects().Count(g => g.name.StartsWith("OodamaBomb")) >= 3);
 
             Type("enter SoccerGoalA PlayerBoy", "enter SoccerGoalB PlayerBoy", "enter SoccerGoalA Student1");

@@ -52,23 +52,23 @@ namespace Game.Tests
         public void StudentsWalkToSchoolSitInClassAndGoHome()
         {
             Start("wsimulator", 1f);
-            CharacterAI one = The<CharacterAI>("Student1"), two = The<CharacterAI>("Student2");
-            Assert.Equal("GotoSchool", one.AItitle);
-            Assert.Equal(Find("SchoolGatePoint").transform.position, one.transform.position);
+            CharacterAI girl = The<CharacterAI>("Student1"), boy = The<CharacterAI>("Student9");
+            Assert.Equal("GotoSchool", boy.AItitle);
+            Assert.Equal(Find("SchoolGatePoint").transform.position, boy.transform.position);
 
             Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 5");
-            Assert.Equal("Class1_1_Classroom", one.AItitle);
-            Assert.Equal(ChairManager.Instance.IDCheck(1, CharacterAI.Room.Classroom), one.m_SittingSeat);
-            Assert.Equal(Find("ClassroomChair2").GetComponent<SitObject>(), two.m_SittingSeat);
-            Assert.True(one.m_Sit.IsActive);
-            Assert.True(two.m_Sit.IsActive);
-            Assert.False(one.m_SittingSeat.CanSit());
+            Assert.Equal("Class1_1_Classroom", boy.AItitle);
+            Assert.Equal(ChairManager.Instance.IDCheck(9, CharacterAI.Room.Classroom), boy.m_SittingSeat);
+            Assert.Equal(Find("ClassroomChair1").GetComponent<SitObject>(), girl.m_SittingSeat);
+            Assert.True(boy.m_Sit.IsActive);
+            Assert.True(girl.m_Sit.IsActive);
+            Assert.False(boy.m_SittingSeat.CanSit());
 
             for (int i = 0; i < 3; i++) Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
-            Assert.Equal("GotoHome", two.AItitle);
-            Assert.False(two.m_Sit.IsActive);
+            Assert.Equal("GotoHome", girl.AItitle);
+            Assert.False(girl.m_Sit.IsActive);
             Type("run 20");
-            Assert.True(Vector3.Distance(Find("Student2Home").transform.position, two.transform.position) < 1.5f);
+            Assert.True(Vector3.Distance(Find("Student1Home").transform.position, girl.transform.position) < 1.5f);
         }
 
         // B2 rule: after school a student in a club goes to its place (the book club's library) and home at its end;
@@ -77,7 +77,7 @@ namespace Game.Tests
         public void ClubMemberGoesToTheClubAfterSchoolThenHome()
         {
             Start("wsimulator", 1f);
-            CharacterAI one = The<CharacterAI>("Student1"), two = The<CharacterAI>("Student2");
+            CharacterAI one = The<CharacterAI>("Student9"), two = The<CharacterAI>("Student1");
             SystemManager.Instance.GameTime = 15.5f * 3600;
             Type("run 3.5");
             Assert.Equal("Club_Book", one.AItitle);
@@ -138,26 +138,33 @@ namespace Game.Tests
             Assert.Equal(Find("SchoolGatePoint").transform.position, one.transform.position);
         }
 
-        // B5: at the pool the girl changes into her swimsuit body (which takes her place in the class list) and at
-        // the next lesson back into her uniform.
+        // B5: at the pool the girl and the boy change into the swimsuit bodies of their IDs (girl: MobBody_GirlSwim[0],
+        // boy: MobBody_BoySwim[9 - 1 - 8]), which take their places in the class list, and at the next lesson back.
         [Fact]
-        public void StudentChangesIntoSwimsuitAndBack()
+        public void StudentsChangeIntoSwimsuitsAndBack()
         {
             Start("wsimulator", 1f);
-            GameObject girl = Find("Student2"), swim = Find("GirlSwim2");
+            GameObject[] uniforms = { Find("Student1"), Find("Student9") }, swims = { Find("GirlSwim1"), Find("BoySwim9") };
             Type("call ButtonNextTime ButtonSetting OnClickNextTime", "call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
-            Assert.False(girl.activeSelf);
-            Assert.True(swim.activeSelf);
-            Assert.Equal(swim, StudentManager.Instance.Students1_1[1]);
-            Assert.Equal(girl.transform.position, swim.transform.position);
-            Assert.Equal(swim.transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head"), Find("face").transform.parent);
-            Assert.Equal(2, swim.GetComponent<CharacterStatus>().ID);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.False(uniforms[i].activeSelf);
+                Assert.True(swims[i].activeSelf);
+                Assert.Equal(swims[i], StudentManager.Instance.Students1_1[8 * i]);
+                Assert.Equal(uniforms[i].transform.position, swims[i].transform.position);
+                Assert.NotNull(swims[i].transform.Find("root/Hips/Spine/Chest/UpperChest/Neck/Head/face"));
+                Assert.Equal(1 + 8 * i, swims[i].GetComponent<CharacterStatus>().ID);
+            }
 
             Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 3.5");
-            Assert.True(girl.activeSelf);
-            Assert.False(swim.activeSelf);
-            Assert.Equal(girl, StudentManager.Instance.Students1_1[1]);
-            Assert.False(girl.GetComponent<CharacterAI>().isClothChanged);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.True(uniforms[i].activeSelf);
+                Assert.False(swims[i].activeSelf);
+                Assert.Equal(uniforms[i], StudentManager.Instance.Students1_1[8 * i]);
+                Assert.False(uniforms[i].GetComponent<CharacterAI>().isClothChanged);
+                Assert.Equal("Class1_1_Classroom", uniforms[i].GetComponent<CharacterAI>().AItitle);
+            }
         }
 
         // B6: a hurt, hungry NPC eats what it carries (healed by the item, less hungry, item gone), another drinks;
@@ -265,7 +272,7 @@ namespace Game.Tests
         public void RestartedCommuteStartsAtTheStudentsClassTime()
         {
             Start("wsimulator", 33f);
-            CharacterAI girl = The<CharacterAI>("Student2");
+            CharacterAI girl = The<CharacterAI>("Student1");
             girl.GetComponent<Health>().Damage(500f, girl.transform.position, Vector3.zero, 0f, Find("PlayerBoy"), girl.gameObject);
             while (SystemManager.Instance.day == 0) Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 0.2");
             SystemManager.Instance.GameTime = girl.WakeupTime + 60f;

@@ -226,6 +226,15 @@ namespace Game.Tests
             Assert.Equal(2, sm.ChatUI.Count(u => u.m_Character != null));
             Engine.Run(3.2f);
             Assert.Equal("", first.NameText.text);
+
+            // Beside the player but out of the picture: the subtitle line instead of the bubble; farther: neither.
+            Type("call PlayerGirl RigidbodyCharacterController SetPosition 3.5,0,-1.5");
+            sm.ChatNewText(girl, "Over here", 0.5f, 4f, 3f);
+            Engine.Run(1f);
+            Assert.Equal("Over here", TextOf("Canvas/ChatUI0Jimaku"));
+            Assert.NotEqual(new Vector3(0, -500, 0), Find("Canvas/ChatUI0Jimaku").transform.position);
+            Type("call PlayerGirl RigidbodyCharacterController SetPosition 6,0,-1.5", "run 1");
+            Assert.Equal(new Vector3(0, -500, 0), Find("Canvas/ChatUI0Jimaku").transform.position);
         }
     }
 }
