@@ -56,7 +56,7 @@ public partial class AdsManager : MonoBehaviour
                 Debug.Log("Adfuri 動画リワード初期化完了");
                 frame = 30;
             }
-            else
+            else if (frame > 0)
             {
                 frame--;
             }

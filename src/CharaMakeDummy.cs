@@ -181,11 +181,11 @@ public class CharaMakeDummy : MonoBehaviour
         if (tp_SitLay != null)
         {
             tp_SitLay_t.SetIndicator(tp_SitLay.GetIndicator());
-        }
 
-        tp_SitLay_t.StartType = tp_SitLay.StartType;
-        tp_SitLay_t.StopType = tp_SitLay.StopType;
-        tp_SitLay_t.StopOnSitEnd = tp_SitLay.StopOnSitEnd;
+            tp_SitLay_t.StartType = tp_SitLay.StartType;
+            tp_SitLay_t.StopType = tp_SitLay.StopType;
+            tp_SitLay_t.StopOnSitEnd = tp_SitLay.StopOnSitEnd;
+        }
         tp_SitLay_t.InputName = "Action";
 
 

@@ -372,6 +372,8 @@ public class SaveGameManager : MonoBehaviour {
 		List<ItemType> itemtypes_holding = new List<ItemType>();
 		
 		inv.GetAvailableItems (ref itemtypes_holding);
+		HasAssaultRifle [CharaNum] = HasPistol [CharaNum] = HasKatana [CharaNum] = HasShotGun [CharaNum] = HasSniperRifle [CharaNum] = HasRocketLauncher [CharaNum] = -1;
+		EquipAssaultRifle [CharaNum] = EquipPistol [CharaNum] = EquipKatana [CharaNum] = EquipShotGun [CharaNum] = EquipSniperRifle [CharaNum] = EquipRocketLauncher [CharaNum] = false;
 		for (int i = 0; i < itemtypes_holding.Count; i++) {
 			
 			if (inv.GetItemCount (itemtypes_holding [i]) >= 0) {
@@ -605,6 +607,8 @@ public class SaveGameManager : MonoBehaviour {
 		List<ItemSub> its= new List<ItemSub>();
 		if (ES2.Exists (key)) 
 			its =  ES2.LoadList<ItemSub> (key);
+		else
+			return null;
 		
 		//Item1コピーをAssetにして同じにする
 		for (int i = 0; i < its.Count; i++) {

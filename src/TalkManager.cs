@@ -275,7 +275,7 @@ public partial class TalkManager : MonoBehaviour {
         if(like < 0)
         {
             //上昇処理
-            if((like + Status.Likability[m_CharacterStatus.ID]) > 0)
+            if((like + 10) > 0)
             {
                 like = - Status.Likability[m_CharacterStatus.ID];
             }
@@ -342,7 +342,7 @@ public partial class TalkManager : MonoBehaviour {
                     r3 = 0;
                 }
             }
-            if (r2 == r3)
+            while (r2 == r3 || r1 == r3)
             {
                 r3++;
                 if (r3 > TalkCompliment.GetLength(0) - 1)
@@ -401,7 +401,7 @@ public partial class TalkManager : MonoBehaviour {
             }
             m_CharacterStatus.GetComponent<RigidbodyCharacterController>().TryStartGenericAnime(name,name);
 
-            if (g_chara.GetComponent<Sit>().IsActive)
+            if (g_chara.GetComponent<Sit>() != null && g_chara.GetComponent<Sit>().IsActive)
             {
                 g_chara.GetComponent<Sit>().StopAbility();
             }

@@ -72,6 +72,20 @@ namespace Game.Tests
             Assert.True(CharaMakeManager.Instance == null);
         }
 
+        // A4 with a town dummy that has no GenericAction: the made boy still takes its place as the player.
+        [Fact]
+        public void NewGameHandsOverFromADummyWithoutGenericAction()
+        {
+            Start("Title", 0.2f);
+            Engine.SceneBuilder = name =>
+            {
+                Player.Scenes.Build(name);
+                if (name == "wsimulator") UnityEngine.Object.DestroyImmediate(GameObject.Find("PlayerBoy").GetComponent<Opsive.ThirdPersonController.Abilities.GenericAction>());
+            };
+            Assert.DoesNotContain("Exception", Console("call ButtonSetting ButtonSetting ButtonStart", "run 3"));
+            Assert.Same(CharaMakeTPCManager.Instance.Characters[0], SystemManager.Instance.m_Character);
+        }
+
         // A4 from A7: the characters made in CharaMake (the girl's costume, the boy's hair and name) are the town's.
         [Fact]
         public void StartFromCharaMakeTakesTheMadeCharactersToTheTown()

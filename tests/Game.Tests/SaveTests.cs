@@ -117,6 +117,21 @@ namespace Game.Tests
             Assert.Equal(-1, Save.HasPistol[1]);
         }
 
+        // A5: a switchable character never saved (not on the save's waiting list) keeps the items it carries.
+        [Fact]
+        public void LoadKeepsTheItemsOfASwitchableCharacterNeverSaved()
+        {
+            Start("wsimulator", 1f);
+            Type("call ButtonSave ButtonSetting ButtonSave1Game", "run 0.5");
+
+            Restart();
+            Player.Scenes.Load("wsimulator");
+            Sm.ChangeCharacter[2] = Find("Teacher_Eigo");
+            LoadGameManager.Instance.LoadFlag = true;
+            Engine.Run(1f);
+            Assert.Equal(new[] { "Rice ball" }, The<CharacterStatus>("Teacher_Eigo").items.Select(i => i.Name));
+        }
+
         // A new game after a save starts from the defaults but keeps the system settings; the slot chosen on the
         // title is the one saved and loaded.
         [Fact]

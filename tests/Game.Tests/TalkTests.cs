@@ -1,5 +1,6 @@
 using System.Linq;
 using Opsive.ThirdPersonController;
+using Opsive.ThirdPersonController.Abilities;
 using Opsive.ThirdPersonController.UI;
 using UnityEngine;
 using Xunit;
@@ -97,7 +98,7 @@ namespace Game.Tests
             Assert.Equal(520, Player.Money);
         }
 
-        // "Apologize" raises a negative likability by 10 and the reply tells where it stands then.
+        // "Apologize" raises a negative likability by 10, to zero at most, and the reply tells where it stands then.
         [Fact]
         public void ApologizeRaisesLikingAndTellsWhereItStands()
         {
@@ -106,14 +107,15 @@ namespace Game.Tests
             Assert.Equal(-40, clerk.Likability[Player.ID]);
             Assert.Equal("I will never forgive you!", Said(clerk));
             Talk("Clerk0", -5, 4);
-            Assert.Equal(5, clerk.Likability[Player.ID]);
+            Assert.Equal(0, clerk.Likability[Player.ID]);
             Assert.Equal("Huh!?", Said(clerk));
             Talk("Clerk0", 10, 4);
             Assert.Equal(10, clerk.Likability[Player.ID]);
             Assert.Equal("...?", Said(clerk));
         }
 
-        // "Come on", "wait" and "kiss" need enough likability: a friend follows and waits; only a close one kisses.
+        // "Come on", "wait" and "kiss" need enough likability: a friend follows and waits; only a close one kisses,
+        // one without a seat ability too.
         [Fact]
         public void ComeOnWaitAndKissNeedLiking()
         {
@@ -133,6 +135,9 @@ namespace Game.Tests
             Assert.Equal("当我们接近的时候...", Said(clerk));
             Talk("Clerk0", 80, 7);
             Assert.Equal("OK.", Said(clerk));
+            Assert.Equal(81, clerk.Likability[Player.ID]);
+            Object.DestroyImmediate(The<Sit>("Clerk0"));
+            Talk("Clerk0", 80, 7);
             Assert.Equal(81, clerk.Likability[Player.ID]);
         }
 
