@@ -90,7 +90,7 @@ public partial class AnkouAI : MonoBehaviour
                 if (DieAnimeCnt > 0.5f)
                 {
                     m_Animator.enabled = false;
-                    transform.localRotation = Quaternion.Euler(new Vector3(transform.localRotation.x, transform.localRotation.y, 180));
+                    transform.localRotation = Quaternion.Euler(new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, 180));
                     m_Rigidbody.AddForce(new Vector3(0, 20, 0));
                 }            
 

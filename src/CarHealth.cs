@@ -28,6 +28,7 @@ public class CarHealth : Health
         // A car whose IsRenderedCar child reports it is not rendered ignores damage entirely.
         // Without that child, damage always applies.
         if (m_IsRender != null && m_IsRender.m_IsRender == false) return;
+        bool wasAlive = IsAlive();
         base.Damage(amount, position, force, radius, attacker, hitGameObject);
 
         if (DamagedEffectON)
@@ -43,7 +44,8 @@ public class CarHealth : Health
             {
             DamagedFire.Play();
             }
-            if(CurrentHealth <= 0){
+            // Only the hit that destroys the car runs the destruction steps, not later hits on the wreck.
+            if(CurrentHealth <= 0 && wasAlive){
                 if(BrokenFire != null){
                     BrokenFire.gameObject.SetActive(true);
                     BrokenFire.Play();

@@ -5,7 +5,7 @@ public class ColliderSound : MonoBehaviour
     [SerializeField] private string soundfile;
     void Awake()
     {
-        if (soundfile == null)
+        if (string.IsNullOrEmpty(soundfile))
         {
             soundfile = "hit1";
         }

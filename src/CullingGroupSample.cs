@@ -51,6 +51,7 @@ public class CullingGroupSample : MonoBehaviour
 
     void OnDestroy()
     {
+        if (group == null) return;
         // コールバックをクリア
         group.onStateChanged -= OnChange;
 

@@ -69,7 +69,7 @@ public partial class DeskObjManager : MonoBehaviour
         if (m_type == Type.Spoon) m_obj = Spoon;
         if (m_type == Type.Danberu) m_obj = Danberu;
 
-        GameObject newObj = ObjectPool.Instantiate(m_obj, trm.position, trm.localRotation);
+        GameObject newObj = ObjectPool.Instantiate(m_obj, trm.position, trm.rotation);
 
         if (ParentSet)
         {

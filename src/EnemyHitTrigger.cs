@@ -84,9 +84,9 @@ public partial class EnemyHitTrigger : MonoBehaviour
 
     private void DeleteFriendNum() //ここで敵の名前を判定, 最初に２人以上の呼ばれていて敵が検知された時,身方キャラクターの番号をリストから一つずつ消さないでクリアすることで消す。
     {
-        for (int i = 0; i < Enemy.GetLength(0) - 1; i++)
+        for (int i = Enemy.GetLength(0) - 2; i >= 0; i--)
         {
-            if (EnemyTag[i] != "Enemy")
+            if (EnemyTag[i] != "Enemy" && EnemyTag[i] != string.Empty)
             {
                 DeleteHitEnemy(i);
             }

@@ -131,7 +131,7 @@ public partial class Event_TeddyShowBegin : MonoBehaviour
         ob.GetComponent<Animator>().enabled = true;//呼び出しより先に
         ob.SetActive(true);
         CharacterStatus CS = ob.GetComponent<CharacterStatus>();
-        CS.Name = CS.Name + TeddyBs.Count.ToString();
+        CS.Name = CS.Name + TeddyPs.Count.ToString();
         TeddyPs.Add(ob);
     }
     void SpotLightVisible()

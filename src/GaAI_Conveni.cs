@@ -190,7 +190,7 @@ public partial class GaAI_Conveni : MonoBehaviour
 					{
 						x = Random.Range(0, 180);
 					}
-					transform.rotation = Quaternion.Euler(x, transform.rotation.y, z);
+					transform.rotation = Quaternion.Euler(x, transform.eulerAngles.y, z);
 				}
 			}
 		}

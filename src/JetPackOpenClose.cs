@@ -72,6 +72,7 @@ public class JetPackOpenClose : MonoBehaviour
     private void Reset()
     {
         value = 0f;
+        m_skin = GetComponent<SkinnedMeshRenderer>();
         m_skin.SetBlendShapeWeight(0, 0f);
     }
     public void OpenStart()

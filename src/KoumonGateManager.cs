@@ -100,17 +100,17 @@ public partial class KoumonGateManager : MonoBehaviour
             if (DoorL != null)
                 DoorLTrm.localRotation = Quaternion.Euler(
                     new Vector3(
-                        DoorLTrm.localRotation.x + Rotate[0],
-                        DoorLTrm.localRotation.y + Rotate[1],
-                        DoorLTrm.localRotation.z + Rotate[2]
+                        RotateOriginalL.eulerAngles.x + Rotate[0],
+                        RotateOriginalL.eulerAngles.y + Rotate[1],
+                        RotateOriginalL.eulerAngles.z + Rotate[2]
                     ));
 
             if (DoorR != null)
                 DoorRTrm.localRotation = Quaternion.Euler(
                     new Vector3(
-                        DoorRTrm.localRotation.x - Rotate[0],
-                        DoorRTrm.localRotation.y - Rotate[1],
-                        DoorRTrm.localRotation.z - Rotate[2]
+                        RotateOriginalR.eulerAngles.x - Rotate[0],
+                        RotateOriginalR.eulerAngles.y - Rotate[1],
+                        RotateOriginalR.eulerAngles.z - Rotate[2]
                     ));
         }
         else if (openType == DoorOpen.OpenType.Slide)

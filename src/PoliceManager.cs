@@ -124,6 +124,7 @@ public partial class PoliceManager : MonoBehaviour
             SystemManager.Instance.BattleCntAdd(PatoCars[i], true);
             CarHealth health = PatoCars[i].GetComponent<CarHealth>();
             if (health.CurrentHealth <= 0f) RepairPatoCar(PatoCars[i]);
+            if (cnt >= 2) break;
         }
         return Maked;
     }

@@ -46,7 +46,7 @@ public partial class SentaiManager : MonoBehaviour
 
     public IEnumerator CharacterShow()
     {
-        if (!Showed)
+        if (!EventBegined)
         {
             ResetStrWhite = RangerWhite.GetComponent<ChatEvent>().str_Aisatu;
             ResetStrYellow = RangerYellow.GetComponent<ChatEvent>().str_Aisatu;

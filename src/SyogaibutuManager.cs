@@ -152,7 +152,7 @@ public partial class SyogaibutuManager : MonoBehaviour
 
     public void SegwayRide(bool bl)
     {
-        if(Checked >= 0)
+        if(Checked >= 0 && Checked < CheckPoint.GetLength(0))
             CheckPoint[Checked].SetActive(bl);
     }
 

@@ -137,7 +137,7 @@ public class UFO_AI : MonoBehaviour
         if (isMoveMode == MoveMode.TakeOff || isMoveMode == MoveMode.Fly || isMoveMode == MoveMode.Landing)
         {
             //HPで出力・攻撃モード設定
-            if (m_Health.CurrentHealth < 100)
+            if (m_Health.CurrentHealth < 100 && isAttackMode >= 3)
             {
                 speed = 12;
                 if (isAttackMode == 3)
@@ -147,7 +147,7 @@ public class UFO_AI : MonoBehaviour
                 }
                     
             }
-            else if (m_Health.CurrentHealth < 200)
+            else if (m_Health.CurrentHealth < 200 && isAttackMode >= 2)
             {
                 speed = 8;
                 if (isAttackMode == 2)
@@ -158,7 +158,7 @@ public class UFO_AI : MonoBehaviour
                 }
 
             }
-            else if (m_Health.CurrentHealth < 500)
+            else if (m_Health.CurrentHealth < 500 && isAttackMode >= 1)
             {
                 speed = 5;
                 if (isAttackMode == 1)

@@ -105,7 +105,7 @@ public partial class YuenchiWayPointEvent : MonoBehaviour
                 // The counter goes up once per car per frame, so with six cars it reaches 100 on
                 // the 17th frame (16 × 6 = 96, then four more).
                 JetBoatPositionReadyCnt++;
-                if (JetBoatPositionReadyCnt >= 100)
+                if (JetBoatPositionReadyCnt >= 100 && JetBoatPositionResetMove)
                 {
                     JetBoatPositionResetMove = false;
                     Invoke("JetCoasterPlay", 10.0f);

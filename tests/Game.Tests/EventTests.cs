@@ -86,6 +86,7 @@ namespace Game.Tests
             Start("wsimulator");
             At(18f, new Vector3(-20, 0, -30), 1.5f);
             GameObject white = Find("2_sentaiWhite (Mob)");
+            string greeting = The<ChatEvent>("RangerYellow").str_Aisatu;
             Assert.True(white.activeSelf && Find("RangerYellow").activeSelf);
             Assert.True(Enumerable.Range(0, 3).All(i => Find("SentaiEnemy" + i).activeSelf));
 
@@ -105,6 +106,16 @@ namespace Game.Tests
             Assert.False(Find("SentaiEnemy0").activeSelf);
             Assert.NotEqual(CharacterAI.MoveMode.Attack, white.GetComponent<CharacterAI>().isMoveMode);
             Assert.Equal(new Vector3(-20, 0, -40), white.transform.position);
+
+            // The next evening the rangers greet as before; the player beside both of them keeps only the enemy
+            // (tagged so, as the game's enemies are) in its hit list when one comes.
+            At(18f, new Vector3(-20, 0, -30), 1.5f);
+            Assert.Equal(greeting, The<ChatEvent>("RangerYellow").str_Aisatu);
+            Find("SentaiEnemy0").tag = "Enemy";
+            Type("enter PlayerBoy RangerYellow", "enter PlayerBoy \"2_sentaiWhite (Mob)\"", "enter PlayerBoy SentaiEnemy0");
+            EnemyHitTrigger near = The<EnemyHitTrigger>("PlayerBoy");
+            Assert.Equal(1, near.hits);
+            Assert.Equal(new[] { Find("SentaiEnemy0"), null, null, null, null, null }, near.Enemy);
         }
 
         // C3: an anglerfish that sees the player chases it; the teacher's check clears the lesson only when every
@@ -174,11 +185,12 @@ namespace Game.Tests
             Assert.True(ufo.activeSelf);
             Assert.Contains(UFOManager.Instance.UFO_RandomPoint, p => Vector3.Distance(p.position, ufo.transform.position) < 30f);
             Assert.Contains("Target = null", Console("get UFO SimpleTurret Target"));
-            // Under 1000 its turret attacks the player.
-            ufo.GetComponent<Health>().Damage(300f, Vector3.zero, Vector3.zero, 0f, Sm.m_Character, ufo);
+            // Under 1000 its turret attacks the player, also when one hit takes it under 500.
+            ufo.GetComponent<Health>().Damage(600f, Vector3.zero, Vector3.zero, 0f, Sm.m_Character, ufo);
             Engine.Run(30f);
             Assert.False(Cleared(Trophy.ID.Event_UFO));
             Assert.Contains("Target = PlayerBoy (Transform)", Console("get UFO SimpleTurret Target"));
+            Assert.Equal(5f, ufo.GetComponent<UFO_AI>().speed);
             ufo.GetComponent<Health>().InstantDeath();
             Engine.Run(1f);
             Assert.True(Cleared(Trophy.ID.Event_UFO));

@@ -79,6 +79,11 @@ namespace Game.Tests
             Type("run 1", "hit TaxiCar1 PlayerGirl 5");
             Assert.Equal(50f, Health("PlayerGirl"));
 
+            // A wrecked AI car is hidden 60 s after the hit that wrecked it; a later hit on the wreck sets nothing again.
+            Type("hit SedanCar1 TaxiCar1 20", "run 30", "hit SedanCar1 TaxiCar1 20", "run 31");
+            Assert.False(Find("TaxiCar1").activeSelf);
+            Assert.False(The<CarHealth>("TaxiCar1").IsInvoking("HideAIPatoCar"));
+
             Type("hit SedanCar1 Car_SportsCar1 20");
             Assert.Equal(0f, Health("Car_SportsCar1"));
             Assert.False(The<CarAttack>("Car_SportsCar1").enabled);
@@ -116,6 +121,8 @@ namespace Game.Tests
             Type("enter CheckPoint1 PlayerBoy");
             Assert.True(course.Goaled);
             Assert.Equal(2, course.Checked);
+            // Past the goal, getting on or off the segway has no check point left to show or hide.
+            Assert.Equal("called SyogaibutuManager.SegwayRide", Type("call SyogaibutuManager SyogaibutuManager SegwayRide false").Trim());
 
             Find("PlayerBoy").transform.position = Vector3.zero;
             Type("run 0.1");
@@ -171,6 +178,13 @@ namespace Game.Tests
             Type("run 3");
             Assert.False(gate.Open);
             Assert.True(gate.isClose);
+            // A swinging gate turns its wings from where they stood to the limit, and stays there.
+            gate.openType = DoorOpen.OpenType.Rotate;
+            gate.moveXYZ = DoorOpen.XYZ.Y;
+            SystemManager.Instance.GameTime = 30000f;
+            Type("run 3");
+            Assert.Equal(95f, Find("KoumonGate/GateL").transform.localEulerAngles.y, 1);
+            Assert.Equal(265f, Find("KoumonGate/GateR").transform.localEulerAngles.y, 1);
         }
 
         // B19: the cup ride carries who stands on its stage (NPCs too) and its exit floor lets them off; the pool floor
