@@ -269,6 +269,7 @@ public partial class BoneScriptAnimation : MonoBehaviour
     private void PoseReset()
     {
         Head_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
+        Neck_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         Hip_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         Chest_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         if (Chest2_T != null) Chest2_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -279,6 +280,8 @@ public partial class BoneScriptAnimation : MonoBehaviour
         ArmR_T.transform.localRotation = Quaternion.Euler(0, 0, -80);
         Arm2L_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         Arm2R_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
+        HandL_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
+        HandR_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         LegL_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         LegR_T.transform.localRotation = Quaternion.Euler(0, 0, 0);
         KneeL_T.transform.localRotation = Quaternion.Euler(0, 0, 0);

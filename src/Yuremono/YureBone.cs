@@ -112,10 +112,9 @@ namespace Yuremono {
                     // Hit!
 
                     Vector3 normal = currTipPos - colliders[i].transform.position;
-                    // normal is not normalized, so the push equals sumRadius minus dist along it:
-                    // with sumRadius 0.55 and dist 0.5, the tip moves out by 0.05 and ends on the
-                    // sphere.
-                    currTipPos += normal * (1.0f - dist / sumRadius);
+                    // The push is sumRadius minus dist along the normalized normal: with sumRadius
+                    // 0.55 and dist 0.5, the tip moves out by 0.05 and ends on the sphere.
+                    currTipPos += normal.normalized * (sumRadius - dist);
                     
                     // The push changes the tip's distance from the bone, so the length is restored
                     // again.

@@ -60,7 +60,8 @@ namespace Game.Tests
         }
 
         // Only a whole car straight ahead within reach lets one in: not from afar, not facing away, not a wreck
-        // (until repaired, where the repair puts it); a car without a seat takes its driver where he stands.
+        // (until repaired, where the repair puts it); a car without a seat takes its driver where he stands, and one
+        // without its attack part too.
         [Fact]
         public void OnlyAWholeCarAheadWithinReachLetsOneIn()
         {
@@ -87,6 +88,14 @@ namespace Game.Tests
             Assert.Equal(Find("SedanCar1").transform, Find("PlayerGirl").transform.parent);
             Assert.False(SystemManager.Instance.isSportsCar);
             Assert.Equal(new Vector3(0, 0, -1), Find("PlayerGirl").transform.localPosition);
+
+            // A car without the attack part (it is optional) takes her in and lets her out all the same.
+            Type("call PlayerGirl DriveEdyVehicle StopAbility");
+            Object.DestroyImmediate(The<CarAttack>("SedanCar1"));
+            Assert.DoesNotContain("error", Type("call PlayerGirl DriveEdyVehicle StartAbility"));
+            Assert.Equal(Find("SedanCar1").transform, Find("PlayerGirl").transform.parent);
+            Assert.DoesNotContain("error", Type("run 0.5", "call PlayerGirl DriveEdyVehicle StopAbility"));
+            Assert.Null(Find("PlayerGirl").transform.parent);
         }
     }
 }

@@ -7,8 +7,8 @@ namespace Game.Tests
 {
     public class IkTests : Play
     {
-        // B20: with the pistol in his right hand the boy looks at the camera's look position, and aiming pins both
-        // hands; an equipped type he holds no item of stops the IK.
+        // B20: with the pistol in his right hand the boy looks at the camera's look position, his left hand left as it
+        // is until he aims; aiming pins both hands; an equipped type he holds no item of stops the IK.
         [Fact]
         public void AimAndLookFollowTheCamera()
         {
@@ -22,6 +22,7 @@ namespace Game.Tests
             Assert.Same(target, The<LookAtIK>("PlayerBoy").solver.target);
             Assert.False(aim.enabled || body.enabled);
             Assert.Equal(camera.TargetLookPosition(), target.position);
+            Assert.Equal(Quaternion.identity, Find("PlayerBoy/root/Hips/Spine/Chest/LeftHand").transform.rotation);
 
             Type("call PlayerBoy Transform Translate 10,0,5 World", "call PlayerBoy RigidbodyCharacterController set_Aim True", "run 0.2");
             Transform right = Find("PlayerBoy/root/Hips/Spine/Chest/RightHand").transform, left = Find("PlayerBoy/root/Hips/Spine/Chest/LeftHand").transform;

@@ -236,5 +236,19 @@ namespace Game.Tests
             Type("call PlayerGirl RigidbodyCharacterController SetPosition 6,0,-1.5", "run 1");
             Assert.Equal(new Vector3(0, -500, 0), Find("Canvas/ChatUI0Jimaku").transform.position);
         }
+
+        // A20: on a world-space canvas a bubble keeps its place and turns to face the camera.
+        [Fact]
+        public void ABubbleOnAWorldSpaceCanvasFacesTheCamera()
+        {
+            Start("wsimulator");
+            The<Canvas>("Canvas").renderMode = RenderMode.WorldSpace;
+            SystemManager.Instance.ChatNewText(Find("PlayerGirl"), "Hello");
+            Transform bubble = SystemManager.Instance.ChatUI.Single(u => u.m_Character == Find("PlayerGirl")).transform;
+            Vector3 at = bubble.position;
+            Engine.Run(0.2f);
+            Assert.Equal(at, bubble.position);
+            Assert.True(Vector3.Angle(bubble.forward, Camera.main.transform.position - at) < 1f);
+        }
     }
 }

@@ -14,12 +14,14 @@ namespace Game.Tests
             return Find(name).GetComponent<Health>().CurrentHealth;
         }
 
-        // B12: the chair's trigger hands the seat to the player, who sits on it and gets up; the seat is free again.
-        // The bed the same, twice: a bed must not stay taken after its sleeper got up.
+        // B12: the chair's trigger hands the seat to the player, who sits on it and gets up facing as the chair does;
+        // the seat is free again. Sitting down again, sideways input does not stand him up before he has settled.
+        // The bed the same, twice: a bed must not stay taken after its sleeper got up, who keeps the bed's facing.
         [Fact]
         public void PlayerSitsOnAChairAndLiesOnABedTwice()
         {
             Start("wsimulator");
+            Find("Chair").transform.rotation = Quaternion.Euler(0, 90, 0);
             Type("enter ChairTrigger PlayerBoy", "call PlayerBoy Sit StartAbility", "run 1");
             SitObject chair = The<SitObject>("Chair");
             Assert.False(chair.CanSit());
@@ -28,6 +30,11 @@ namespace Game.Tests
             Type("call PlayerBoy Sit StopAbility", "exit ChairTrigger PlayerBoy");
             Assert.True(chair.CanSit());
             Assert.False(Scenes().isCharacterSitting);
+            Assert.Equal(90f, Find("PlayerBoy").transform.eulerAngles.y, 1);
+            Type("enter ChairTrigger PlayerBoy", "call PlayerBoy Sit StartAbility", "call PlayerBoy RigidbodyCharacterController set_RelativeInputVector 1,0,0", "run 0.3");
+            Assert.True(The<Sit>("PlayerBoy").IsActive);
+            Type("run 1", "call PlayerBoy RigidbodyCharacterController set_RelativeInputVector 0,0,0", "exit ChairTrigger PlayerBoy");
+            Assert.False(The<Sit>("PlayerBoy").IsActive);
 
             Trophy denki = System.Array.Find(TrophyManager.Instance.trophys, t => t.tID == Trophy.ID.GoumonDenkiIsu);
             Assert.False(denki.Clear);
@@ -36,6 +43,7 @@ namespace Game.Tests
             Type("call PlayerBoy Sit StopAbility");
 
             SleepObject bed = The<SleepObject>("Bed");
+            Find("Bed").transform.rotation = Quaternion.Euler(0, 90, 0);
             for (int i = 0; i < 2; i++)
             {
                 Assert.True(bed.CanSleep());
@@ -43,7 +51,37 @@ namespace Game.Tests
                 Assert.True(The<Sleep>("PlayerBoy").IsActive);
                 Assert.False(bed.CanSleep());
                 Type("call PlayerBoy Sleep StopAbility", "exit Bed PlayerBoy");
+                Assert.Equal(90f, Find("PlayerBoy").transform.eulerAngles.y, 1);
             }
+        }
+
+        // B12: a bench whose seats are all taken still seats the player (on a seat, as a chair would); a bed for two
+        // with places for three body types gives the cat butler his own place, so one is left, and is full with two.
+        [Fact]
+        public void FullBenchSeatsOneMoreAndASharedBedCountsItsSleepers()
+        {
+            Start("wsimulator");
+            SitObject bench = Player.Kit.Seat("Bench", null, new Vector3(5, 0, 20), false);
+            bench.SitPoints = new[] { Player.Kit.Obj("Seat0", bench.gameObject).transform, Player.Kit.Obj("Seat1", bench.gameObject).transform };
+            bench.gameObject.SetActive(true);
+            Type("call Bench SitObject GetSitPosition Middle1 true 0", "call Bench SitObject GetSitPosition Middle1 true 0");
+            Assert.False(bench.CanSit());
+            Assert.DoesNotContain("error", Type("call PlayerBoy Sit SetSitObject Bench", "call PlayerBoy Sit StartAbility", "run 0.5"));
+            Assert.Equal(new Vector3(5, 0, 20), Find("PlayerBoy").transform.position);
+            Type("call PlayerBoy Sit StopAbility");
+
+            GameObject twin = Player.Kit.Obj("TwinBed", null, false);
+            SleepObject bed = twin.AddComponent<SleepObject>();
+            bed.HowManyBed = 2;
+            bed.SleepPosition = Player.Kit.Obj("SleepPosition", twin).transform;
+            bed.PositionMiddle1 = Player.Kit.Obj("Middle1", twin).transform;
+            bed.PositionMiddle2 = Player.Kit.Obj("Middle2", twin).transform;
+            bed.PositionCatButler = Player.Kit.Obj("CatButler", twin).transform;
+            twin.SetActive(true);
+            Assert.DoesNotContain("error", Type("call PlayerBoy Sit SetHeight CatButler", "call PlayerBoy Sleep SetSleepObject TwinBed", "call PlayerBoy Sleep StartAbility", "run 0.5"));
+            Assert.True(bed.CanSleep());
+            Type("call PlayerGirl Sleep SetSleepObject TwinBed", "call PlayerGirl Sleep StartAbility", "run 0.5");
+            Assert.False(bed.CanSleep());
         }
 
         static SystemManager Scenes()
@@ -225,7 +263,8 @@ namespace Game.Tests
             Assert.Equal("Ice", Find("PlayerGirl").GetComponent<Collider>().material.name);
         }
 
-        // B20: a ponytail sways down under its small weight and keeps its length; a sphere in the way pushes it out.
+        // B20: a ponytail sways down under its small weight and keeps its length; a sphere in the way pushes it out,
+        // out of its reach in one step.
         [Fact]
         public void PonytailDroopsKeepsItsLengthAndIsPushedOutOfTheHead()
         {
@@ -238,6 +277,8 @@ namespace Game.Tests
 
             Transform head = Find("Ponytail/Head").transform;
             head.position = tip.position + new Vector3(0, -0.1f, 0);
+            Type("run 0.02");
+            Assert.True(Vector3.Distance(tip.position, head.position) >= 0.149f);
             Type("run 0.5");
             Assert.True(Vector3.Distance(tip.position, head.position) >= 0.149f);
         }
@@ -259,6 +300,13 @@ namespace Game.Tests
             Assert.Equal(80f, armL.localEulerAngles.z, 1);
             Type("run 0.3");
             Assert.NotEqual(swing, Mathf.DeltaAngle(0, armL.localEulerAngles.x), 1);
+            // From the table pose to standing: the bent neck and turned hands come back too.
+            The<BoneScriptAnimation>("Mannequin").animeID = BoneScriptAnimation.AnimeID.Sit2;
+            Type("run 0.1");
+            The<BoneScriptAnimation>("Mannequin").animeID = BoneScriptAnimation.AnimeID.Idle1;
+            Type("run 0.1");
+            Assert.Equal(Quaternion.identity, Find("Mannequin/Hips/Spine/Chest/UpperChest/Neck").transform.localRotation);
+            Assert.Equal(Quaternion.identity, Find("Mannequin/Hips/Spine/Chest/UpperChest/LeftShoulder/LeftUpperArm/LeftLowerArm/LeftHand").transform.localRotation);
             The<SkinnedMeshRenderer>("Mannequin/Body").isVisible = false;
             Quaternion held = armL.localRotation;
             Type("run 0.3");

@@ -209,7 +209,8 @@ namespace Opsive.ThirdPersonController
             if ( begin == true)
             {
                 Debug.Log("begin");
-                for ( int ii = 0; ii < Sitting.GetLength(0); ii ++ )
+                // 全部埋まっていたら最後の席
+                for ( int ii = 0; ii < Sitting.GetLength(0) - 1; ii ++ )
                 {
                     if(Sitting[ii] == true)
                     {

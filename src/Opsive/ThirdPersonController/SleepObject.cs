@@ -182,19 +182,17 @@ namespace Opsive.ThirdPersonController
                 return SleepPosition;
             }
 
-            //巨大姉と一つとして行う
-            Sleeping[0] = true;
             int ii = 0; // 座る場所の手配位置
             // 巨大姉の座標
             if (PositionBig1 != null)
             {
                 if (chID == CharacterHeightTypeID.Big1)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionBig1);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -204,11 +202,11 @@ namespace Opsive.ThirdPersonController
                 
                 if (chID == CharacterHeightTypeID.Big2)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionBig2);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -217,11 +215,11 @@ namespace Opsive.ThirdPersonController
             {
                 if (chID == CharacterHeightTypeID.Middle1)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionMiddle1);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -231,11 +229,11 @@ namespace Opsive.ThirdPersonController
 
                 if (chID == CharacterHeightTypeID.Middle2)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionMiddle2);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -245,11 +243,11 @@ namespace Opsive.ThirdPersonController
 
                 if (chID == CharacterHeightTypeID.Middle3)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionMiddle3);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -258,11 +256,11 @@ namespace Opsive.ThirdPersonController
             {
                 if (chID == CharacterHeightTypeID.Small1)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionSmall1);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -272,11 +270,11 @@ namespace Opsive.ThirdPersonController
 
                 if (chID == CharacterHeightTypeID.Small2)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionSmall2);
                 }
                 else
                 {
-                    Sleeping[ii] = true;
                     ii++;
                 }
             }
@@ -285,11 +283,8 @@ namespace Opsive.ThirdPersonController
             {
                 if (chID == CharacterHeightTypeID.CatButler)
                 {
+                    Sleeping[System.Math.Min(ii, HowManyBed - 1)] = true;
                     return PosAdjust(chID, PositionCatButler);
-                }
-                else
-                {
-                    Sleeping[ii] = true;
                 }
             }
             //それ以外

@@ -93,6 +93,7 @@ namespace Opsive.ThirdPersonController.Abilities
         /// </summary>
         public  bool isSat;
         Transform ParentBU;
+        private Collider[] m_OffColliders;                           //座る時にオフにしたコライダー
         private Fly m_Fly;                                         //Flyの状態判定用
         private GenericAction m_GenericAction;
 
@@ -219,9 +220,10 @@ namespace Opsive.ThirdPersonController.Abilities
             {
                 // When the seat asks for no collision, the capsule and every collider under the
                 // character are switched off, not just the seat pairs; AbilityStopped switches
-                // every one of them back on.
+                // the capsule and the colliders that were on back on.
                 m_Controller.CapsuleCollider.enabled = false;
-                foreach (Collider col in GetComponentsInChildren<Collider>())
+                m_OffColliders = System.Array.FindAll(GetComponentsInChildren<Collider>(), c => c.enabled);
+                foreach (Collider col in m_OffColliders)
                 {
                     col.enabled = false;
                 }
@@ -328,6 +330,7 @@ namespace Opsive.ThirdPersonController.Abilities
                 //アニメ中に移動が無くなる
                 m_Rigidbody.constraints = RigidbodyConstraints.FreezeAll;
             }                                      
+            ParentBU = transform.parent;        //元の親を覚えておく
             if (m_SitObject.ParentSet == true)//一体化
             {
                 // Parenting to the seat object makes the character move along with it.
@@ -488,7 +491,7 @@ namespace Opsive.ThirdPersonController.Abilities
             if (!m_SitObject.ColliderON)
             {
                 m_Controller.CapsuleCollider.enabled = true;
-                foreach (Collider col in GetComponentsInChildren<Collider>())
+                foreach (Collider col in m_OffColliders)
                 {
                     col.enabled = true;
                 }
@@ -542,6 +545,7 @@ namespace Opsive.ThirdPersonController.Abilities
             //特定環境下で落ちるのを防ごうと思ったが、座るが無効になっていなかったので、座るが無効になっていたら落ちるを無効にするために挿入 6/29
             if (FallON == false) { m_Fall.enabled = true; }
             SatOnFlag = false;
+            isSat = false;
             //それぞれの状態変更フラグを戻す内容
             if (gameObject.tag == "Player")
             {
@@ -594,7 +598,7 @@ namespace Opsive.ThirdPersonController.Abilities
             }
 
             //補正していた角度を戻す
-            transform.localRotation = Quaternion.Euler(0, transform.localRotation.y, 0);
+            transform.localRotation = Quaternion.Euler(0, transform.localEulerAngles.y, 0);
         }
 
         /// <summary>

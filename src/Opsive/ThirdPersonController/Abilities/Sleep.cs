@@ -418,7 +418,7 @@ namespace Opsive.ThirdPersonController.Abilities
             //親オブジェクトを元に戻す処理
             if (m_SleepObject.ParentSet == true) { transform.SetParent(null); }    //親にされていた場合は解除する
             //補正していた高さを戻す
-            transform.localRotation = Quaternion.Euler(0, transform.localRotation.y, 0);
+            transform.localRotation = Quaternion.Euler(0, transform.localEulerAngles.y, 0);
             //衝突を元に戻す処理
             Collider[] sustance_colliders = m_SleepObject.GetComponentsInChildren<Collider>();
             // RevertCollision is called once per enabled bed collider rather than once per pair.

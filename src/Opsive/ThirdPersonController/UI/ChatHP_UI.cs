@@ -109,16 +109,16 @@ namespace Opsive.ThirdPersonController.UI
                 // Update the UI position based on the target position.
                 switch (canvas.renderMode)
                 {
-                    case RenderMode.WorldSpace:
+                    case RenderMode.ScreenSpaceOverlay:
                         myRectTfm.position = RectTransformUtility.WorldToScreenPoint(Camera.main, TargetPosition.position + offset);
                         break;
-                    case RenderMode.ScreenSpaceOverlay:
+                    case RenderMode.ScreenSpaceCamera:
                         Vector2 screenPoint = RectTransformUtility.WorldToScreenPoint(Camera.main, TargetPosition.position + offset);
                         Vector2 anchoredPos;
                         RectTransformUtility.ScreenPointToLocalPointInRectangle(canvasRectTfm, screenPoint, Camera.main, out anchoredPos);
                         myRectTfm.localPosition = anchoredPos;
                         break;
-                    case RenderMode.ScreenSpaceCamera:
+                    case RenderMode.WorldSpace:
                         myRectTfm.LookAt(Camera.main.transform);
                         break;
                 }

@@ -4,7 +4,7 @@
  * their solvers run only from Update. Update works once per physics step, and only while
  * OnPrimaryItemChange has set a dominant hand. It moves the target to the look position and, when
  * aiming, aims the held item and pins both hands with FullBodyBipedIK effectors so the off hand
- * keeps its grip. After the solve, OnPostFBIK restores the off hand's rotation, and death disables
+ * keeps its grip. After such a solve, OnPostFBIK restores the off hand's rotation, and death disables
  * the component until respawn.
  */
 using UnityEngine;
@@ -96,6 +96,7 @@ namespace Opsive.ThirdPersonController.Integration.FinalIK
         private void OnDisable()
         {
             EventHandler.UnregisterEvent(m_GameObject, "OnDeath", OnDeath);
+            EventHandler.UnregisterEvent<Item>(m_GameObject, "OnInventoryPrimaryItemChange", OnPrimaryItemChange);
         }
         
         /// <summary>
@@ -193,7 +194,7 @@ namespace Opsive.ThirdPersonController.Integration.FinalIK
         /// </summary>
         private void OnPostFBIK()
         {
-            if (m_DominantHand == null || m_NonDominantHandEffector == null) {
+            if (m_DominantHand == null || m_NonDominantHandEffector == null || m_NonDominantHandEffector.positionWeight == 0) {
                 return;
             }
 

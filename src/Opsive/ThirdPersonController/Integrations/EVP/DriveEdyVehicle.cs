@@ -174,7 +174,8 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
             var attack = m_VehicleController.gameObject.GetComponent<CarAttack>();
             // The attacker is set to this character on both enter and exit; on exit,
             // AbilityStopped then replaces it with the vehicle.
-            attack.SetAttacker(gameObject);    
+            if( attack != null)
+                attack.SetAttacker(gameObject);    
             m_CameraController.enabled = m_CameraHandler.enabled = characterActive;
             // The AI car component has its speed reset and is disabled when the player takes over,
             // and is re-enabled on exit.
@@ -186,8 +187,10 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
                 ucb.enabled = characterActive;
             }
             if( attack != null)
+            {
                 attack.AttackSwitch( !characterActive ,true);
-            attack.enabled = true;
+                attack.enabled = true;
+            }
             // This is refreshed on every switch because both branches below read it.
             m_CarSitPoint = m_VehicleController.gameObject.GetComponent<CarSitPoint>();
 
@@ -281,7 +284,8 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
                     {
                         baseAni.StopAbility();
                     }
-                    attack.ChatOFF();
+                    if( attack != null)
+                        attack.ChatOFF();
                 }
             }
             // The character body is kinematic while seated, so it rides with its parent. The
@@ -305,7 +309,8 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
             m_VehicleController.gameObject.GetComponent<VehicleTireEffects>().SirenOFF();
             // With the vehicle as its own attacker, AbilityStarted's "Car" tag test decides
             // whether there is a driver to release.
-            m_VehicleController.GetComponent<CarAttack>().SetAttacker(m_VehicleController.gameObject);
+            if( m_VehicleController.GetComponent<CarAttack>() != null)
+                m_VehicleController.GetComponent<CarAttack>().SetAttacker(m_VehicleController.gameObject);
             Camera.main.fieldOfView = 40;
         }
         
