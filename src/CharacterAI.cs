@@ -671,6 +671,10 @@ public class CharacterAI : MonoBehaviour
             SitEventObj = m_ChairSelech;
             Agent_Target = SitEventObj.transform;
             ResetPatrol();
+            if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
+            {
+                PatrolPoint = new Transform[1];
+            }
             PatrolPoint[0] = Agent_Target;
             Patrol = true;
             ActiveCol(false);
@@ -683,6 +687,10 @@ public class CharacterAI : MonoBehaviour
             SitEventObj = m_MySeat;
             Agent_Target = SitEventObj.transform;
             ResetPatrol();
+            if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
+            {
+                PatrolPoint = new Transform[1];
+            }
             PatrolPoint[0] = Agent_Target;
             Patrol = true;
             ActiveCol(false);
@@ -696,6 +704,10 @@ public class CharacterAI : MonoBehaviour
             {
                 Agent_Target = m_CharacterStatus.HomePoint;
                 ResetPatrol();
+                if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
+                {
+                    PatrolPoint = new Transform[1];
+                }
                 PatrolPoint[0] = Agent_Target;
                 Patrol = true;
                 isPatrolMode = PatrolMode.NavMesh;
@@ -736,7 +748,10 @@ public class CharacterAI : MonoBehaviour
                         int candidate = UnityEngine.Random.Range(0, PatrolPoint.GetLength(0));
                         PatrolPoint[0] = PatrolPoint[candidate];
                         Agent_Target = PatrolPoint[0];
-                        PatrolPoint[1] = null;
+                        if (PatrolPoint.GetLength(0) > 1)
+                        {
+                            PatrolPoint[1] = null;
+                        }
                         isPatrolMode = PatrolMode.NavMesh;
                     }
                     if (!m_Agent.enabled && isPatrolMode == PatrolMode.NavMesh)
@@ -887,7 +902,7 @@ public class CharacterAI : MonoBehaviour
                                 }
                                 else
                                 {
-                                    loopWait = (int)(PatrolWait * 10 * Time.deltaTime);
+                                    loopWait = (int)(PatrolWait / Time.deltaTime);
                                 }
                             }
                             else if(PatrolEnd)
@@ -1133,7 +1148,10 @@ public class CharacterAI : MonoBehaviour
             {
                 SitSeatAuto(true);
             }
-            WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_SittingSeat.transform, DeskObjManager.Type.Book, true));
+            if (m_SittingSeat != null)
+            {
+                WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_SittingSeat.transform, DeskObjManager.Type.Book, true));
+            }
             CheckComplite();
         }
         else if (amode == ActionMode.Danberu)
@@ -1493,7 +1511,10 @@ public class CharacterAI : MonoBehaviour
             {
                 m_RigidbodyCC.TryStartGenericAnime("", "desk_write", true, false);
                 WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_CharacterStatus.HandRtrm, DeskObjManager.Type.Enpitu, true, m_CharacterStatus.Sex));
-                WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_SittingSeat.transform, DeskObjManager.Type.Note));
+                if (m_SittingSeat != null)
+                {
+                    WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_SittingSeat.transform, DeskObjManager.Type.Note));
+                }
             }
             if (randamNum == 2)
             {
@@ -1559,8 +1580,11 @@ public class CharacterAI : MonoBehaviour
             {
                 m_RigidbodyCC.TryStartGenericAnime("", "eat01", true, false);
                 WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_CharacterStatus.HandRtrm, DeskObjManager.Type.Hasi, true, m_CharacterStatus.Sex));
-                WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_SittingSeat.transform, DeskObjManager.Type.Bentou));
-                WillDestoryObj[WillDestoryObj.Count - 1].GetComponent<ItemSub>().RemoveCover();
+                if (m_SittingSeat != null)
+                {
+                    WillDestoryObj.Add(DeskObjManager.Instance.GetObj(m_SittingSeat.transform, DeskObjManager.Type.Bentou));
+                    WillDestoryObj[WillDestoryObj.Count - 1].GetComponent<ItemSub>().RemoveCover();
+                }
             }
             if (randamNum == 4)
             {
@@ -1711,7 +1735,7 @@ public class CharacterAI : MonoBehaviour
             m_RigidbodyCC.Move(0f, 0f, Quaternion.LookRotation(transform.forward));
             float yaw;
             yaw = Mathf.DeltaAngle(transform.eulerAngles.y, Agent_Target.transform.eulerAngles.y);
-            if (yaw > -0.6f && yaw < 0.6f)
+            if (yaw > -3f && yaw < 3f)
             {
                 Debug.Log("RotateToTargetRotation Complite " + name);
                 if (Reset) { isActionMode = ActionMode.None; }

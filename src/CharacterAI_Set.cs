@@ -114,7 +114,7 @@ public class CharacterAI_Set : MonoBehaviour
                         {
                             for (int z = 0; z < nextMoves[cnt2].PatrolPoint.GetLength(0); z++)
                             {
-                                if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") > 0)
+                                if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") >= 0)
                                 {
                                     isKyodan = true;
                                     kyodanPatrolPoint = true;
@@ -123,11 +123,11 @@ public class CharacterAI_Set : MonoBehaviour
                             }
                         }
 
-                        if (nextMoves[cnt2 - 1].PatrolPoint == null)
+                        if (cnt2 - 1 >= 0 && nextMoves[cnt2 - 1].PatrolPoint == null)
                         {
                             Debug.Log(nextMoves[cnt2].title + " nextMoves[cnt - 1]" + nextMoves[cnt2 - 1].title + " PatrolPoint NULL");
                         }
-                        else if (nextMoves[cnt2 - 1].PatrolPoint.GetLength(0) <= 0)
+                        else if (cnt2 - 1 >= 0 && nextMoves[cnt2 - 1].PatrolPoint.GetLength(0) <= 0)
                         {
                             Debug.Log(nextMoves[cnt2].title + " nextMoves[cnt - 1]" + nextMoves[cnt2 - 1].title + " PatrolPoint NULL");
                         }
@@ -161,32 +161,32 @@ public class CharacterAI_Set : MonoBehaviour
                                     classRoom = 32;
                                 }
                             }
-                            else if (AItime[j - 1].AItime.name.IndexOf("1_1") > 0)
+                            else if (j - 1 >= 0 && AItime[j - 1].AItime.name.IndexOf("1_1") > 0)
                             {
                                 classRoom = 11;
                             }
-                            else if (AItime[j - 1].AItime.name.IndexOf("1_2") > 0)
+                            else if (j - 1 >= 0 && AItime[j - 1].AItime.name.IndexOf("1_2") > 0)
                             {
                                 classRoom = 12;
                             }
-                            else if (AItime[j - 1].AItime.name.IndexOf("2_1") > 0)
+                            else if (j - 1 >= 0 && AItime[j - 1].AItime.name.IndexOf("2_1") > 0)
                             {
                                 classRoom = 21;
                             }
-                            else if (AItime[j - 1].AItime.name.IndexOf("2_2") > 0)
+                            else if (j - 1 >= 0 && AItime[j - 1].AItime.name.IndexOf("2_2") > 0)
                             {
                                 classRoom = 22;
                             }
-                            else if (AItime[j - 1].AItime.name.IndexOf("3_1") > 0)
+                            else if (j - 1 >= 0 && AItime[j - 1].AItime.name.IndexOf("3_1") > 0)
                             {
                                 classRoom = 31;
                             }
-                            else if (AItime[j - 1].AItime.name.IndexOf("3_2") > 0)
+                            else if (j - 1 >= 0 && AItime[j - 1].AItime.name.IndexOf("3_2") > 0)
                             {
                                 classRoom = 32;
                             }
 
-                            Debug.Log("Kyodan_ " + nextMoves[cnt2].title + " ClassRoomCheck " + nextMoves[cnt2 - 1].title + "  i=" + j + " z=" + i + " classroom=" + classRoom);
+                            Debug.Log("Kyodan_ " + nextMoves[cnt2].title + " ClassRoomCheck " + (cnt2 - 1 >= 0 ? nextMoves[cnt2 - 1].title : "") + "  i=" + j + " z=" + i + " classroom=" + classRoom);
 
                             if (classRoom != 0)
                             {
@@ -206,7 +206,7 @@ public class CharacterAI_Set : MonoBehaviour
                                 {
                                     for (int z = 0; z < nextMoves[cnt2].PatrolPoint.GetLength(0); z++)
                                     {
-                                        if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") > 0)
+                                        if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") >= 0)
                                         {
                                             nextMoves[cnt2].PatrolPoint[z] = KyodanReplace(nextMoves[cnt2].PatrolPoint[z], classRoom);
                                         }

@@ -108,7 +108,7 @@ public partial class CharacterAI_Time : MonoBehaviour {
 
                 //強制的に部屋指定
                 foreach (CharacterAI.Room value in System.Enum.GetValues(typeof(CharacterAI.Room))) {
-                    if (nextMove[i] .title.IndexOf(value.ToString()) >0) {
+                    if (nextMove[i] .title.IndexOf(value.ToString()) >=0) {
                         m_CharaAI.isRoom = value;
                     }
                 }
@@ -117,8 +117,8 @@ public partial class CharacterAI_Time : MonoBehaviour {
             }
 
 
-            //時間ではない
-            if ((nextMove[i].BeginTimes.Getfloat() > timenow || nextMove[i].EndTimes.Getfloat() <= timenow)) {
+            //時間ではない、または曜日ではない
+            if ((nextMove[i].BeginTimes.Getfloat() > timenow || nextMove[i].EndTimes.Getfloat() <= timenow) || !nextMove[i].week.WeekHit(week)) {
                 continue;
             }
 

@@ -169,11 +169,14 @@ public partial class CharacterBaseManager : MonoBehaviour
         {
             m_CharacterTime.SetNextMove(c_AI_T.GetNextMove());
         }
-        if (RestoreObj != null)
+        if (c_AI_T != null && RestoreObj != null)
         {
             m_CharacterTime.CopyCompleted(c_AI_T.GetNextMove());
         }
-        m_CharacterTime.NowState = c_AI_T.NowState;
+        if (c_AI_T != null)
+        {
+            m_CharacterTime.NowState = c_AI_T.NowState;
+        }
         var AIA = nextChara.GetComponent<ChatEvent>();
         AIA.DeepCopy(c_ChatEvent);
         nextChara.transform.SetPositionAndRotation(gobj.transform.position, gobj.transform.rotation);

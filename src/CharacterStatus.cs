@@ -378,7 +378,7 @@ public partial class CharacterStatus : MonoBehaviour
             HomePoint = cst.HomePoint;
         }
         Revenge = cst.Revenge;
-        Likability = cst.Likability;
+        Likability = (short[])cst.Likability.Clone();
         if (Likability.GetLength(0) < 150)
         {
             Likability = new short[150];
@@ -1130,7 +1130,7 @@ public partial class CharacterStatus : MonoBehaviour
 
         if (ShapeKey_EyeSmile != -1)
         {
-            m_SkinnedMeshRendererFace.SetBlendShapeWeight(ShapeKey_EyeSmile, 100.0f - m_SkinnedMeshRendererFace.GetBlendShapeWeight(ShapeKey_EyeClose));
+            m_SkinnedMeshRendererFace.SetBlendShapeWeight(ShapeKey_EyeSmile, 100.0f - (ShapeKey_EyeClose != -1 ? m_SkinnedMeshRendererFace.GetBlendShapeWeight(ShapeKey_EyeClose) : 0.0f));
         }
         if (ShapeKey_MouthSmile != -1)
         {
@@ -1229,7 +1229,7 @@ public partial class CharacterStatus : MonoBehaviour
         }
         if (ShapeKey_MouthOpen != -1 && m_SkinnedMeshRendererFace != null)
         {
-            m_SkinnedMeshRendererFace.SetBlendShapeWeight(ShapeKey_MouthOpen, 0.0f);
+            m_SkinnedMeshRendererFace.SetBlendShapeWeight(ShapeKey_MouthOpen, 100.0f);
         }
 
         if (ResetTime > 0.0f)
@@ -1408,7 +1408,7 @@ public partial class CharacterStatus : MonoBehaviour
 
         SaveGameManager.Instance.AddWaitSaveStatus(this);
 
-        if (m_IsRendered._isRendered)
+        if (m_IsRendered != null && m_IsRendered._isRendered)
         {
 
             if (num > 0)

@@ -579,14 +579,7 @@ public partial class StudentManager:MonoBehaviour
 		if(WakeUp[count].WakeupDay <= SystemManager.Instance.day
 			&&	WakeUp[count].WakeupTime < SystemManager.Instance.GameTime){
 			
-			Debug.Log("StudentManager WakeUp["+count+"].name="
-			+WakeUp[count].name
-			+" WakeupDay"+WakeUp[count].WakeupDay
-			+" WakeupTime"+WakeUp[count].WakeupTime
-			+" day="+SystemManager.Instance.day
-			+" time="+SystemManager.Instance.GameTime);
-			
-			if(WakeUp[count].gameObject==null){//消滅している
+			if(WakeUp[count]==null){//消滅している
 				WakeUp.Remove(WakeUp[count]);
 				
 				++count;
@@ -596,6 +589,13 @@ public partial class StudentManager:MonoBehaviour
 				}
 				return;
 			}
+			
+			Debug.Log("StudentManager WakeUp["+count+"].name="
+			+WakeUp[count].name
+			+" WakeupDay"+WakeUp[count].WakeupDay
+			+" WakeupTime"+WakeUp[count].WakeupTime
+			+" day="+SystemManager.Instance.day
+			+" time="+SystemManager.Instance.GameTime);
 			
 			CharacterAI ai = WakeUp[count].GetComponent<CharacterAI>();
 			CharacterAI_Time ai_time = WakeUp[count].GetComponent<CharacterAI_Time>();

@@ -89,6 +89,69 @@ namespace Game.Tests
             Assert.Equal("GotoHome", one.AItitle);
         }
 
+        // B2 rule: a move runs only on the weekdays it is set for; by default not on Sunday, so on the seventh day
+        // (StartWeek Monday) class 1-1 has no lesson at 8:30.
+        [Fact]
+        public void NoLessonOnSunday()
+        {
+            Start("wsimulator", 1f);
+            CharacterAI boy = The<CharacterAI>("Student9");
+            SystemManager.Instance.day = 6;
+            Type("call ButtonNextTime ButtonSetting OnClickNextTime", "run 5");
+            Assert.Equal("GotoSchool", boy.AItitle);
+            Assert.False(boy.m_Sit.IsActive);
+        }
+
+        // B2 rule: a go-home move with no patrol points of its own still sends the student to her home point.
+        [Fact]
+        public void GoHomeWithoutPatrolPoints()
+        {
+            Start("wsimulator", 1f);
+            CharacterAI girl = The<CharacterAI>("Student1");
+            foreach (CharacterAI_Time.NextMove move in girl.GetComponent<CharacterAI_Time>().GetNextMove())
+            {
+                if (move.title == "GotoHome") move.PatrolPoint = new Transform[0];
+            }
+            SystemManager.Instance.GameTime = 15.5f * 3600;
+            Type("run 3.5");
+            Assert.Equal("GotoHome", girl.AItitle);
+            Assert.Same(girl.GetComponent<CharacterStatus>().HomePoint, girl.Agent_Target);
+            Assert.Equal(CharacterAI.MoveMode.Goto, girl.isMoveMode);
+        }
+
+        // B2 rule: a skipped move still names the room the next moves sit in, also when its title begins with it.
+        [Fact]
+        public void SkippedMoveNamesTheRoomToSitIn()
+        {
+            Start("wsimulator", 1f);
+            CharacterAI girl = The<CharacterAI>("Student1");
+            CharacterAI_Time time = girl.GetComponent<CharacterAI_Time>();
+            CharacterAI_Time.NextMove library = Move("Tosyo_Reading", null, null, new Transform[0]), sit = Move("SitDown", null, null, new Transform[0]);
+            library.Skip = true;
+            sit.MoveMode = CharacterAI.MoveMode.GotoSeatAuto;
+            sit.nextActionMode = CharacterAI.ActionMode.Sit;
+            sit.BeginTimes = new CharacterAI_Time.Times(7, 0, 0);
+            sit.EndTimes = new CharacterAI_Time.Times(8, 30, 0);
+            time.SetNextMove(new[] { library, sit });
+            time.NowState = -1;
+            Type("run 3.5");
+            Assert.Equal("SitDown", girl.AItitle);
+            Assert.Equal(ChairManager.Instance.TosyoChair[0], girl.m_SittingSeat);
+        }
+
+        // B2 rule: an NPC told to turn to a point's facing turns in steps until it faces it and goes on, from any start.
+        [Fact]
+        public void NpcTurnsToTheFacingOfItsTarget()
+        {
+            Start("wsimulator");
+            CharacterAI npc = The<CharacterAI>("Teacher_Kokugo2");
+            npc.transform.rotation = Quaternion.Euler(0, 2, 0);
+            npc.Agent_Target = new GameObject("Facing").transform;
+            npc.isActionMode = CharacterAI.ActionMode.RotateToTargetRotation;
+            Type("run 2");
+            Assert.Equal(CharacterAI.ActionMode.None, npc.isActionMode);
+        }
+
         // B4: hit by the player, a teacher runs off (alerting the one beside him, who flees too) to the police box,
         // where the report sets the police on the player.
         [Fact]
@@ -167,6 +230,18 @@ namespace Game.Tests
             }
         }
 
+        // B5 rule: a character with no timetable of its own changes clothes too: the uniform goes, the swimsuit stands in.
+        [Fact]
+        public void CharacterWithoutTimetableChangesClothes()
+        {
+            Start("wsimulator", 1f);
+            GameObject girl = Find("Student1");
+            Object.DestroyImmediate(girl.GetComponent<CharacterAI_Time>());
+            Assert.True(CharacterBaseManager.Instance.ChangeCloth(girl, CharacterBaseManager.Cloth.Swim));
+            Assert.False(girl.activeSelf);
+            Assert.True(Find("GirlSwim1").activeSelf);
+        }
+
         // B6: a hurt, hungry NPC eats what it carries (healed by the item, less hungry, item gone), another drinks;
         // a liking change is clamped and every change puts the character on the save's waiting list.
         [Fact]
@@ -196,8 +271,23 @@ namespace Game.Tests
             Assert.Single(waiting, c => c == eigo);
         }
 
+        // B6 rule: a character with no IsRendered part (nothing tells whether it is seen) still gains and loses mood.
+        [Fact]
+        public void MoodChangesWithoutIsRendered()
+        {
+            Start("wsimulator");
+            CharacterStatus one = Player.Kit.Character("Passerby", Find("Cast"), 120, 0, new Vector3(3, 0, 3), false, false);
+            Object.DestroyImmediate(one.transform.Find("Mesh").GetComponent<IsRendered>());
+            one.gameObject.SetActive(true);
+            Type("run 0.5");
+            int mood = one.isMood;
+            one.AddMood(3);
+            one.AddMood(-1);
+            Assert.Equal(mood + 2, one.isMood);
+        }
+
         // B2 rule: a teacher's "Begin_Teach" moves aimed at the lectern template are sent to the lectern of the room
-        // the move before led to (1-2 here), whether the lectern is the walk target or the next target.
+        // the move before led to (1-2 here), whether the lectern is the walk target, the next target or a patrol point.
         [Fact]
         public void TeacherScheduleIsSentToTheLecternOfTheRoomBefore()
         {
@@ -207,7 +297,7 @@ namespace Game.Tests
             CharacterAI_Time walk = new GameObject("Walk").AddComponent<CharacterAI_Time>();
             walk.SetNextMove(new[] { Move("GotoRoom", null, null, new[] { template, door }) });
             CharacterAI_Time teach = new GameObject("Teach").AddComponent<CharacterAI_Time>();
-            teach.SetNextMove(new[] { Move("Begin_Teach", template, null, new Transform[0]), Move("Begin_Teach2", null, template, new Transform[0]) });
+            teach.SetNextMove(new[] { Move("Begin_Teach", template, null, new Transform[0]), Move("Begin_Teach2", null, template, new Transform[0]), Move("Begin_Teach3", null, null, new[] { template }) });
             CharacterAI_Set set = root.AddComponent<CharacterAI_Set>();
             set.AItime = new[] { Block(walk), Block(teach) };
 
@@ -216,11 +306,16 @@ namespace Game.Tests
             Assert.Equal(lectern, moves[1].Agent_Target);
             Assert.Equal(lectern, moves[2].nextTarget);
             Assert.Null(moves[2].Agent_Target);
+            Assert.Same(lectern, moves[3].PatrolPoint[0]);
+
+            // A timetable that opens with the lesson has no room before it: the lectern stays the template.
+            set.AItime = new[] { Block(teach) };
+            Assert.Same(template, set.GetNextMove()[0].Agent_Target);
         }
 
         static CharacterAI_Time.NextMove Move(string title, Transform target, Transform next, Transform[] points)
         {
-            return new CharacterAI_Time.NextMove { title = title, Agent_Target = target, nextTarget = next, PatrolPoint = points, Chatstrs = new string[0] };
+            return new CharacterAI_Time.NextMove { title = title, Agent_Target = target, nextTarget = next, PatrolPoint = points, Chatstrs = new string[0], week = new CharacterAI_Time.Week() };
         }
 
         static CharacterAI_Set.CharacterAI_TimeExt Block(CharacterAI_Time time)
