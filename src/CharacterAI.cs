@@ -671,10 +671,7 @@ public class CharacterAI : MonoBehaviour
             SitEventObj = m_ChairSelech;
             Agent_Target = SitEventObj.transform;
             ResetPatrol();
-            if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
-            {
-                PatrolPoint = new Transform[1];
-            }
+            PatrolPointFirstSlot();
             PatrolPoint[0] = Agent_Target;
             Patrol = true;
             ActiveCol(false);
@@ -687,10 +684,7 @@ public class CharacterAI : MonoBehaviour
             SitEventObj = m_MySeat;
             Agent_Target = SitEventObj.transform;
             ResetPatrol();
-            if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
-            {
-                PatrolPoint = new Transform[1];
-            }
+            PatrolPointFirstSlot();
             PatrolPoint[0] = Agent_Target;
             Patrol = true;
             ActiveCol(false);
@@ -704,10 +698,7 @@ public class CharacterAI : MonoBehaviour
             {
                 Agent_Target = m_CharacterStatus.HomePoint;
                 ResetPatrol();
-                if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
-                {
-                    PatrolPoint = new Transform[1];
-                }
+                PatrolPointFirstSlot();
                 PatrolPoint[0] = Agent_Target;
                 Patrol = true;
                 isPatrolMode = PatrolMode.NavMesh;
@@ -2277,6 +2268,15 @@ public class CharacterAI : MonoBehaviour
         isPatroled = -1;
         PatrolEnd = false;
         MoveComplite = false;
+    }
+
+    //巡回先が空なら最初の一つを用意する
+    private void PatrolPointFirstSlot()
+    {
+        if (PatrolPoint == null || PatrolPoint.GetLength(0) == 0)
+        {
+            PatrolPoint = new Transform[1];
+        }
     }
 
     public void NavMeshSwitch(bool SW, bool AnimatorSW)
