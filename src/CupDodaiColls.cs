@@ -71,6 +71,20 @@ public partial class CupDodaiColls : MonoBehaviour
             {
                 col.transform.SetParent(null);
             }
+
+            //どの台にも乗っていなければ枠を空ける
+            bool on = false;
+            for (int j = 0; j < Hits.GetLength(1); j++)
+            {
+                if (Hits[i, j] > 0)
+                {
+                    on = true;
+                }
+            }
+            if (on == false)
+            {
+                hitChara[i] = null;
+            }
         }
     }
 
