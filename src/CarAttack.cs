@@ -42,10 +42,10 @@ public class CarAttack : DestructableS
     private Collider[] m_Colliders;
 
     /// <summary>
-    /// Despite its name, this holds the Time.time of the last impact sound, so sounds and chats
+    /// The Time.time of the last impact sound, so sounds and chats
     /// play at most once per 0.5 s.
     /// </summary>
-    private float FrameCnt;
+    private float LastImpactSoundTime;
     private ChatEvent m_ChatEvent;
     public ChatEvent Passenger_ChatEvent;
     /// <summary>
@@ -107,8 +107,7 @@ public class CarAttack : DestructableS
         // This runs before the sound throttle and the speed check, so even a slow touch stops a
         // rider's ride, ragdolls them with 5.0f and pushes them up with a 10-unit impulse.
         if (collision.gameObject.tag == "Segway" ) {      
-            GameObject _obj = collision.gameObject;
-            SegwayController _segway = _obj.GetComponent<SegwayController>();
+            SegwayController _segway = collision.gameObject.GetComponent<SegwayController>();
             if (_segway.enabled && _segway.RidingCharacter != null) {
                 GameObject _chara = _segway.RidingCharacter;
                 _chara.GetComponent<Opsive.ThirdPersonController.Abilities.SegwayRide>().StopAbility();
@@ -123,8 +122,8 @@ public class CarAttack : DestructableS
 
             // Example: hits at 10.2 s, 10.5 s and 10.8 s play at 10.2 and 10.8 only, because 0.3 s
             // is under the limit.
-            if (Time.time - FrameCnt > 0.5f) {
-                FrameCnt = Time.time;
+            if (Time.time - LastImpactSoundTime > 0.5f) {
+                LastImpactSoundTime = Time.time;
 
                 // Plays at the struck object's position, not the contact point, using
                 // SoundManager's se volume.
