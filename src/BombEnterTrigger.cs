@@ -52,8 +52,7 @@ public class BombEnterTrigger : DestructableS
 				}
 
 				if (collision.gameObject.tag == "Segway") {
-					GameObject RidedObj = collision.gameObject;
-					var segwayC = RidedObj.GetComponent<SegwayController> ();
+					var segwayC = collision.gameObject.GetComponent<SegwayController> ();
 					if (segwayC.enabled == true && segwayC.RidingCharacter != null) {
 						GameObject RidingChara = segwayC.RidingCharacter;
 						RidingChara.GetComponent<Opsive.ThirdPersonController.Abilities.DamageVisualization> ().StopAbility ();
