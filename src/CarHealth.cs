@@ -117,13 +117,13 @@ public class CarHealth : Health
                 Cara.enabled=(false);
                 // Making the Rigidbody kinematic freezes the wreck in place.
                 GetComponent<Rigidbody>().isKinematic=(true);
-                var x = GetComponent<EVP.VehicleStandardInput>();
-                if(x!=null) x.enabled = false;
+                var VSI = GetComponent<EVP.VehicleStandardInput>();
+                if(VSI!=null) VSI.enabled = false;
                 
-                var z = GetComponent<EVP.VehicleAudio>();
-                if(z!=null) z.enabled = false;
-                var s = GetComponent<EVP.VehicleTireEffects>();
-                if(s!=null) s.enabled = false;
+                var VA = GetComponent<EVP.VehicleAudio>();
+                if(VA!=null) VA.enabled = false;
+                var VTE = GetComponent<EVP.VehicleTireEffects>();
+                if(VTE!=null) VTE.enabled = false;
                 }
             }
             // Any hit from a "Player"-tagged attacker points the AgentController at that attacker,
