@@ -31,12 +31,12 @@ public partial class CarManager : MonoBehaviour
 	}
 	private IEnumerator ResetPatrolCarsStart()
 	{
-		CarAttack CarAttack;
+		CarAttack carAttack;
 		for(int i=0; i < PatrolCars.GetLength(0); i++)
 		{
-			CarAttack = PatrolCars[i].GetComponent<CarAttack>();
-			if(CarAttack.GetAttacker() == null) continue;
-			CarAttack.SetAttacker(Driver[i]);
+			carAttack = PatrolCars[i].GetComponent<CarAttack>();
+			if(carAttack.GetAttacker() == null) continue;
+			carAttack.SetAttacker(Driver[i]);
 			CarRepair(PatrolCars[i]);
 			yield return null;
 		}
