@@ -35,9 +35,9 @@ public partial class AI_MovePointManager : MonoBehaviour
 
         for (int pi = 0; pi < m_movePoints.GetLength(0); pi++)
         {
-            Transform[] tmPodints = m_movePoints[pi].MovePoint;
-            Pointlink[pi][0] = tmPodints[0].position;
-            Pointlink[pi][1] = tmPodints[tmPodints.GetLength(0) - 1].position;
+            Transform[] points = m_movePoints[pi].MovePoint;
+            Pointlink[pi][0] = points[0].position;
+            Pointlink[pi][1] = points[points.GetLength(0) - 1].position;
         }
     }
     public List<Transform[]> SearchWayPoint(Vector3 BeginPoint, Vector3 EndPoint)
