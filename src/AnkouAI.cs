@@ -170,7 +170,7 @@ public partial class AnkouAI : MonoBehaviour
         AnimeSet(Anime.Jump);
     }
 
-    void EatHeadCheck(bool bl)
+    void EatHeadCheck(bool chaseIfMissed)
     {
         bool l_HeadChk = false;
         if (Head_T != null)
@@ -208,7 +208,7 @@ public partial class AnkouAI : MonoBehaviour
         }
         else
         {
-            if (bl)
+            if (chaseIfMissed)
             {
                 this.isMode = Mode.Chase;
             }
