@@ -393,27 +393,25 @@ public class CharaMakeDummy : MonoBehaviour
         }
         this.GetComponent<CharacterIK>().enabled = false;
 
-        GameObject new_Character2 = null;
-        new_Character2 = new_Character;
-        new_Character2.transform.localPosition = SystemManager.Instance.m_Character.transform.localPosition;
-        new_Character2.transform.localRotation = SystemManager.Instance.m_Character.transform.localRotation;
-        new_Character2.SetActive(true);
-        new_Character2.tag = "Player";
+        new_Character.transform.localPosition = SystemManager.Instance.m_Character.transform.localPosition;
+        new_Character.transform.localRotation = SystemManager.Instance.m_Character.transform.localRotation;
+        new_Character.SetActive(true);
+        new_Character.tag = "Player";
 
 
         Scheduler scheduler = GameObject.FindObjectOfType<Scheduler>();
         scheduler.enabled = false;
         scheduler.enabled = true;
 
-        SystemManager.Instance.m_Character = new_Character2;
-        SystemManager.Instance.m_CharacterController = new_Character2.GetComponent<RigidbodyCharacterController>();
-        SystemManager.Instance.m_CharacterInventory = new_Character2.GetComponent<Inventory>();
-        SystemManager.Instance.m_CharacterAnimatorMonitor = new_Character2.GetComponent<AnimatorMonitor>();
-        SystemManager.Instance.m_CameraController.Character = new_Character2;
-        SystemManager.Instance.m_CameraController.Anchor = new_Character2.transform;
-        SystemManager.Instance.m_CameraController.DeathAnchor = new_Character2.GetComponent<Animator>().GetBoneTransform(HumanBodyBones.Head);
-        SystemManager.Instance.m_CameraController.FadeTransform = new_Character2.GetComponent<Animator>().GetBoneTransform(HumanBodyBones.Chest);
-        SystemManager.Instance.ChangeCharacter[CharaNum] = new_Character2;
+        SystemManager.Instance.m_Character = new_Character;
+        SystemManager.Instance.m_CharacterController = new_Character.GetComponent<RigidbodyCharacterController>();
+        SystemManager.Instance.m_CharacterInventory = new_Character.GetComponent<Inventory>();
+        SystemManager.Instance.m_CharacterAnimatorMonitor = new_Character.GetComponent<AnimatorMonitor>();
+        SystemManager.Instance.m_CameraController.Character = new_Character;
+        SystemManager.Instance.m_CameraController.Anchor = new_Character.transform;
+        SystemManager.Instance.m_CameraController.DeathAnchor = new_Character.GetComponent<Animator>().GetBoneTransform(HumanBodyBones.Head);
+        SystemManager.Instance.m_CameraController.FadeTransform = new_Character.GetComponent<Animator>().GetBoneTransform(HumanBodyBones.Chest);
+        SystemManager.Instance.ChangeCharacter[CharaNum] = new_Character;
         
 
         if (SystemManager.Instance.m_Character.HasComponent<LookAtIK>())
@@ -429,8 +427,8 @@ public class CharaMakeDummy : MonoBehaviour
 
         if (SystemManager.Instance.m_Character.HasComponent<NavMeshAgentBridge>())
         {
-            new_Character2.GetComponent<NavMeshAgentBridge>().enabled = false;
-            new_Character2.GetComponent<NavMeshAgent>().enabled = false;
+            new_Character.GetComponent<NavMeshAgentBridge>().enabled = false;
+            new_Character.GetComponent<NavMeshAgent>().enabled = false;
         }
         if (SystemManager.Instance.m_Character.HasComponent<CharacterAI>())
         {
