@@ -705,9 +705,9 @@ public class CharacterAI : MonoBehaviour
                 ChangeMoveMode(MoveMode.Goto);
                 NavMeshStart(Agent_Target);
                 m_Agent.stoppingDistance = 0.6f;
-                string[] chtmp = { "じゃあね。", "バイバイ。", "さよなら。", "お疲れー。" };
-                int rand = UnityEngine.Random.Range(0, chtmp.GetLength(0));
-                m_chatEvent.str_Aisatu = chtmp[rand];
+                string[] byeWords = { "じゃあね。", "バイバイ。", "さよなら。", "お疲れー。" };
+                int rand = UnityEngine.Random.Range(0, byeWords.GetLength(0));
+                m_chatEvent.str_Aisatu = byeWords[rand];
             }
             else
             {
@@ -1076,9 +1076,9 @@ public class CharacterAI : MonoBehaviour
         else if (amode == ActionMode.ChangeAisatsu_AfterSchool)
         {
             if (Reset) { isActionMode = ActionMode.None; }
-            string[] chtmp = { "じゃあね。", "バイバイ。", "さよなら。", "お疲れー。" };
-            int rand = UnityEngine.Random.Range(0, chtmp.GetLength(0));
-            m_chatEvent.str_Aisatu = chtmp[rand];
+            string[] byeWords = { "じゃあね。", "バイバイ。", "さよなら。", "お疲れー。" };
+            int rand = UnityEngine.Random.Range(0, byeWords.GetLength(0));
+            m_chatEvent.str_Aisatu = byeWords[rand];
             CheckComplite();
         }
         else if (amode == ActionMode.GestureTalk1)
@@ -1621,13 +1621,13 @@ public class CharacterAI : MonoBehaviour
                 }
                 else
                 {
-                    for (int tmpcnt = 0; tmpcnt < PatrolPoint.GetLength(0); tmpcnt++)
+                    for (int i = 0; i < PatrolPoint.GetLength(0); i++)
                     {
-                        if (PatrolPoint[tmpcnt].name.IndexOf("Kateika") > 0) { isRoom = Room.Kateika; break; }
-                        if (PatrolPoint[tmpcnt].name.IndexOf("Rika") > 0) { isRoom = Room.Rika; break; }
-                        if (PatrolPoint[tmpcnt].name.IndexOf("Bijut") > 0) { isRoom = Room.Bijutsu; break; }
-                        if (PatrolPoint[tmpcnt].name.IndexOf("PC") > 0) { isRoom = Room.PC; break; }
-                        if (PatrolPoint[tmpcnt].name.IndexOf("Ongaku") > 0) { isRoom = Room.Ongaku; break; }
+                        if (PatrolPoint[i].name.IndexOf("Kateika") > 0) { isRoom = Room.Kateika; break; }
+                        if (PatrolPoint[i].name.IndexOf("Rika") > 0) { isRoom = Room.Rika; break; }
+                        if (PatrolPoint[i].name.IndexOf("Bijut") > 0) { isRoom = Room.Bijutsu; break; }
+                        if (PatrolPoint[i].name.IndexOf("PC") > 0) { isRoom = Room.PC; break; }
+                        if (PatrolPoint[i].name.IndexOf("Ongaku") > 0) { isRoom = Room.Ongaku; break; }
                     }
                     Debug.Log("Chair Check "+ isRoom+ name);
                     if (isRoom != Room.None)
@@ -2021,10 +2021,10 @@ public class CharacterAI : MonoBehaviour
         {
             if (col.tag != "Enemy" && col.tag != "Character 1" && col.tag != "Character 2")
             return;
-            CharacterAI m_CharacterAI = col.gameObject.GetComponent<CharacterAI>();
-            if (m_CharacterAI != null)
+            CharacterAI otherAI = col.gameObject.GetComponent<CharacterAI>();
+            if (otherAI != null)
             {
-                m_CharacterAI.OnTriggerEnterSmall(m_CapsuleCollider);
+                otherAI.OnTriggerEnterSmall(m_CapsuleCollider);
             }
         }
         if (col.isTrigger || !enabled)
@@ -2094,10 +2094,10 @@ public class CharacterAI : MonoBehaviour
     {
         if(tag!="Enemy" && col.tag=="Enemy")
         {
-            CharacterAI m_CharacterAI = col.gameObject.GetComponent<CharacterAI>();
-            if (m_CharacterAI != null)
+            CharacterAI otherAI = col.gameObject.GetComponent<CharacterAI>();
+            if (otherAI != null)
             {
-                m_CharacterAI.OnTriggerExitSmall(m_CapsuleCollider);
+                otherAI.OnTriggerExitSmall(m_CapsuleCollider);
             }
         }
         if (col.isTrigger || !enabled)
@@ -2696,36 +2696,36 @@ public class CharacterAI : MonoBehaviour
                         if (GameObjects.GetLength(0) > isPatroled)
                         {
                             Debug.Log("PatrolPoint_localPosition.x "+ PatrolPoint[isPatroled].transform.localPosition.x + PatrolPoint[isPatroled].transform.localPosition.y +"  PatrolPoint_localPosition.y name=" + PatrolPoint[isPatroled].name);
-                            Transform m_parent01;
-                            m_parent01 = GameObjects[isPatroled].transform.parent.parent.transform;
+                            Transform itagakiParent;
+                            itagakiParent = GameObjects[isPatroled].transform.parent.parent.transform;
                             if (PatrolPoint[isPatroled].transform.localPosition.x < -10f && PatrolPoint[isPatroled].transform.localPosition.y < 2f)
                             {
-                                m_parent01.localPosition = SchoolItagakiManager.Instance.ItagakiPos[0].localPosition;
+                                itagakiParent.localPosition = SchoolItagakiManager.Instance.ItagakiPos[0].localPosition;
                                 Debug.Log("1-1" + SchoolItagakiManager.Instance.ItagakiPos[0].localPosition);
                             }
                             if (PatrolPoint[isPatroled].transform.localPosition.x > -5f && PatrolPoint[isPatroled].transform.localPosition.y < 2f)
                             {
-                                m_parent01.localPosition = SchoolItagakiManager.Instance.ItagakiPos[1].localPosition;
+                                itagakiParent.localPosition = SchoolItagakiManager.Instance.ItagakiPos[1].localPosition;
                                 Debug.Log("1-2" + SchoolItagakiManager.Instance.ItagakiPos[1].localPosition);
                             }
                             if (PatrolPoint[isPatroled].transform.localPosition.x < -10f && (PatrolPoint[isPatroled].transform.localPosition.y > 3f && PatrolPoint[isPatroled].transform.localPosition.y < 6f))
                             {
-                                m_parent01.localPosition = SchoolItagakiManager.Instance.ItagakiPos[2].localPosition;
+                                itagakiParent.localPosition = SchoolItagakiManager.Instance.ItagakiPos[2].localPosition;
                                 Debug.Log("1-1" + SchoolItagakiManager.Instance.ItagakiPos[2].localPosition);
                             }
                             if (PatrolPoint[isPatroled].transform.localPosition.x > -5f && (PatrolPoint[isPatroled].transform.localPosition.y > 3f && PatrolPoint[isPatroled].transform.localPosition.y < 6f))
                             {
-                                m_parent01.localPosition = SchoolItagakiManager.Instance.ItagakiPos[3].localPosition;
+                                itagakiParent.localPosition = SchoolItagakiManager.Instance.ItagakiPos[3].localPosition;
                                 Debug.Log("1-2" + SchoolItagakiManager.Instance.ItagakiPos[3].localPosition);
                             }
                             if (PatrolPoint[isPatroled].transform.localPosition.x < -10f && PatrolPoint[isPatroled].transform.localPosition.y > 7f)
                             {
-                                m_parent01.localPosition = SchoolItagakiManager.Instance.ItagakiPos[4].localPosition;
+                                itagakiParent.localPosition = SchoolItagakiManager.Instance.ItagakiPos[4].localPosition;
                                 Debug.Log("1-1" + SchoolItagakiManager.Instance.ItagakiPos[4].localPosition);
                             }
                             if (PatrolPoint[isPatroled].transform.localPosition.x > -5f && PatrolPoint[isPatroled].transform.localPosition.y > 7f)
                             {
-                                m_parent01.localPosition = SchoolItagakiManager.Instance.ItagakiPos[5].localPosition;
+                                itagakiParent.localPosition = SchoolItagakiManager.Instance.ItagakiPos[5].localPosition;
                                 Debug.Log("1-2" + SchoolItagakiManager.Instance.ItagakiPos[5].localPosition);
                             }
                             ItagakiNum = isPatroled;
@@ -2889,15 +2889,15 @@ public class CharacterAI : MonoBehaviour
 
     public void AlertCol(float radius = 15f, string LayerName = "Player")
     {
-        int tmp = LayerMask.GetMask(LayerName);
+        int Mask = LayerMask.GetMask(LayerName);
         if (Colbuffer == null)
         {
             Colbuffer = new Collider[MaxBuffer];
         }
         int MemoryLayer = gameObject.layer;
         gameObject.layer = 2;
-        int Fnum = Physics.OverlapSphereNonAlloc(transform.position + new Vector3(0, 1.8f, 0), radius, this.Colbuffer, tmp);
-        for (int i = 0; i < Fnum; i++)
+        int hitCount = Physics.OverlapSphereNonAlloc(transform.position + new Vector3(0, 1.8f, 0), radius, this.Colbuffer, Mask);
+        for (int i = 0; i < hitCount; i++)
         {
             if (Colbuffer[i].gameObject.tag != "Player")
             {
@@ -3052,10 +3052,10 @@ public class CharacterAI : MonoBehaviour
                     Debug.Log("Attack m_Inventory.GetCurrentItem=" + itemTypes.Count + " " + name);
                     if (itemTypes.Count > 0)
                     {
-                        Item ItemTmp = m_Inventory.GetItem(itemTypes[0]);
-                        if (ItemTmp != null)
+                        Item firstItem = m_Inventory.GetItem(itemTypes[0]);
+                        if (firstItem != null)
                         {
-                            PrimaryItemType m_PrimaryItemType = ItemTmp.ItemType as PrimaryItemType;
+                            PrimaryItemType m_PrimaryItemType = firstItem.ItemType as PrimaryItemType;
                             m_Inventory.EquipItem(m_PrimaryItemType);
                         }
                     }
@@ -3973,26 +3973,26 @@ public class CharacterAI : MonoBehaviour
         }
         int MemoryLayer = gameObject.layer;
         gameObject.layer = 2;
-        int Fnum = Physics.OverlapSphereNonAlloc(trm.transform.position + new Vector3(0, 1, 0), radius, this.Colbuffer, Mask);
+        int hitCount = Physics.OverlapSphereNonAlloc(trm.transform.position + new Vector3(0, 1, 0), radius, this.Colbuffer, Mask);
         gameObject.layer = MemoryLayer;
-        int JyunninCheck=-1;
+        int nearestIndex=-1;
         float nearestDistance = 0f;
-        for (int i = 0; i < Fnum; i++)
+        for (int i = 0; i < hitCount; i++)
             {
                 Opsive.ThirdPersonController.SitObject m_SitObjectCandidate = Colbuffer[i].GetComponent<Opsive.ThirdPersonController.SitObject>();
                 if(m_SitObjectCandidate != null && m_SitObjectCandidate.CanSit())
                 {
                     float candidateDistance = SystemManager.Instance.GetDistancePlayer(Colbuffer[i].transform.position);
-                    if (JyunninCheck < 0 || nearestDistance > candidateDistance)
+                    if (nearestIndex < 0 || nearestDistance > candidateDistance)
                     {
-                        JyunninCheck = i;
+                        nearestIndex = i;
                         nearestDistance = candidateDistance;
                     }
                 }
             }
-        if (JyunninCheck >= 0)
+        if (nearestIndex >= 0)
         {
-            return Colbuffer[JyunninCheck].GetComponent<Opsive.ThirdPersonController.SitObject>();
+            return Colbuffer[nearestIndex].GetComponent<Opsive.ThirdPersonController.SitObject>();
         }
         Debug.Log("Sit 座れる椅子がなかった！" + this.name);
         return null;
@@ -4006,26 +4006,26 @@ public class CharacterAI : MonoBehaviour
         }
         int MemoryLayer = gameObject.layer;
         gameObject.layer = 2;
-        int Fnum = Physics.OverlapSphereNonAlloc(trm.transform.position + new Vector3(0, 1, 0), radius, this.Colbuffer, Mask);
+        int hitCount = Physics.OverlapSphereNonAlloc(trm.transform.position + new Vector3(0, 1, 0), radius, this.Colbuffer, Mask);
         gameObject.layer = MemoryLayer;
-        int JyunninCheck = -1;
+        int nearestIndex = -1;
         float nearestDistance = 0f;
-        for (int i = 0; i < Fnum; i++)
+        for (int i = 0; i < hitCount; i++)
         {
             Opsive.ThirdPersonController.SleepObject m_SleepObjectCandidate = Colbuffer[i].GetComponent<Opsive.ThirdPersonController.SleepObject>();
             if (m_SleepObjectCandidate != null && m_SleepObjectCandidate.CanSleep())
             {
                 float candidateDistance = SystemManager.Instance.GetDistancePlayer(Colbuffer[i].transform.position);
-                if (JyunninCheck < 0 || nearestDistance > candidateDistance)
+                if (nearestIndex < 0 || nearestDistance > candidateDistance)
                 {
-                    JyunninCheck = i;
+                    nearestIndex = i;
                     nearestDistance = candidateDistance;
                 }
             }
         }
-        if (JyunninCheck >= 0)
+        if (nearestIndex >= 0)
         {
-            return Colbuffer[JyunninCheck].GetComponent<Opsive.ThirdPersonController.SleepObject>();
+            return Colbuffer[nearestIndex].GetComponent<Opsive.ThirdPersonController.SleepObject>();
         }
         Debug.Log("Sleep 座れるベッドがなかった！" + this.name);
         return null;
