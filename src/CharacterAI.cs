@@ -667,8 +667,7 @@ public class CharacterAI : MonoBehaviour
 
         if (isMoveMode == MoveMode.SitClubSeat)
         {
-            SitObject m_ChairSelech = GetComponent<ChairSelect>().ClubChair;
-            SitEventObj = m_ChairSelech;
+            SitEventObj = GetComponent<ChairSelect>().ClubChair;
             Agent_Target = SitEventObj.transform;
             ResetPatrol();
             PatrolPointFirstSlot();
@@ -821,8 +820,7 @@ public class CharacterAI : MonoBehaviour
                                 m_Rigidbody.isKinematic = true;
                                 m_CapsuleCollider.enabled = false;
                             }
-                            var targetPos = Vector3.MoveTowards(transform.position, Agent_Target.position, Time.deltaTime * Speed * 4f);
-                            transform.position = targetPos;
+                            transform.position = Vector3.MoveTowards(transform.position, Agent_Target.position, Time.deltaTime * Speed * 4f);
                         }
                     }
                     SamePositionCheck();
@@ -1256,7 +1254,7 @@ public class CharacterAI : MonoBehaviour
         else if (amode == ActionMode.GetAfterSchool)
         {
             Debug.Log("ActionMode.GetAfterSchool " + name);
-            if ((int)m_CharacterStatus.JoinedClub != 0)
+            if (m_CharacterStatus.JoinedClub != CharacterStatus.Club.None)
             {
                 isActionMode = ActionMode.None;
                 m_CharacterAI_Time.NowState = -1;
@@ -2676,8 +2674,7 @@ public class CharacterAI : MonoBehaviour
                             transform.LookAt(destinationOffset);
                             m_Rigidbody.isKinematic = true;
                             m_CapsuleCollider.enabled = false;
-                            var targetPos = Vector3.MoveTowards(transform.position, Agent_Target.position, Time.deltaTime * Speed * 4f);
-                            transform.position = targetPos;
+                            transform.position = Vector3.MoveTowards(transform.position, Agent_Target.position, Time.deltaTime * Speed * 4f);
                         }
 
                     }
@@ -3012,8 +3009,7 @@ public class CharacterAI : MonoBehaviour
             if (m_Attacker[0] != null)
             {
                 Vector3 destinationOffset = m_Attacker[0].transform.position;
-                Vector3 vzero = transform.position;
-                destinationOffset.y = vzero.y;
+                destinationOffset.y = transform.position.y;
                 gameObject.transform.LookAt(destinationOffset);
                 Animator m_AttackerAnimator = m_Attacker[0].GetComponent<Animator>();
                 Transform Attacker_HeadT, Attacker_ChestT;
@@ -3387,7 +3383,7 @@ public class CharacterAI : MonoBehaviour
                 ChangeMoveMode(MoveMode.Goto);
             }
             if (Instant || ((Agent_Target.position - transform.position).sqrMagnitude > 150f ||
-                !(bool)m_CharacterStatus.m_IsRendered))
+                !m_CharacterStatus.m_IsRendered))
             {
                 this.transform.position = Agent_Target.position+Vector3.up;
             }
