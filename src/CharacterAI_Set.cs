@@ -55,7 +55,7 @@ public class CharacterAI_Set : MonoBehaviour
         CharacterAI_Time.NextMove[] nextMoves;
         nextMoves = new CharacterAI_Time.NextMove[cnt];
 
-        int cnt2 = 0;
+        int moveIndex = 0;
         for (int j = 0; j < AItime.GetLength(0); j++)
         {
             if (AItime[j].AItime == null)
@@ -71,50 +71,50 @@ public class CharacterAI_Set : MonoBehaviour
                     work[i].Skip = true;
                 }
 
-                nextMoves[cnt2] = new CharacterAI_Time.NextMove();
-                nextMoves[cnt2].DeepCopy(work[i]);
+                nextMoves[moveIndex] = new CharacterAI_Time.NextMove();
+                nextMoves[moveIndex].DeepCopy(work[i]);
 
                 if (AItime[j].BeginTimeE != AItime[j].EndTimeE)
                 {
-                    nextMoves[cnt2].BeginTimes = AItime[j].BeginTimeE;
-                    nextMoves[cnt2].EndTimes = AItime[j].EndTimeE;
+                    nextMoves[moveIndex].BeginTimes = AItime[j].BeginTimeE;
+                    nextMoves[moveIndex].EndTimes = AItime[j].EndTimeE;
                 }
                 // 教壇に移動系の時にClassRoom確認して教壇の場所再調整
                 if (isSensei)
                 {
-                    if (nextMoves[cnt2].title.IndexOf("Begin_Teach") >= 0)
+                    if (nextMoves[moveIndex].title.IndexOf("Begin_Teach") >= 0)
                     {
                         bool isKyodan = false;
                         bool kyodanAgent_Target = false; //access to KyodanC  use agent
                         bool kyodanNextTarget = false;
                         bool kyodanPatrolPoint = false;
                         bool kyodanStartPoint = false;
-                        if ((nextMoves[cnt2].StartPoint) != null && nextMoves[cnt2].StartPoint.name.IndexOf("Kyodan") >= 0)
+                        if ((nextMoves[moveIndex].StartPoint) != null && nextMoves[moveIndex].StartPoint.name.IndexOf("Kyodan") >= 0)
                         {
                             {
                                 isKyodan = true;
                                 kyodanStartPoint = true;
                             }
                         }
-                        if ((nextMoves[cnt2].Agent_Target) != null && nextMoves[cnt2].Agent_Target.name.IndexOf("Kyodan") >= 0)
+                        if ((nextMoves[moveIndex].Agent_Target) != null && nextMoves[moveIndex].Agent_Target.name.IndexOf("Kyodan") >= 0)
                         {
                             {
                                 isKyodan = true;
                                 kyodanAgent_Target = true;
                             }
                         }
-                        if ((nextMoves[cnt2].nextTarget) != null && nextMoves[cnt2].nextTarget.name.IndexOf("Kyodan") >= 0)
+                        if ((nextMoves[moveIndex].nextTarget) != null && nextMoves[moveIndex].nextTarget.name.IndexOf("Kyodan") >= 0)
                         {
                             {
                                 isKyodan = true;
                                 kyodanNextTarget = true;
                             }
                         }
-                        if (nextMoves[cnt2].PatrolPoint != null && nextMoves[cnt2].PatrolPoint.GetLength(0) > 0)
+                        if (nextMoves[moveIndex].PatrolPoint != null && nextMoves[moveIndex].PatrolPoint.GetLength(0) > 0)
                         {
-                            for (int z = 0; z < nextMoves[cnt2].PatrolPoint.GetLength(0); z++)
+                            for (int z = 0; z < nextMoves[moveIndex].PatrolPoint.GetLength(0); z++)
                             {
-                                if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") >= 0)
+                                if (nextMoves[moveIndex].PatrolPoint[z].name.IndexOf("Kyodan") >= 0)
                                 {
                                     isKyodan = true;
                                     kyodanPatrolPoint = true;
@@ -123,40 +123,40 @@ public class CharacterAI_Set : MonoBehaviour
                             }
                         }
 
-                        if (cnt2 - 1 >= 0 && nextMoves[cnt2 - 1].PatrolPoint == null)
+                        if (moveIndex - 1 >= 0 && nextMoves[moveIndex - 1].PatrolPoint == null)
                         {
-                            Debug.Log(nextMoves[cnt2].title + " nextMoves[cnt - 1]" + nextMoves[cnt2 - 1].title + " PatrolPoint NULL");
+                            Debug.Log(nextMoves[moveIndex].title + " nextMoves[cnt - 1]" + nextMoves[moveIndex - 1].title + " PatrolPoint NULL");
                         }
-                        else if (cnt2 - 1 >= 0 && nextMoves[cnt2 - 1].PatrolPoint.GetLength(0) <= 0)
+                        else if (moveIndex - 1 >= 0 && nextMoves[moveIndex - 1].PatrolPoint.GetLength(0) <= 0)
                         {
-                            Debug.Log(nextMoves[cnt2].title + " nextMoves[cnt - 1]" + nextMoves[cnt2 - 1].title + " PatrolPoint NULL");
+                            Debug.Log(nextMoves[moveIndex].title + " nextMoves[cnt - 1]" + nextMoves[moveIndex - 1].title + " PatrolPoint NULL");
                         }
                         if (isKyodan)
                         {
                             // Check Current Position
-                            if (cnt2 - 1 >= 0 && nextMoves[cnt2 - 1].PatrolPoint != null && nextMoves[cnt2 - 1].PatrolPoint.GetLength(0) > 1)
+                            if (moveIndex - 1 >= 0 && nextMoves[moveIndex - 1].PatrolPoint != null && nextMoves[moveIndex - 1].PatrolPoint.GetLength(0) > 1)
                             {
-                                if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("1_1") > 0)
+                                if (nextMoves[moveIndex - 1].PatrolPoint[1].name.IndexOf("1_1") > 0)
                                 {
                                     classRoom = 11;
                                 }
-                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("1_2") > 0)
+                                else if (nextMoves[moveIndex - 1].PatrolPoint[1].name.IndexOf("1_2") > 0)
                                 {
                                     classRoom = 12;
                                 }
-                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("2_1") > 0)
+                                else if (nextMoves[moveIndex - 1].PatrolPoint[1].name.IndexOf("2_1") > 0)
                                 {
                                     classRoom = 21;
                                 }
-                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("2_2") > 0)
+                                else if (nextMoves[moveIndex - 1].PatrolPoint[1].name.IndexOf("2_2") > 0)
                                 {
                                     classRoom = 22;
                                 }
-                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("3_1") > 0)
+                                else if (nextMoves[moveIndex - 1].PatrolPoint[1].name.IndexOf("3_1") > 0)
                                 {
                                     classRoom = 31;
                                 }
-                                else if (nextMoves[cnt2 - 1].PatrolPoint[1].name.IndexOf("3_2") > 0)
+                                else if (nextMoves[moveIndex - 1].PatrolPoint[1].name.IndexOf("3_2") > 0)
                                 {
                                     classRoom = 32;
                                 }
@@ -186,29 +186,29 @@ public class CharacterAI_Set : MonoBehaviour
                                 classRoom = 32;
                             }
 
-                            Debug.Log("Kyodan_ " + nextMoves[cnt2].title + " ClassRoomCheck " + (cnt2 - 1 >= 0 ? nextMoves[cnt2 - 1].title : "") + "  i=" + j + " z=" + i + " classroom=" + classRoom);
+                            Debug.Log("Kyodan_ " + nextMoves[moveIndex].title + " ClassRoomCheck " + (moveIndex - 1 >= 0 ? nextMoves[moveIndex - 1].title : "") + "  i=" + j + " z=" + i + " classroom=" + classRoom);
 
                             if (classRoom != 0)
                             {
                                 if (kyodanStartPoint)
                                 {
-                                    nextMoves[cnt2].StartPoint = KyodanReplace(nextMoves[cnt2].StartPoint, classRoom);
+                                    nextMoves[moveIndex].StartPoint = KyodanReplace(nextMoves[moveIndex].StartPoint, classRoom);
                                 }
                                 if (kyodanAgent_Target)
                                 {
-                                    nextMoves[cnt2].Agent_Target = KyodanReplace(nextMoves[cnt2].Agent_Target, classRoom);
+                                    nextMoves[moveIndex].Agent_Target = KyodanReplace(nextMoves[moveIndex].Agent_Target, classRoom);
                                 }
                                 if (kyodanNextTarget)
                                 {
-                                    nextMoves[cnt2].nextTarget = KyodanReplace(nextMoves[cnt2].nextTarget, classRoom);
+                                    nextMoves[moveIndex].nextTarget = KyodanReplace(nextMoves[moveIndex].nextTarget, classRoom);
                                 }
                                 if (kyodanPatrolPoint)
                                 {
-                                    for (int z = 0; z < nextMoves[cnt2].PatrolPoint.GetLength(0); z++)
+                                    for (int z = 0; z < nextMoves[moveIndex].PatrolPoint.GetLength(0); z++)
                                     {
-                                        if (nextMoves[cnt2].PatrolPoint[z].name.IndexOf("Kyodan") >= 0)
+                                        if (nextMoves[moveIndex].PatrolPoint[z].name.IndexOf("Kyodan") >= 0)
                                         {
-                                            nextMoves[cnt2].PatrolPoint[z] = KyodanReplace(nextMoves[cnt2].PatrolPoint[z], classRoom);
+                                            nextMoves[moveIndex].PatrolPoint[z] = KyodanReplace(nextMoves[moveIndex].PatrolPoint[z], classRoom);
                                         }
                                     }
                                 }
@@ -218,40 +218,40 @@ public class CharacterAI_Set : MonoBehaviour
                     }
                 }
 
-                cnt2++;
+                moveIndex++;
             }
         }
         return nextMoves;
 
     }
 
-    private Transform KyodanReplace(Transform trm, int num)
+    private Transform KyodanReplace(Transform trm, int classRoom)
     {
-        Debug.Log("KyodanReplace() trm=" + trm.name + " num=" + num);
+        Debug.Log("KyodanReplace() trm=" + trm.name + " num=" + classRoom);
         // KyodanC
         if (trm.name.IndexOf("KyodanC") >= 0)
         {
-            if (num == 11)
+            if (classRoom == 11)
             {
                 return AI_MovePointManager.Instance.KyodanPosC[1].trm[1];
             }
-            if (num == 12)
+            if (classRoom == 12)
             {
                 return AI_MovePointManager.Instance.KyodanPosC[1].trm[2];
             }
-            if (num == 21)
+            if (classRoom == 21)
             {
                 return AI_MovePointManager.Instance.KyodanPosC[2].trm[1];
             }
-            if (num == 22)
+            if (classRoom == 22)
             {
                 return AI_MovePointManager.Instance.KyodanPosC[2].trm[2];
             }
-            if (num == 31)
+            if (classRoom == 31)
             {
                 return AI_MovePointManager.Instance.KyodanPosC[3].trm[1];
             }
-            if (num == 32)
+            if (classRoom == 32)
             {
                 return AI_MovePointManager.Instance.KyodanPosC[3].trm[2];
             }
@@ -259,27 +259,27 @@ public class CharacterAI_Set : MonoBehaviour
         // KyodanL
         if (trm.name.IndexOf("KyodanL") >= 0)
         {
-            if (num == 11)
+            if (classRoom == 11)
             {
                 return AI_MovePointManager.Instance.KyodanPosL[1].trm[1];
             }
-            if (num == 12)
+            if (classRoom == 12)
             {
                 return AI_MovePointManager.Instance.KyodanPosL[1].trm[2];
             }
-            if (num == 21)
+            if (classRoom == 21)
             {
                 return AI_MovePointManager.Instance.KyodanPosL[2].trm[1];
             }
-            if (num == 22)
+            if (classRoom == 22)
             {
                 return AI_MovePointManager.Instance.KyodanPosL[2].trm[2];
             }
-            if (num == 31)
+            if (classRoom == 31)
             {
                 return AI_MovePointManager.Instance.KyodanPosL[3].trm[1];
             }
-            if (num == 32)
+            if (classRoom == 32)
             {
                 return AI_MovePointManager.Instance.KyodanPosL[3].trm[2];
             }
@@ -287,27 +287,27 @@ public class CharacterAI_Set : MonoBehaviour
         // KyodanR
         if (trm.name.IndexOf("KyodanR") >= 0)
         {
-            if (num == 11)
+            if (classRoom == 11)
             {
                 return AI_MovePointManager.Instance.KyodanPosR[1].trm[1];
             }
-            if (num == 12)
+            if (classRoom == 12)
             {
                 return AI_MovePointManager.Instance.KyodanPosR[1].trm[2];
             }
-            if (num == 21)
+            if (classRoom == 21)
             {
                 return AI_MovePointManager.Instance.KyodanPosR[2].trm[1];
             }
-            if (num == 22)
+            if (classRoom == 22)
             {
                 return AI_MovePointManager.Instance.KyodanPosR[2].trm[2];
             }
-            if (num == 31)
+            if (classRoom == 31)
             {
                 return AI_MovePointManager.Instance.KyodanPosR[3].trm[1];
             }
-            if (num == 32)
+            if (classRoom == 32)
             {
                 return AI_MovePointManager.Instance.KyodanPosR[3].trm[2];
             }
@@ -315,32 +315,32 @@ public class CharacterAI_Set : MonoBehaviour
         // KyodanRotate
         if (trm.name.IndexOf("Rotate") >= 0 && trm.name.IndexOf("Kyodan") >= 0)
         {
-            if (num == 11)
+            if (classRoom == 11)
             {
                 return AI_MovePointManager.Instance.KyodanPosRotate[1].trm[1];
             }
-            if (num == 12)
+            if (classRoom == 12)
             {
                 return AI_MovePointManager.Instance.KyodanPosRotate[1].trm[2];
             }
-            if (num == 21)
+            if (classRoom == 21)
             {
                 return AI_MovePointManager.Instance.KyodanPosRotate[2].trm[1];
             }
-            if (num == 22)
+            if (classRoom == 22)
             {
                 return AI_MovePointManager.Instance.KyodanPosRotate[2].trm[2];
             }
-            if (num == 31)
+            if (classRoom == 31)
             {
                 return AI_MovePointManager.Instance.KyodanPosRotate[3].trm[1];
             }
-            if (num == 32)
+            if (classRoom == 32)
             {
                 return AI_MovePointManager.Instance.KyodanPosRotate[3].trm[2];
             }
         }
-        Debug.Log("KyodanReplaced NotMatch trm=" + trm.name + " num=" + num);
+        Debug.Log("KyodanReplaced NotMatch trm=" + trm.name + " num=" + classRoom);
         return trm;
     }
 
