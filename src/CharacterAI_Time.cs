@@ -232,10 +232,10 @@ public partial class CharacterAI_Time : MonoBehaviour {
                     //Patrolがない＆Actionしかなかった場合、次に着席AIだったら、着席アイテムの場所に飛ばしてあげる。
                     else if (m_CharaAI.isMoveMode == global::CharacterAI.MoveMode.Action) {
 
-                        for (int i2 = i - 1 ; i2 >= 0; i2--) {
+                        for (int prevIndex = i - 1 ; prevIndex >= 0; prevIndex--) {
 
                             //座る系の場合。予測でSearchするとどこにでも座るので
-                            if (nextMove[i2].title.IndexOf("Sit") >= 0) {
+                            if (nextMove[prevIndex].title.IndexOf("Sit") >= 0) {
 
                                 //別途サーチなどで設定されている場合。
                                 if (m_CharaAI.m_SittingSeat != null && !m_CharaAI.m_Sit.IsActive) {
@@ -248,14 +248,14 @@ public partial class CharacterAI_Time : MonoBehaviour {
                                 break;
                             }
 
-                            if (nextMove[i2].Patrol && nextMove[i2].PatrolPoint.GetLength(0) > 0) {
+                            if (nextMove[prevIndex].Patrol && nextMove[prevIndex].PatrolPoint.GetLength(0) > 0) {
 
-                                Transform skipPoint = nextMove[i2].PatrolPoint[nextMove[i2].PatrolPoint.GetLength(0) - 1];
+                                Transform skipPoint = nextMove[prevIndex].PatrolPoint[nextMove[prevIndex].PatrolPoint.GetLength(0) - 1];
 
                                 if (skipPoint != null) {
 
-                                    Vector3 aftemove = nextMove[i2].PatrolPoint[nextMove[i2].PatrolPoint.GetLength(0) - 1].position;
-                                    Quaternion aftemoveRotation = nextMove[i2].PatrolPoint[nextMove[i2].PatrolPoint.GetLength(0) - 1].rotation;
+                                    Vector3 aftemove = nextMove[prevIndex].PatrolPoint[nextMove[prevIndex].PatrolPoint.GetLength(0) - 1].position;
+                                    Quaternion aftemoveRotation = nextMove[prevIndex].PatrolPoint[nextMove[prevIndex].PatrolPoint.GetLength(0) - 1].rotation;
 
                                     transform.SetPositionAndRotation(aftemove, aftemoveRotation);
 
