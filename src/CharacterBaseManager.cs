@@ -177,10 +177,8 @@ public partial class CharacterBaseManager : MonoBehaviour
         {
             m_CharacterTime.NowState = c_AI_T.NowState;
         }
-        var AIA = nextChara.GetComponent<ChatEvent>();
-        AIA.DeepCopy(c_ChatEvent);
+        nextChara.GetComponent<ChatEvent>().DeepCopy(c_ChatEvent);
         nextChara.transform.SetPositionAndRotation(gobj.transform.position, gobj.transform.rotation);
-        Vector3 vec3 = HeadObj.transform.localPosition;
         Vector3 vec3Eyes = new Vector3();
         if (Eyes != null)
         {
@@ -235,29 +233,29 @@ public partial class CharacterBaseManager : MonoBehaviour
         {
             m_AI.isClothChanged = true;
         }
-        var stID = StudentManager.Instance.GetClassroomFromID(m_CharacterStatus.ID);
-        if(stID == 11)
+        var classroomId = StudentManager.Instance.GetClassroomFromID(m_CharacterStatus.ID);
+        if(classroomId == 11)
         {
             StudentManager.Instance.Students1_1[m_CharacterStatus.ID - 1] = nextChara;
 
         }
-        if (stID == 12)
+        if (classroomId == 12)
         {
             StudentManager.Instance.Students1_2[m_CharacterStatus.ID - 17] = nextChara;
         }
-        if (stID == 21)
+        if (classroomId == 21)
         {
             StudentManager.Instance.Students2_1[m_CharacterStatus.ID - 33] = nextChara;
         }
-        if (stID == 22)
+        if (classroomId == 22)
         {
             StudentManager.Instance.Students2_2[m_CharacterStatus.ID - 49] = nextChara;
         }
-        if (stID == 31)
+        if (classroomId == 31)
         {
             StudentManager.Instance.Students3_1[m_CharacterStatus.ID - 65] = nextChara;
         }
-        if (stID == 32)
+        if (classroomId == 32)
         {
             StudentManager.Instance.Students3_2[m_CharacterStatus.ID - 81] = nextChara;
         }
