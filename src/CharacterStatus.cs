@@ -1326,8 +1326,8 @@ public partial class CharacterStatus : MonoBehaviour
         Likability[id] = (short)new_Likability;
         if (Likability[id] < -10 && Revenge && like < 0)
         {
-            GameObject killer = SystemManager.Instance.GetCharacterObjFromID(id);
-            if (killer != null)
+            GameObject offender = SystemManager.Instance.GetCharacterObjFromID(id);
+            if (offender != null)
             {
                 m_CharacterAI.Agent_Target = SystemManager.Instance.GetCharacterObjFromID(id).transform;
                 m_CharacterAI.ChangeMoveMode(CharacterAI.MoveMode.Attack);
