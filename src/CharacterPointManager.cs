@@ -21,8 +21,7 @@ public partial class CharacterPointManager : MonoBehaviour
     }
     void Start()
     {
-        Quaternion quaternion = new Quaternion();
-        quaternion = Quaternion.identity;
+        Quaternion quaternion = Quaternion.identity;
         for (int i = 0; i < DummyObj.GetLength(0); i++)
         {
             DummyObj[i] = Instantiate(Dummy, new Vector3(0, -1, 0), quaternion);
