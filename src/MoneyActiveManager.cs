@@ -43,18 +43,18 @@ public partial class MoneyActiveManager : MonoBehaviour
 
     public bool Load()
     {
-        bool noLoad = false;
+        bool loaded = false;
         string key = "MoneyFlag" + SaveGameManager.Instance.SlotStr();
         if (ES2.Exists(key))
         {
             bool[] load = ES2.LoadArray<bool>(key);
-            noLoad = true;
+            loaded = true;
             for (int i = 0; i < load.GetLength(0); i++)
             {
                 MoneyFlag[i] = load[i];
             }
         }
-        return noLoad;
+        return loaded;
     }
 
     public void CheckMoneyVisible()
