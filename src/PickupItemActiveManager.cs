@@ -40,19 +40,19 @@ public partial class PickupItemActiveManager : MonoBehaviour
 
     public bool Load()
     {
-        bool check = false;
-        bool[] Obj;
+        bool loaded = false;
+        bool[] savedFlags;
         string key = "IGetFlag" + SaveGameManager.Instance.SlotStr();
         if (ES2.Exists(key))
         {
-            Obj = ES2.LoadArray<bool>(key);
-            check = true;
-            for (int i = 0; i < Obj.GetLength(0); i++)
+            savedFlags = ES2.LoadArray<bool>(key);
+            loaded = true;
+            for (int i = 0; i < savedFlags.GetLength(0); i++)
             {
-                IGetFlag[i] = Obj[i];
+                IGetFlag[i] = savedFlags[i];
             }
         }
-        return check;
+        return loaded;
     }
     public void CheckItemVisible()
     {
