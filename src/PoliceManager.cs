@@ -42,20 +42,20 @@ public partial class PoliceManager : MonoBehaviour
 
     public void PoliceDie(GameObject attacker)
     {
-        Transform trm1; Transform trm2; Transform trm3;
+        Transform patoCarTrm; Transform policeManTrm; Transform policeWomanTrm;
         if(SystemManager.Instance.m_CharaPlace == SystemManager.PlaceID.SchoolIn 
             || SystemManager.Instance.m_CharaPlace == SystemManager.PlaceID.SchoolGym 
             || SystemManager.Instance.m_CharaPlace == SystemManager.PlaceID.SchoolGround)
         {
-            trm1 = SpawnPointSchool[0]; trm2 = SpawnPointSchool[1]; trm3 = SpawnPointSchool[2];
+            patoCarTrm = SpawnPointSchool[0]; policeManTrm = SpawnPointSchool[1]; policeWomanTrm = SpawnPointSchool[2];
         }
         else if(SystemManager.Instance.Mx > 59.3 && SystemManager.Instance.Mz > -191 && SystemManager.Instance.Mx < 115 && SystemManager.Instance.Mz < -117)
         {
-            trm1 = SpawnPointKoban[0]; trm2 = SpawnPointKoban[1]; trm3 = SpawnPointKoban[2];
+            patoCarTrm = SpawnPointKoban[0]; policeManTrm = SpawnPointKoban[1]; policeWomanTrm = SpawnPointKoban[2];
         }
         else
         {
-            trm1 = SpawnPointSchool[0]; trm2 = SpawnPointSchool[1]; trm3 = SpawnPointSchool[2];
+            patoCarTrm = SpawnPointSchool[0]; policeManTrm = SpawnPointSchool[1]; policeWomanTrm = SpawnPointSchool[2];
         }   
 
           
@@ -63,15 +63,15 @@ public partial class PoliceManager : MonoBehaviour
         if (PoliceCnt <= 0) return;
 
         Attacker = attacker;
-        PatoCarMake(attacker, trm1);
+        PatoCarMake(attacker, patoCarTrm);
         bool Maked = false;
         int cnt = 0;
         for (int i = 0; i < PoliceObjs.Count; i++)
         {
             if (PoliceObjs[i].GetComponent<RagdollGenerater>().RagdollCount >= 5f)
             {
-                if (cnt == 0) PoliceObjs[i].GetComponent<CharacterRespawner>().SpawnLocal(trm2.position, trm2.rotation);
-                if (cnt == 1) PoliceObjs[i].GetComponent<CharacterRespawner>().SpawnLocal(trm3.position, trm3.rotation);
+                if (cnt == 0) PoliceObjs[i].GetComponent<CharacterRespawner>().SpawnLocal(policeManTrm.position, policeManTrm.rotation);
+                if (cnt == 1) PoliceObjs[i].GetComponent<CharacterRespawner>().SpawnLocal(policeWomanTrm.position, policeWomanTrm.rotation);
                 CharacterAI AI = PoliceObjs[i].GetComponent<CharacterAI>();
                 AI.enabled = true;
                 AI.ChangeMoveMode(CharacterAI.MoveMode.Attack);
@@ -88,7 +88,7 @@ public partial class PoliceManager : MonoBehaviour
             PolicePoolCnt += 1;
             if (PolicePoolCnt < PoolMax)
             {
-                StartCoroutine(StartPoliceMake(trm2, trm3));
+                StartCoroutine(StartPoliceMake(policeManTrm, policeWomanTrm));
                 Maked = true;
             }
         }
