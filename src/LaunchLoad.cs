@@ -10,7 +10,7 @@ public partial class LaunchLoad : MonoBehaviour
     private Slider slider;
     [SerializeField]
     private Text NowLoadText;
-    int z;
+    int waitedFrames;
     [SerializeField]
     private Text VerText;
     public void Start()
@@ -45,8 +45,7 @@ public partial class LaunchLoad : MonoBehaviour
         while (!async.isDone && slider.value < 1f)
         {
             // 0.9f が世界共通
-            var progressVal = Mathf.Clamp01(async.progress / 0.9f);
-            slider.value = progressVal;
+            slider.value = Mathf.Clamp01(async.progress / 0.9f);
             yield return null;
 
         }
@@ -56,9 +55,9 @@ public partial class LaunchLoad : MonoBehaviour
 
 
         System.GC.Collect();
-        while (z < 2)
+        while (waitedFrames < 2)
         {
-            z++;
+            waitedFrames++;
             yield return null;
         }
         Debug.Log("2");
