@@ -48,8 +48,7 @@ public partial class MapCamera : MonoBehaviour
     public void EnemyPosMake()
     {
         int char_num = SystemManager.Instance.m_CharaNum;
-        int count = SystemManager.Instance.BattleObj[char_num].List.Count;
-        MakeMax = count;
+        MakeMax = SystemManager.Instance.BattleObj[char_num].List.Count;
         if (MarkEnemys.Count < MakeMax)
         {
             int makeCount = MakeMax - MarkEnemys.Count;
