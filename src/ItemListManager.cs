@@ -218,15 +218,15 @@ public class ItemListManager : MonoBehaviour
                         }
                         CharacterAI ai = give.GetComponent<CharacterAI>();
                         ai.StopTalkWait = 3.0f;
-                        int choice_hungry = 0;
+                        int likeGain = 0;
                         int hungry = 0;
                         if (itemsub[choice].type == ItemSub.Type.Medicine || itemsub[choice].type == ItemSub.Type.Eat || itemsub[choice].type == ItemSub.Type.Drink)
                         {
                             if (give.Hungry > 0) hungry = give.Hungry / 2;
                         }
-                        choice_hungry = (itemsub[choice].value + hungry) / 50;
-                        give.AddLike(m_CharacterStatus.ID, choice_hungry);
-                        m_CharacterStatus.AddLike(give.ID, choice_hungry);
+                        likeGain = (itemsub[choice].value + hungry) / 50;
+                        give.AddLike(m_CharacterStatus.ID, likeGain);
+                        m_CharacterStatus.AddLike(give.ID, likeGain);
                         give.AddMood((itemsub[choice].value + hungry) / 50);
 
                         if (give.Likability[m_CharacterStatus.ID] > 0)
