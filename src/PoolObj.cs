@@ -53,9 +53,7 @@ public abstract partial class PoolObj<T> : MonoBehaviour
 
     static T Pop()
     {
-        T t = mObjPool.Pop();
-
-        return t;
+        return mObjPool.Pop();
     }
 
     /// <summary>
