@@ -21,18 +21,18 @@ public partial class CupDodaiColls : MonoBehaviour
             //キャラを返す
             int i = CheckChara(col,true);
 
-            bool bl = false;
+            bool onHigherStage = false;
             for(int j=Stage;j<Hits.GetLength(0)-1;j++)
             {
                 if(Hits[i, j+1]>0)
                 {
-                    bl = true;
+                    onHigherStage = true;
                 }
             }
 
             Hits[i,Stage]++;
 
-            if (bl==false)
+            if (onHigherStage==false)
             {
                 col.transform.SetParent(m_parent);
             }
@@ -56,18 +56,18 @@ public partial class CupDodaiColls : MonoBehaviour
 
 
 
-            bool bl = false;
+            bool onHigherStage = false;
             for (int j = Stage; j < Hits.GetLength(0)-1; j++)
             {
                 if (Hits[i, j + 1] > 0)
                 {
-                    bl = true;
+                    onHigherStage = true;
                 }
             }
 
             //範囲外にでたら-1して0になったら親を外す
             Hits[i, Stage]--;
-            if (Hits[i, Stage] == 0 && bl == false)
+            if (Hits[i, Stage] == 0 && onHigherStage == false)
             {
                 col.transform.SetParent(null);
             }
@@ -103,7 +103,7 @@ public partial class CupDodaiColls : MonoBehaviour
     }
 
 
-   public static int CheckChara(Collision col, bool bl)
+   public static int CheckChara(Collision col, bool register)
     {
         int i = -1;
 
@@ -117,7 +117,7 @@ public partial class CupDodaiColls : MonoBehaviour
             if (i < 0 && hitChara[j] == null) { i = j; }
         }
 
-        if (bl)
+        if (register)
         {
             hitChara[i] = col.gameObject;
             return i;
