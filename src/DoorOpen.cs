@@ -125,15 +125,15 @@ public partial class DoorOpen : MonoBehaviour
         //アニメーション終了明示後、ドアが開ききった後
 
         OpenedWaitCnt = 0;
-        string[] name = { "Player", "Enemy" };
-        int layerMask = LayerMask.GetMask(name);
+        string[] layerNames = { "Player", "Enemy" };
+        int layerMask = LayerMask.GetMask(layerNames);
 
         Collider[] hitCollider = new Collider[MaxBuffer];
 
         float size = 2f;// 球の半径 //この数値を大きくすれば付近の判定になる。
-        int num = Physics.OverlapSphereNonAlloc(transform.position, size, hitCollider, layerMask);
+        int hitCount = Physics.OverlapSphereNonAlloc(transform.position, size, hitCollider, layerMask);
 
-        if (num == 0)
+        if (hitCount == 0)
         {
             HitCnt = 0;
             DoorClose();
