@@ -10,7 +10,7 @@ public partial class EventSusiya : MonoBehaviour
 	public int isEventSentaku;
 	public float EventFrame;
 	public int frame;
-	int value;
+	int price;
 	int rnd;
 
 	[SerializeField]
@@ -34,12 +34,12 @@ public partial class EventSusiya : MonoBehaviour
 				if (frame == 0)
 				{
 					Debug.Log("frame=" + frame);
-					if(isEventSentaku==1) value = 2800;
-					if (isEventSentaku == 2) value = 2000;
-					if (isEventSentaku == 3) value = 1200;
-					if (isEventSentaku == 4) value = Random.Range(500, 1501);
+					if(isEventSentaku==1) price = 2800;
+					if (isEventSentaku == 2) price = 2000;
+					if (isEventSentaku == 3) price = 1200;
+					if (isEventSentaku == 4) price = Random.Range(500, 1501);
 
-					if (SystemManager.Instance.m_CharacterStatus.Money < value)
+					if (SystemManager.Instance.m_CharacterStatus.Money < price)
 					{
 						SystemManager.Instance.MessageAdd(SingletonMonoBehaviour<Localize>.Instance.FindKey("You dont have enough money"));
 						SingletonMonoBehaviour<SoundManager>.Instance.PlaySe("buis");
@@ -48,7 +48,7 @@ public partial class EventSusiya : MonoBehaviour
 						return;
 					}
 
-					SystemManager.Instance.MoneyAddPay(-value, true);
+					SystemManager.Instance.MoneyAddPay(-price, true);
 					SystemManager.Instance.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.GenericAction>().enabled = false;
 					SusiPosition[0].GetComponent<Collider>().enabled = false;
 
