@@ -53,18 +53,18 @@ public partial class IsRenderedDummy : MonoBehaviour
             {
                 m_CharacterAI.isPatroled++;
 
-                bool flg = false;
+                bool patrolFinished = false;
                 if (m_CharacterAI.PatrolPoint.GetLength(0) <= m_CharacterAI.isPatroled)
                 {
-                    flg = true;
+                    patrolFinished = true;
                 }
                 else if (m_CharacterAI.PatrolPoint[m_CharacterAI.isPatroled] == null)
                 {
-                    flg = true;
+                    patrolFinished = true;
                 }
 
                 
-                if (flg)
+                if (patrolFinished)
                 {
                     //巡回終了
                     if (m_CharacterAI.PatrolLoop)
