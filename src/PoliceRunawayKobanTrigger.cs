@@ -10,7 +10,7 @@ public class PoliceRunawayKobanTrigger : MonoBehaviour {
 		Debug.Log ("Police Koban Trigger "+other.name
 			+" cAI.isMoveMode="+(cAI!=null ? cAI.isMoveMode.ToString() : "null")
 			+" Time.time"+Time.time);		
-		if(Time.time-cnttime>3f && cAI!=null && cAI.isMoveMode==CharacterAI.MoveMode.Runaway){
+		if(Time.time-reportedTime>3f && cAI!=null && cAI.isMoveMode==CharacterAI.MoveMode.Runaway){
 			GameObject Player=cAI.GetAttacker();
 			if(Player!=null){
 				if(Player.tag=="Player"){
@@ -19,10 +19,10 @@ public class PoliceRunawayKobanTrigger : MonoBehaviour {
 					} else {
 						PoliceManager.Instance.PoliceDie (cAI.GetAttacker ());
 					}
-					cnttime = Time.time;
+					reportedTime = Time.time;
 				}
 			}
 		}
 	}
-	private float cnttime;
+	private float reportedTime;
 }
