@@ -36,56 +36,56 @@ public class ShoppingSentakuManager : MonoBehaviour
             {
                 int pnum = SystemManager.Instance.GetPlayerNum(SystemManager.Instance.m_Character);
                 Inventory inventory = SystemManager.Instance.m_Character.GetComponent<Inventory>();
-                var module = new List<ItemType>();
-                inventory.GetAvailableItems(ref module);
-                Debug.Log("Shop itemTypes.Count=" + module.Count);
+                var itemTypes = new List<ItemType>();
+                inventory.GetAvailableItems(ref itemTypes);
+                Debug.Log("Shop itemTypes.Count=" + itemTypes.Count);
                 if (itemsub[choice].Name.IndexOf("Rocket") >= 0 && SaveGameManager.Instance.HasRocketLauncher[pnum]>=0)
                 {
-                    for (int i = 0; i < module.Count; i++)
+                    for (int i = 0; i < itemTypes.Count; i++)
                     {
-                        if (module[i].ToString().IndexOf("Rocket") >= 0)
+                        if (itemTypes[i].ToString().IndexOf("Rocket") >= 0)
                         {
-                            inventory.SetItemCount(module[i], inventory.GetItemCount(module[i], true), inventory.GetItemCount(module[i], false) + itemsub[choice].Amount);
+                            inventory.SetItemCount(itemTypes[i], inventory.GetItemCount(itemTypes[i], true), inventory.GetItemCount(itemTypes[i], false) + itemsub[choice].Amount);
                         }
                     }
                 }
                 if (itemsub[choice].Name.IndexOf("Pistol") >= 0 && SaveGameManager.Instance.HasPistol[pnum]>=0)
                 {
-                    for (int i = 0; i < module.Count; i++)
+                    for (int i = 0; i < itemTypes.Count; i++)
                     {
-                        if (module[i].ToString().IndexOf("Pistol") >= 0)
+                        if (itemTypes[i].ToString().IndexOf("Pistol") >= 0)
                         {
-                            inventory.SetItemCount(module[i], inventory.GetItemCount(module[i], true), inventory.GetItemCount(module[i], false) + itemsub[choice].Amount);
+                            inventory.SetItemCount(itemTypes[i], inventory.GetItemCount(itemTypes[i], true), inventory.GetItemCount(itemTypes[i], false) + itemsub[choice].Amount);
                         }
                     }
                 }
                 if (itemsub[choice].Name.IndexOf("Assault") >= 0 && SaveGameManager.Instance.HasAssaultRifle[pnum] >= 0)
                 {
-                    for (int i = 0; i < module.Count; i++)
+                    for (int i = 0; i < itemTypes.Count; i++)
                     {
-                        if (module[i].ToString().IndexOf("Assault") >= 0)
+                        if (itemTypes[i].ToString().IndexOf("Assault") >= 0)
                         {
-                            inventory.SetItemCount(module[i], inventory.GetItemCount(module[i], true), inventory.GetItemCount(module[i], false) + itemsub[choice].Amount);
+                            inventory.SetItemCount(itemTypes[i], inventory.GetItemCount(itemTypes[i], true), inventory.GetItemCount(itemTypes[i], false) + itemsub[choice].Amount);
                         }
                     }
                 }
                 if (itemsub[choice].Name.IndexOf("ShotGun") >= 0 && SaveGameManager.Instance.HasShotGun[pnum] >= 0)
                 {
-                    for (int i = 0; i < module.Count; i++)
+                    for (int i = 0; i < itemTypes.Count; i++)
                     {
-                        if (module[i].ToString().IndexOf("Shotgun") >= 0)
+                        if (itemTypes[i].ToString().IndexOf("Shotgun") >= 0)
                         {
-                            inventory.SetItemCount(module[i], inventory.GetItemCount(module[i], true), inventory.GetItemCount(module[i], false) + itemsub[choice].Amount);
+                            inventory.SetItemCount(itemTypes[i], inventory.GetItemCount(itemTypes[i], true), inventory.GetItemCount(itemTypes[i], false) + itemsub[choice].Amount);
                         }
                     }
                 }
                 if (itemsub[choice].Name.IndexOf("Sniper") >= 0 && SaveGameManager.Instance.HasSniperRifle[pnum] >= 0)
                 {
-                    for (int i = 0; i < module.Count; i++)
+                    for (int i = 0; i < itemTypes.Count; i++)
                     {
-                        if (module[i].ToString().IndexOf("Sniper") >= 0)
+                        if (itemTypes[i].ToString().IndexOf("Sniper") >= 0)
                         {
-                            inventory.SetItemCount(module[i], inventory.GetItemCount(module[i], true), inventory.GetItemCount(module[i], false) + itemsub[choice].Amount);
+                            inventory.SetItemCount(itemTypes[i], inventory.GetItemCount(itemTypes[i], true), inventory.GetItemCount(itemTypes[i], false) + itemsub[choice].Amount);
                         }
                     }
                 }
