@@ -56,14 +56,14 @@ public partial class SentakuManager : MonoBehaviour
             // EventObj's YuenchiSwitchSpeedTrigger; other numbers change nothing.
             if (sentaku == Sentaku.SpeedUpDown)
             {
-                YuenchiSwitchSpeedTrigger yName = EventObj.GetComponent<YuenchiSwitchSpeedTrigger>();
+                YuenchiSwitchSpeedTrigger speedTrigger = EventObj.GetComponent<YuenchiSwitchSpeedTrigger>();
                 if (SystemManager.Instance.ChoiceSentakusi == 1)
                 {
-                    yName.SpeedUp();
+                    speedTrigger.SpeedUp();
                 }
                 if (SystemManager.Instance.ChoiceSentakusi == 2)
                 {
-                    yName.SpeedDown();
+                    speedTrigger.SpeedDown();
                 }
             }
 
