@@ -107,9 +107,9 @@ public partial class TalkManager : MonoBehaviour {
         if (OtherText.text.IndexOf("Part time job") >= 0 || OtherText.text.IndexOf("アルバイト") >= 0)
         {
             //アルバイト
-            string[] sss = new string[] { "OK", "Cancel" };
+            string[] choices = new string[] { "OK", "Cancel" };
             string info= Localize.Instance.FindChat( "店番頼んでいい？テレビ見てていいから。（広告表示）");
-            SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.CarPartTimeJob, info, sss, g_chara);
+            SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.CarPartTimeJob, info, choices, g_chara);
             
 
             this.gameObject.SetActive(false);
@@ -377,8 +377,8 @@ public partial class TalkManager : MonoBehaviour {
 
         string info = Localize.Instance.FindChat(string.Empty);
 
-        string[] sss = TalkList.ToArray();
-        SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.Talk1, info, sss, g_chara);
+        string[] choices = TalkList.ToArray();
+        SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.Talk1, info, choices, g_chara);
 
         this.gameObject.SetActive(false);
         NextSentaku = true;
