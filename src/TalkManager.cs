@@ -421,9 +421,9 @@ public partial class TalkManager : MonoBehaviour {
             }
 
             //プレイヤーの物理コンポーネント
-            Rigidbody r1 = m_CharacterStatus.gameObject.GetComponent<Rigidbody>();
-            r1.isKinematic = true;
-            r1.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
+            Rigidbody playerBody = m_CharacterStatus.gameObject.GetComponent<Rigidbody>();
+            playerBody.isKinematic = true;
+            playerBody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
 
             EventHandler.ExecuteEvent(SystemManager.Instance.m_Character, "OnAllowGameplayInput", false);
             SystemManager.Instance.m_Character.GetComponent<ControllerHandler>().enabled = false;
@@ -439,9 +439,9 @@ public partial class TalkManager : MonoBehaviour {
             cc.StopMovement();
 
             //相手の物理コンポーネント
-            Rigidbody r2 = g_Status.gameObject.GetComponent<Rigidbody>();
-            r2.isKinematic = true;
-            r2.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
+            Rigidbody partnerBody = g_Status.gameObject.GetComponent<Rigidbody>();
+            partnerBody.isKinematic = true;
+            partnerBody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
 
 
             float tateru = 0.39f;
