@@ -312,9 +312,7 @@ public partial class TalkManager : MonoBehaviour {
         
         TalkList.Clear();
 
-        int setu = Random.Range(0,2);
-
-        bool Kane = setu == 1; //お金ちょうだい
+        bool Kane = Random.Range(0,2) == 1; //お金ちょうだい
 
         //褒める
         int r1 = Random.Range(0, TalkCompliment.GetLength(0));
