@@ -492,39 +492,39 @@ public partial class StudentManager:MonoBehaviour
 	}
 	
 	//クラスの種類により生徒を取得する
-	public GameObject []GetStudentsObj(int c,int r)
+	public GameObject []GetStudentsObj(int grade,int room)
 	{
-		if(c==1
+		if(grade==1
 			&&
-		r==1){
+		room==1){
 				return Students1_1;
 		}
-		if(c==1
+		if(grade==1
 			&&
-		r==2){
+		room==2){
 				return Students1_2;
 		}
 		
-		if(c==2
+		if(grade==2
 			&&
-		r==1){
+		room==1){
 				return Students2_1;
 		}
-		if(c==2
+		if(grade==2
 			&&
-		r==2){
+		room==2){
 			return Students2_2;
 		}
 		
-		if(c==3
+		if(grade==3
 			&&
-		r==1){
+		room==1){
 			return Students3_1;
 		}
 
-		if(c==3
+		if(grade==3
 			&&
-		r==2){
+		room==2){
 				return Students3_2;
 		}
 		

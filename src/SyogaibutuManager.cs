@@ -55,9 +55,9 @@ public partial class SyogaibutuManager : MonoBehaviour
         Goaled = false;
     }
 
-    public void CharacterSet(int character, int robot)
+    public void CharacterSet(int grade, int room)
     {
-        GameObject[] obj = StudentManager.Instance.GetStudentsObj(character, robot);
+        GameObject[] obj = StudentManager.Instance.GetStudentsObj(grade, room);
 
         for (int i = 1; i < StartPoint.GetLength(0); i++)
         {
