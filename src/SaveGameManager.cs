@@ -102,8 +102,8 @@ public class SaveGameManager : MonoBehaviour {
 	void MesWeaponHimawariInvoke()
 	{
 		if (StudentManager.Instance != null) {
-			bool flag = StudentManager.Instance.WeaponShopCheck ();
-			if (!flag) {
+			bool hasWeapon = StudentManager.Instance.WeaponShopCheck ();
+			if (!hasWeapon) {
 
 				//アイテムを持っていない場合メッセージを出す
 				if (SystemManager.Instance.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.PickupItem> ().enabled == true) {

@@ -294,12 +294,12 @@ public partial class StudentManager:MonoBehaviour
 
 	public bool WeaponShopCheck()
 	{
-		bool flag = SaveGameManager.Instance.CheckWeaponShop();
+		bool hasWeapon = SaveGameManager.Instance.CheckWeaponShop();
 
 		Clerks[4].SetActive(
 		SaveGameManager.Instance.CheckWeaponShop());
 
-		return flag;
+		return hasWeapon;
 	}
 
 	public bool isVisibleWeaponShop()
