@@ -383,13 +383,13 @@ public partial class StudentManager:MonoBehaviour
 
 				//登校A→次のオートマトンへ遷移した時間を取得しているため
 				//登校Aを開始する時間にさらに遷移した時間を足すことで一致する
-				CharacterAI_Time.Times t1 = gotoai.GotoSchoolAI.AItime[0].BeginTimeE;
+				CharacterAI_Time.Times gotoSchoolBegin = gotoai.GotoSchoolAI.AItime[0].BeginTimeE;
 
 				//Wakeupに登校時刻を入力する
-				obj[i].GetComponent<CharacterAI>().WakeupTime = t1.Getfloat();
+				obj[i].GetComponent<CharacterAI>().WakeupTime = gotoSchoolBegin.Getfloat();
 
 				ai.SetTimeNextMove(ai.GetNextMoveCnt()-1,
-					t1,
+					gotoSchoolBegin,
 					//教室→次へ遷移時刻取得
 					aiset.GetEndTime(0));
 
