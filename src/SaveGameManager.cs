@@ -615,7 +615,7 @@ public class SaveGameManager : MonoBehaviour {
 			for (int j = 0; j < ItemManager.Instance.itemsubs.GetLength(0); j++) {
 				if(its [i].Name == ItemManager.Instance.itemsubs[j].Name)
 				{
-					its [i] = (ItemSub)Instantiate (ItemManager.Instance.itemsubs [j]);
+					its [i] = Instantiate (ItemManager.Instance.itemsubs [j]);
 				}
 			}
 		}
