@@ -33,9 +33,9 @@ public partial class StatusManager : MonoBehaviour
     {
         CharacterStatus characterStatus = gobj.GetComponent<CharacterStatus>();
         int index = characterStatus.ID;
-        int CSVindex = 0;
-        if (SingletonMonoBehaviour<Localize>.Instance.CurrentLanguage == "Japanese") CSVindex = 1;
-        if (index != -1 && !characterStatus.NameChange) textName.text = TSVReader.tsvDatas[index - 1][CSVindex];
+        int languageColumn = 0;
+        if (SingletonMonoBehaviour<Localize>.Instance.CurrentLanguage == "Japanese") languageColumn = 1;
+        if (index != -1 && !characterStatus.NameChange) textName.text = TSVReader.tsvDatas[index - 1][languageColumn];
         else textName.text = SingletonMonoBehaviour<Localize>.Instance.FindName(characterStatus.Name);
 
         int Class = characterStatus.ClassRoom;
@@ -113,15 +113,15 @@ public partial class StatusManager : MonoBehaviour
         {
             CharacterStatus Ai = SystemManager.Instance.ChangeCharacter[0].GetComponent<CharacterStatus>();
             if (Ai.NameChange) textLike.text = Ai.Name;
-            else textLike.text = TSVReader.tsvDatas[likebestIndex - 1][CSVindex];
+            else textLike.text = TSVReader.tsvDatas[likebestIndex - 1][languageColumn];
         }
         else if (likebestIndex == 48)
         {
             CharacterStatus Yui = SystemManager.Instance.ChangeCharacter[1].GetComponent<CharacterStatus>();
             if (Yui.NameChange) textLike.text = Yui.Name;
-            else textLike.text = TSVReader.tsvDatas[likebestIndex - 1][CSVindex];
+            else textLike.text = TSVReader.tsvDatas[likebestIndex - 1][languageColumn];
         }
-        else  textLike.text = TSVReader.tsvDatas[likebestIndex - 1][CSVindex];
+        else  textLike.text = TSVReader.tsvDatas[likebestIndex - 1][languageColumn];
 
 
         if (hatebestIndex <= 0) textHate.text = string.Empty;
@@ -129,15 +129,15 @@ public partial class StatusManager : MonoBehaviour
         {
             CharacterStatus Ai = SystemManager.Instance.ChangeCharacter[0].GetComponent<CharacterStatus>();
             if (Ai.NameChange) textHate.text = Ai.Name;
-            else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][CSVindex];
+            else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][languageColumn];
         }
         else if (hatebestIndex == 48)
         {
             CharacterStatus Yui = SystemManager.Instance.ChangeCharacter[1].GetComponent<CharacterStatus>();
             if (Yui.NameChange) textHate.text = Yui.Name;
-            else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][CSVindex];
+            else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][languageColumn];
         }
-        else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][CSVindex];
+        else textHate.text = TSVReader.tsvDatas[hatebestIndex - 1][languageColumn];
 
         gameObject.SetActive(true);
         SystemManager.Instance.ChoiceSentakusi = -1;
