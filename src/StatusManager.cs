@@ -38,8 +38,7 @@ public partial class StatusManager : MonoBehaviour
         if (index != -1 && !characterStatus.NameChange) textName.text = TSVReader.tsvDatas[index - 1][languageColumn];
         else textName.text = SingletonMonoBehaviour<Localize>.Instance.FindName(characterStatus.Name);
 
-        int Class = characterStatus.ClassRoom;
-        textClassroom.text = StudentManager.Instance.GetClassroomStringFromClassNum(Class);
+        textClassroom.text = StudentManager.Instance.GetClassroomStringFromClassNum(characterStatus.ClassRoom);
         textClasRoomTitle.SetActive((textClassroom.text.Length > 0));
 
         textLife.text = ((int)(characterStatus.GetComponent<Health>().CurrentHealth) + string.Empty);
