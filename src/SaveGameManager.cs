@@ -102,8 +102,8 @@ public class SaveGameManager : MonoBehaviour {
 	void MesWeaponHimawariInvoke()
 	{
 		if (StudentManager.Instance != null) {
-			bool flag = StudentManager.Instance.WeaponShopCheck ();
-			if (!flag) {
+			bool hasWeapon = StudentManager.Instance.WeaponShopCheck ();
+			if (!hasWeapon) {
 
 				//アイテムを持っていない場合メッセージを出す
 				if (SystemManager.Instance.m_Character.GetComponent<Opsive.ThirdPersonController.Abilities.PickupItem> ().enabled == true) {
@@ -615,7 +615,7 @@ public class SaveGameManager : MonoBehaviour {
 			for (int j = 0; j < ItemManager.Instance.itemsubs.GetLength(0); j++) {
 				if(its [i].Name == ItemManager.Instance.itemsubs[j].Name)
 				{
-					its [i] = (ItemSub)Instantiate (ItemManager.Instance.itemsubs [j]);
+					its [i] = Instantiate (ItemManager.Instance.itemsubs [j]);
 				}
 			}
 		}

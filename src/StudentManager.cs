@@ -294,12 +294,12 @@ public partial class StudentManager:MonoBehaviour
 
 	public bool WeaponShopCheck()
 	{
-		bool flag = SaveGameManager.Instance.CheckWeaponShop();
+		bool hasWeapon = SaveGameManager.Instance.CheckWeaponShop();
 
 		Clerks[4].SetActive(
 		SaveGameManager.Instance.CheckWeaponShop());
 
-		return flag;
+		return hasWeapon;
 	}
 
 	public bool isVisibleWeaponShop()
@@ -383,13 +383,13 @@ public partial class StudentManager:MonoBehaviour
 
 				//登校A→次のオートマトンへ遷移した時間を取得しているため
 				//登校Aを開始する時間にさらに遷移した時間を足すことで一致する
-				CharacterAI_Time.Times t1 = gotoai.GotoSchoolAI.AItime[0].BeginTimeE;
+				CharacterAI_Time.Times gotoSchoolBegin = gotoai.GotoSchoolAI.AItime[0].BeginTimeE;
 
 				//Wakeupに登校時刻を入力する
-				obj[i].GetComponent<CharacterAI>().WakeupTime = t1.Getfloat();
+				obj[i].GetComponent<CharacterAI>().WakeupTime = gotoSchoolBegin.Getfloat();
 
 				ai.SetTimeNextMove(ai.GetNextMoveCnt()-1,
-					t1,
+					gotoSchoolBegin,
 					//教室→次へ遷移時刻取得
 					aiset.GetEndTime(0));
 
@@ -492,39 +492,39 @@ public partial class StudentManager:MonoBehaviour
 	}
 	
 	//クラスの種類により生徒を取得する
-	public GameObject []GetStudentsObj(int c,int r)
+	public GameObject []GetStudentsObj(int grade,int room)
 	{
-		if(c==1
+		if(grade==1
 			&&
-		r==1){
+		room==1){
 				return Students1_1;
 		}
-		if(c==1
+		if(grade==1
 			&&
-		r==2){
+		room==2){
 				return Students1_2;
 		}
 		
-		if(c==2
+		if(grade==2
 			&&
-		r==1){
+		room==1){
 				return Students2_1;
 		}
-		if(c==2
+		if(grade==2
 			&&
-		r==2){
+		room==2){
 			return Students2_2;
 		}
 		
-		if(c==3
+		if(grade==3
 			&&
-		r==1){
+		room==1){
 			return Students3_1;
 		}
 
-		if(c==3
+		if(grade==3
 			&&
-		r==2){
+		room==2){
 				return Students3_2;
 		}
 		

@@ -107,9 +107,9 @@ public partial class TalkManager : MonoBehaviour {
         if (OtherText.text.IndexOf("Part time job") >= 0 || OtherText.text.IndexOf("アルバイト") >= 0)
         {
             //アルバイト
-            string[] sss = new string[] { "OK", "Cancel" };
+            string[] choices = new string[] { "OK", "Cancel" };
             string info= Localize.Instance.FindChat( "店番頼んでいい？テレビ見てていいから。（広告表示）");
-            SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.CarPartTimeJob, info, sss, g_chara);
+            SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.CarPartTimeJob, info, choices, g_chara);
             
 
             this.gameObject.SetActive(false);
@@ -312,9 +312,7 @@ public partial class TalkManager : MonoBehaviour {
         
         TalkList.Clear();
 
-        int setu = Random.Range(0,2);
-
-        bool Kane = setu == 1; //お金ちょうだい
+        bool Kane = Random.Range(0,2) == 1; //お金ちょうだい
 
         //褒める
         int r1 = Random.Range(0, TalkCompliment.GetLength(0));
@@ -377,8 +375,8 @@ public partial class TalkManager : MonoBehaviour {
 
         string info = Localize.Instance.FindChat(string.Empty);
 
-        string[] sss = TalkList.ToArray();
-        SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.Talk1, info, sss, g_chara);
+        string[] choices = TalkList.ToArray();
+        SentakuManager.Instance.ShowSentaku(SentakuManager.Sentaku.Talk1, info, choices, g_chara);
 
         this.gameObject.SetActive(false);
         NextSentaku = true;
@@ -421,9 +419,9 @@ public partial class TalkManager : MonoBehaviour {
             }
 
             //プレイヤーの物理コンポーネント
-            Rigidbody r1 = m_CharacterStatus.gameObject.GetComponent<Rigidbody>();
-            r1.isKinematic = true;
-            r1.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
+            Rigidbody playerBody = m_CharacterStatus.gameObject.GetComponent<Rigidbody>();
+            playerBody.isKinematic = true;
+            playerBody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
 
             EventHandler.ExecuteEvent(SystemManager.Instance.m_Character, "OnAllowGameplayInput", false);
             SystemManager.Instance.m_Character.GetComponent<ControllerHandler>().enabled = false;
@@ -439,9 +437,9 @@ public partial class TalkManager : MonoBehaviour {
             cc.StopMovement();
 
             //相手の物理コンポーネント
-            Rigidbody r2 = g_Status.gameObject.GetComponent<Rigidbody>();
-            r2.isKinematic = true;
-            r2.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
+            Rigidbody partnerBody = g_Status.gameObject.GetComponent<Rigidbody>();
+            partnerBody.isKinematic = true;
+            partnerBody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ;
 
 
             float tateru = 0.39f;
