@@ -22,7 +22,7 @@ namespace Opsive.ThirdPersonController.Demos.Networking
             // Spreads players along the x axis by connection id, so connection 3 spawns at (3, 0,
             // 0).
             var startPos = new Vector3(1,0,0) * conn.connectionId;
-            var player = (GameObject) Instantiate(playerPrefab, startPos, Quaternion.identity);
+            var player = Instantiate(playerPrefab, startPos, Quaternion.identity);
             NetworkServer.AddPlayerForConnection(conn, player, playerControllerId);
 
             // The event fires only when the connection count is exactly one after this add.
