@@ -210,12 +210,12 @@ namespace Opsive.ThirdPersonController.Integration.FinalIK
         {
             // Cache which hand should be the dominant hand and which should be the non dominant hand.
             if (item != null) {
-                var primaryItem = item.HandTransform;
+                var handTransform = item.HandTransform;
                 // Only the left hand bone counts as left; any other hand transform is treated as
                 // right.
-                m_DominantHandIndex = primaryItem.Equals(m_LeftHand) ? 0 : 1;
+                m_DominantHandIndex = handTransform.Equals(m_LeftHand) ? 0 : 1;
                 m_NonDominantHandIndex = m_DominantHandIndex == 0 ? 1 : 0;
-                m_DominantHand = primaryItem;
+                m_DominantHand = handTransform;
                 m_NonDominantHand = m_DominantHandIndex == 1 ? m_LeftHand : m_RightHand;
                 m_DominantHandEffector = m_DominantHandIndex == 0 ? m_LeftHandEffector : m_RightHandEffector;
                 m_NonDominantHandEffector = m_NonDominantHandIndex == 0 ? m_LeftHandEffector : m_RightHandEffector;
