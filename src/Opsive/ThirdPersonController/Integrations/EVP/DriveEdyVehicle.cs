@@ -179,12 +179,12 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
             m_CameraController.enabled = m_CameraHandler.enabled = characterActive;
             // The AI car component has its speed reset and is disabled when the player takes over,
             // and is re-enabled on exit.
-            var ucb = m_VehicleController.gameObject.GetComponent<USR_AICar>();
-            if ( ucb!=null )
+            var aiCar = m_VehicleController.gameObject.GetComponent<USR_AICar>();
+            if ( aiCar!=null )
             {
                 if( characterActive==false )
-                    ucb.ResetSpeed();
-                ucb.enabled = characterActive;
+                    aiCar.ResetSpeed();
+                aiCar.enabled = characterActive;
             }
             if( attack != null)
             {
@@ -217,19 +217,19 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
                 {
                     // The seat is chosen by the Sit height type; any type not listed keeps
                     // m_SitPosR.
-                    var sitObj =m_CarSitPoint.m_SitPosR;
+                    var seatPoint =m_CarSitPoint.m_SitPosR;
                     if(m_Sit.GetHeight() == Sit.CharacterHeightTypeID.CatButler)
-                        sitObj = m_CarSitPoint.m_SitPosR_CatButler;
+                        seatPoint = m_CarSitPoint.m_SitPosR_CatButler;
                     else if(m_Sit.GetHeight() == Sit.CharacterHeightTypeID.Small1)
-                        sitObj = m_CarSitPoint.m_SitPosR_Child;
+                        seatPoint = m_CarSitPoint.m_SitPosR_Child;
                     else if(m_Sit.GetHeight() == Sit.CharacterHeightTypeID.Middle2)
-                        sitObj = m_CarSitPoint.m_SitPosR_Girl;
+                        seatPoint = m_CarSitPoint.m_SitPosR_Girl;
                     else if(m_Sit.GetHeight() == Sit.CharacterHeightTypeID.Middle1)
-                        sitObj = m_CarSitPoint.m_SitPosR;
+                        seatPoint = m_CarSitPoint.m_SitPosR;
                     // The character is parented first, then given the seat's rotation, then its
                     // local position is zeroed, so it sits exactly on the seat transform.
-                    m_Transform.parent = sitObj;
-                    m_Transform.rotation = sitObj.rotation;
+                    m_Transform.parent = seatPoint;
+                    m_Transform.rotation = seatPoint.rotation;
                     m_Transform.localPosition = Vector3.zero;
                     m_AnimatorMonitor.DetermineStates();
                 }
@@ -279,10 +279,10 @@ namespace Opsive.ThirdPersonController.Integrations.EVP
                 var sitObj = m_CarSitPoint != null ? m_CarSitPoint.GetComponent<SitObject>() : null;
                 if(sitObj != null)
                 {
-                    var baseAni = sitObj.SitPosition.GetComponentInChildren<Sit>();
-                    if( baseAni!=null )
+                    var seatedSit = sitObj.SitPosition.GetComponentInChildren<Sit>();
+                    if( seatedSit!=null )
                     {
-                        baseAni.StopAbility();
+                        seatedSit.StopAbility();
                     }
                     if( attack != null)
                         attack.ChatOFF();
