@@ -290,41 +290,41 @@ namespace Opsive.ThirdPersonController
         {
             SitPoints[spoint].localPosition = SitPointsBU[spoint];
 
-            int num = 2;
+            int heightIndex = 2;
             if (tID == Action_Sit.CharacterHeightTypeID.Big1)
             {
-                num = 0;
+                heightIndex = 0;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.Big2)
             {
-                num = 1;
+                heightIndex = 1;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.Middle1)
             {
-                num = 2;
+                heightIndex = 2;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.Middle2)
             {
-                num = 3;
+                heightIndex = 3;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.Middle3)
             {
-                num = 4;
+                heightIndex = 4;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.Small1)
             {
-                num = 5;
+                heightIndex = 5;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.Small2)
             {
-                num = 6;
+                heightIndex = 6;
             }
             if (tID == Action_Sit.CharacterHeightTypeID.CatButler)
             {
-                num = 7;
+                heightIndex = 7;
             }
 
-            SitPoints[spoint].localPosition += Pos[num];
+            SitPoints[spoint].localPosition += Pos[heightIndex];
             return SitPoints[spoint];
         }
 
@@ -343,7 +343,6 @@ namespace Opsive.ThirdPersonController
         // 座っている番号を処理する(引数は特別にセット)
         public int GetSittingNum()
         {
-            int num = 0;
             for (int ii = 0; ii < Sitting.GetLength(0); ii++)
             {
                 if (Sitting[ii] == true && SittingON[ii] == false)
@@ -352,7 +351,7 @@ namespace Opsive.ThirdPersonController
                     return ii;
                 }
             }
-            return num;
+            return 0;
         }
 
         public void ResetSittingNum(int num)
