@@ -54,7 +54,7 @@ namespace Opsive.ThirdPersonController.Abilities
         /// <summary>
         /// Empty until the first start, and then it holds the name chosen for the current lie-down.
         /// </summary>
-        private string isAnimeName = "";
+        private string m_ChosenAnimeName = "";
         /// <summary>
         /// Set and cleared only for the player; isSatON checks it so a callback arriving after the
         /// stop does nothing.
@@ -133,7 +133,7 @@ namespace Opsive.ThirdPersonController.Abilities
         {
             // Random.Range with int bounds excludes the upper one, so with seven names the index
             // runs from 0 to 6 and every name can be drawn.
-            isAnimeName = AnimeName[Random.Range(0, AnimeName.GetLength(0))];    //アニメの名前を指定数の配列の中からランダムで取得
+            m_ChosenAnimeName = AnimeName[Random.Range(0, AnimeName.GetLength(0))];    //アニメの名前を指定数の配列の中からランダムで取得
             //IKアニメーションをオフにする
             if (m_CharacterIK != null)
             {
@@ -305,7 +305,7 @@ namespace Opsive.ThirdPersonController.Abilities
                 return string.Empty;
             }
             
-            return isAnimeName;
+            return m_ChosenAnimeName;
         }
 
         /// <summary>
